@@ -1,0 +1,4 @@
+internal class EmptyMarker {
+    public EmptyMarker() {
+    }
+}
