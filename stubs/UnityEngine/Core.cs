@@ -1,0 +1,305 @@
+// Stand-in for the engine's (Unity's) object model: Object, GameObject, Component, Transform,
+// Behaviour, MonoBehaviour. Plain C#: positions and names, no meshes or rendering. Host.cs runs it.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public enum Space { World, Self }
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
+	public class Object
+	{
+		internal bool destroyed;
+		string objectName = "";
+		public virtual string name { get { return objectName; } set { objectName = value; } }
+
+		static bool Dead(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
+		public static implicit operator bool(Object o) { return !Dead(o); }
+		public static bool operator ==(Object a, Object b) { return Dead(a) || Dead(b) ? Dead(a) && Dead(b) : ReferenceEquals(a, b); }
+		public static bool operator !=(Object a, Object b) { return !(a == b); }
+		public override bool Equals(object o) { return o is Object ? this == (Object)o : o == null && destroyed; }
+		public override int GetHashCode() { return base.GetHashCode(); }
+		public override string ToString() { return name + " (" + GetType().Name + ")"; }
+		internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
+
+		public static void Destroy(Object obj) { Host.Destroy(obj, 0f); }
+		public static void Destroy(Object obj, float t) { Host.Destroy(obj, t); }
+		public static void DestroyObject(Object obj) { Host.Destroy(obj, 0f); }
+		public static void DestroyObject(Object obj, float t) { Host.Destroy(obj, t); }
+		public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); }
+		public static void DontDestroyOnLoad(Object obj) { GameObject go = Host.OwnerOf(obj); if (go) go.transform.root.gameObject.keepOnLoad = true; }
+		public static Object Instantiate(Object original) { return Host.Clone(original, null); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		{
+			Object o = Host.Clone(original, null);
+			Transform t = Host.OwnerOf(o).transform;
+			t.position = position; t.rotation = rotation;
+			return o;
+		}
+		public static Object Instantiate(Object original, Transform parent) { return Host.Clone(original, parent); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
+		public static T FindObjectOfType<T>() where T : Object { return Host.Live.SelectMany(g => g.components).OfType<T>().FirstOrDefault(); }
+		public static T[] FindObjectsOfType<T>() where T : Object { return Host.Live.SelectMany(g => g.components).OfType<T>().ToArray(); }
+	}
+
+	public sealed class GameObject : Object
+	{
+		internal readonly List<Component> components = new List<Component>();
+		internal bool activeSelfValue = true, isAsset, keepOnLoad;
+		public string tag = "Untagged";
+		public int layer;
+		public Transform transform { get; private set; }
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name, params Type[] components)
+		{
+			this.name = name;
+			isAsset = Host.buildingAsset;
+			transform = new RectTransform();
+			Attach(transform);
+			Host.Register(this);
+			foreach (Type t in components) AddComponent(t);
+		}
+		public GameObject gameObject { get { return this; } }
+		public bool activeSelf { get { return activeSelfValue; } }
+		public bool activeInHierarchy { get { return activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+		public bool CompareTag(string t) { return tag == t; }
+
+		internal void Attach(Component c) { c.gameObject = this; components.Add(c); }
+		public Component AddComponent(Type t)
+		{
+			Component c = (Component)Activator.CreateInstance(t, true);
+			Attach(c);
+			if (activeInHierarchy && !isAsset) Host.Awake(c);
+			return c;
+		}
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+		public void SetActive(bool value)
+		{
+			if (activeSelfValue == value) return;
+			bool was = activeInHierarchy;
+			activeSelfValue = value;
+			if (isAsset || was == activeInHierarchy) return;
+			foreach (GameObject g in Host.Hierarchy(this).Where(g => g.activeSelfValue))
+				foreach (Component c in g.components.ToList())
+					if (value) Host.Awake(c); else Host.Disable(c);
+		}
+
+		public Component GetComponent(Type t) { return components.FirstOrDefault(c => t.IsInstanceOfType(c) && !c.destroyed); }
+		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(c => !((Component)(object)c).destroyed); }
+		public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
+		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
+		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+		{
+			return Host.Hierarchy(this).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
+		}
+		public T GetComponentInParent<T>()
+		{
+			for (Transform t = transform; t != null; t = t.parent) { T c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
+			return default(T);
+		}
+
+		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
+		public void SendMessage(string method, object value, SendMessageOptions options)
+		{
+			bool received = false;
+			foreach (Component c in components.ToList())
+				if (c is MonoBehaviour && !c.destroyed) received |= Host.Call(c, method, value);
+			if (!received && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("SendMessage " + method + " has no receiver! (" + name + ")");
+		}
+		public void BroadcastMessage(string method, object value = null)
+		{
+			foreach (GameObject g in Host.Hierarchy(this)) g.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
+		}
+
+		public static GameObject Find(string name)
+		{
+			string[] path = name.Trim('/').Split('/');
+			foreach (GameObject g in Host.Live)
+				if (g.name == path[0] && g.activeInHierarchy && (path.Length == 1 || g.transform.parent == null))
+				{
+					if (path.Length == 1) return g;
+					Transform t = g.transform.Find(string.Join("/", path.Skip(1)));
+					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+				}
+			return null;
+		}
+		public static GameObject FindWithTag(string tag) { return Host.Live.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
+		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
+		public static GameObject[] FindGameObjectsWithTag(string tag) { return Host.Live.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
+	}
+
+	public class Component : Object
+	{
+		public GameObject gameObject { get; internal set; }
+		public Transform transform { get { return gameObject.transform; } }
+		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public bool CompareTag(string t) { return gameObject.tag == t; }
+		public Component GetComponent(Type t) { return gameObject.GetComponent(t); }
+		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
+		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
+		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
+		public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
+		public void SendMessage(string method, object value = null) { gameObject.SendMessage(method, value); }
+		public void SendMessage(string method, object value, SendMessageOptions options) { gameObject.SendMessage(method, value, options); }
+		public void BroadcastMessage(string method, object value = null) { gameObject.BroadcastMessage(method, value); }
+	}
+
+	public class Behaviour : Component
+	{
+		bool enabledValue = true;
+		public bool enabled
+		{
+			get { return enabledValue; }
+			set
+			{
+				if (enabledValue == value) return;
+				enabledValue = value;
+				if (gameObject.activeInHierarchy && !gameObject.isAsset) { if (value) Host.Awake(this); else Host.Disable(this); }
+			}
+		}
+		public bool isActiveAndEnabled { get { return enabledValue && gameObject.activeInHierarchy; } }
+	}
+
+	public class YieldInstruction { }
+	public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
+	public class WaitForEndOfFrame : YieldInstruction { }
+	public class WaitForFixedUpdate : YieldInstruction { }
+	public class Coroutine : YieldInstruction
+	{
+		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal MonoBehaviour owner; internal float wakeAt; internal bool done; internal string method;
+	}
+	public class AsyncOperation : YieldInstruction
+	{
+		public bool isDone { get; internal set; }
+		public float progress { get { return isDone ? 1f : 0.9f; } }
+		public bool allowSceneActivation = true;
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool awoke, started;
+		public bool useGUILayout = true;
+		public static void print(object message) { Debug.Log(message); }
+
+		public void Invoke(string method, float time) { Host.invokes.Add(new Host.Pending { owner = this, method = method, at = Time.time + time, repeat = -1 }); }
+		public void InvokeRepeating(string method, float time, float repeatRate) { Host.invokes.Add(new Host.Pending { owner = this, method = method, at = Time.time + time, repeat = repeatRate }); }
+		public void CancelInvoke() { Host.invokes.RemoveAll(p => p.owner == (object)this); }
+		public void CancelInvoke(string method) { Host.invokes.RemoveAll(p => p.owner == (object)this && p.method == method); }
+		public bool IsInvoking(string method) { return Host.invokes.Any(p => p.owner == (object)this && p.method == method); }
+
+		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(string method, object value = null) { return Host.StartCoroutine(this, (IEnumerator)Host.Invoke(this, method, value, true), method); }
+		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
+		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in Host.coroutines) if (c.stack.Contains(routine)) c.done = true; }
+		public void StopCoroutine(string method) { foreach (Coroutine c in Host.coroutines) if (c.owner == (object)this && c.method == method) c.done = true; }
+		public void StopAllCoroutines() { foreach (Coroutine c in Host.coroutines) if (c.owner == (object)this) c.done = true; }
+	}
+
+	public class Transform : Component, IEnumerable
+	{
+		internal Transform parentValue;
+		internal readonly List<Transform> children = new List<Transform>();
+		public Vector3 localPosition;
+		public Quaternion localRotation = Quaternion.identity;
+		public Vector3 localScale = Vector3.one;
+
+		public Transform parent { get { return parentValue; } set { SetParent(value, true); } }
+		public void SetParent(Transform p) { SetParent(p, true); }
+		public void SetParent(Transform p, bool worldPositionStays)
+		{
+			Vector3 pos = position; Quaternion rot = rotation;
+			if (parentValue != null) parentValue.children.Remove(this);
+			parentValue = p;
+			if (p != null) p.children.Add(this);
+			if (worldPositionStays) { position = pos; rotation = rot; }
+		}
+		public Transform root { get { return parentValue == null ? this : parentValue.root; } }
+		public int childCount { get { return children.Count; } }
+		public Transform GetChild(int i) { return children[i]; }
+		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
+		public Transform Find(string path)
+		{
+			Transform t = this;
+			foreach (string part in path.Split('/'))
+			{
+				t = t.children.FirstOrDefault(c => c.gameObject.name == part);
+				if (t == null) return null;
+			}
+			return t;
+		}
+		public Transform FindChild(string path) { return Find(path); }
+		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentValue) if (t == p) return true; return false; }
+
+		public Vector3 lossyScale { get { return parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale); } }
+		public Vector3 position
+		{
+			get { return parentValue == null ? localPosition : parentValue.TransformPoint(localPosition); }
+			set { localPosition = parentValue == null ? value : parentValue.InverseTransformPoint(value); }
+		}
+		public Quaternion rotation
+		{
+			get { return parentValue == null ? localRotation : parentValue.rotation * localRotation; }
+			set { localRotation = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value; }
+		}
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
+
+		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+		public Vector3 InverseTransformPoint(Vector3 p)
+		{
+			Vector3 l = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
+			return new Vector3(l.x / s.x, l.y / s.y, l.z / s.z);
+		}
+		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+		public Vector3 TransformDirection(float x, float y, float z) { return rotation * new Vector3(x, y, z); }
+		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
+
+		public void Translate(Vector3 d) { Translate(d, Space.Self); }
+		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
+		public void Translate(Vector3 d, Space space) { position += space == Space.Self ? TransformDirection(d) : d; }
+		public void Translate(Vector3 d, Transform relativeTo) { position += relativeTo != null ? relativeTo.TransformDirection(d) : d; }
+		public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
+		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
+		public void Rotate(float x, float y, float z, Space space) { Rotate(new Vector3(x, y, z), space); }
+		public void Rotate(Vector3 euler, Space space)
+		{
+			Quaternion q = Quaternion.Euler(euler);
+			rotation = space == Space.Self ? rotation * q : q * rotation;
+		}
+		public void Rotate(Vector3 axis, float angle) { rotation = rotation * Quaternion.AngleAxis(angle, axis); }
+		public void RotateAround(Vector3 point, Vector3 axis, float angle)
+		{
+			Quaternion q = Quaternion.AngleAxis(angle, axis);
+			position = point + q * (position - point);
+			rotation = q * rotation;
+		}
+		public void LookAt(Transform target) { LookAt(target.position); }
+		public void LookAt(Vector3 target) { rotation = Quaternion.LookRotation(target - position); }
+	}
+
+	// Every object's transform is a RectTransform here, so UI lookups of it always succeed.
+	public class RectTransform : Transform
+	{
+		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = value; } }
+		public Vector2 sizeDelta = new Vector2(100, 100);
+		public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
+	}
+}

@@ -1,0 +1,360 @@
+// Stand-in for the engine's (Unity's) player loop and its static services: Time, Resources,
+// Application, Screen, Input, Debug. The host program (example/, tests/) builds scenes and prefabs
+// in code and steps the frames; nothing runs on its own.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public static class Host
+	{
+		public static float FrameTime = 1f / 30f;
+		public static int Frame;
+		internal static bool buildingAsset;
+		static readonly List<GameObject> scene = new List<GameObject>();
+		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+		static readonly Dictionary<string, Func<GameObject>> prefabBuilders = new Dictionary<string, Func<GameObject>>();
+		static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+		static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
+		internal static readonly List<Pending> invokes = new List<Pending>();
+		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static string levelToLoad;
+
+		internal class Pending { public MonoBehaviour owner; public string method; public float at, repeat; }
+
+		public static IEnumerable<GameObject> Live { get { return scene.Where(g => !g.destroyed); } }
+
+		public static void Reset()
+		{
+			scene.Clear(); scenes.Clear(); prefabBuilders.Clear(); prefabs.Clear(); doomed.Clear();
+			invokes.Clear(); coroutines.Clear(); levelToLoad = null; Frame = 0;
+			Time.Reset(); Input.Clear(); Physics.Clear(); GUI.Drawn.Clear(); Debug.Lines.Clear();
+			Application.loadedLevelName = ""; Random.InitState(1);
+		}
+		public static void AddScene(string name, Action build) { scenes[name] = build; }
+		public static void AddPrefab(string path, Func<GameObject> build) { prefabBuilders[path] = build; }
+
+		public static void LoadScene(string name)
+		{
+			foreach (GameObject g in scene.ToList())
+				if (!g.destroyed && !g.transform.root.gameObject.keepOnLoad) DestroyNow(g);
+			Application.loadedLevelName = name;
+			scenes[name]();
+		}
+
+		internal static GameObject LoadPrefab(string path)
+		{
+			GameObject p;
+			if (prefabs.TryGetValue(path, out p)) return p;
+			buildingAsset = true;
+			try
+			{
+				Func<GameObject> build;
+				p = prefabBuilders.TryGetValue(path, out build) ? build() : new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+			}
+			finally { buildingAsset = false; }
+			return prefabs[path] = p;
+		}
+
+		internal static void Register(GameObject g) { if (!g.isAsset) scene.Add(g); }
+
+		public static void Run(float seconds) { for (float t = 0; t < seconds - 1e-4f; t += FrameTime) Step(); }
+
+		public static void Step()
+		{
+			Frame++;
+			Time.Advance(FrameTime);
+			foreach (MonoBehaviour b in Behaviours().Where(b => !b.started).ToList())
+				if (Runs(b)) { b.started = true; object r = Invoke(b, "Start", null, false); if (r is IEnumerator) StartCoroutine(b, (IEnumerator)r, "Start"); }
+			Broadcast("FixedUpdate");
+			Physics.Simulate();
+			foreach (Pending p in invokes.Where(p => p.at <= Time.time).ToList())
+			{
+				if (p.repeat < 0) invokes.Remove(p); else p.at += Math.Max(p.repeat, FrameTime);
+				if (p.owner) Call(p.owner, p.method, null);
+			}
+			Broadcast("Update");
+			foreach (Coroutine c in coroutines.ToList()) Resume(c);
+			coroutines.RemoveAll(c => c.done);
+			Broadcast("LateUpdate");
+			GUI.Drawn.Clear();
+			Broadcast("OnGUI");
+			Input.EndFrame();
+			foreach (KeyValuePair<Object, float> d in doomed.Where(d => d.Value <= Time.time).ToList()) { doomed.Remove(d); DestroyNow(d.Key); }
+			if (levelToLoad != null) { string l = levelToLoad; levelToLoad = null; LoadScene(l); }
+		}
+
+		static IEnumerable<MonoBehaviour> Behaviours() { return scene.ToList().SelectMany(g => g.components.ToList()).OfType<MonoBehaviour>(); }
+		static bool Runs(MonoBehaviour b) { return !b.destroyed && b.awoke && b.enabled && b.gameObject.activeInHierarchy; }
+		static void Broadcast(string method)
+		{
+			foreach (MonoBehaviour b in Behaviours().Where(b => b.started).ToList()) if (Runs(b)) Invoke(b, method, null, false);
+		}
+
+		internal static void Awake(Component c)
+		{
+			MonoBehaviour b = c as MonoBehaviour;
+			if (b == null) return;
+			if (!b.awoke) { b.awoke = true; Invoke(b, "Awake", null, false); }
+			if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Invoke(b, "OnEnable", null, false);
+		}
+		internal static void Disable(Component c)
+		{
+			MonoBehaviour b = c as MonoBehaviour;
+			if (b == null || !b.awoke) return;
+			Invoke(b, "OnDisable", null, false);
+			foreach (Coroutine co in coroutines) if (co.owner == (object)b) co.done = true;
+		}
+
+		static MethodInfo Method(Type t, string name)
+		{
+			string key = t.FullName + "." + name;
+			MethodInfo m;
+			if (!methods.TryGetValue(key, out m))
+			{
+				for (Type k = t; k != null && m == null; k = k.BaseType)
+					m = k.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+						.Where(x => x.Name == name && x.GetParameters().Length <= 1).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
+				methods[key] = m;
+			}
+			return m;
+		}
+		// Calls a method by name as the engine's messages do; false when the component has none.
+		internal static bool Call(Component c, string name, object value)
+		{
+			MethodInfo m = Method(c.GetType(), name);
+			if (m == null) return false;
+			object r = Invoke(c, name, value, false);
+			if (r is IEnumerator) StartCoroutine((MonoBehaviour)c, (IEnumerator)r, name);
+			return true;
+		}
+		internal static object Invoke(Component c, string name, object value, bool required)
+		{
+			MethodInfo m = Method(c.GetType(), name);
+			if (m == null) { if (required) throw new MissingMethodException(c.GetType().Name, name); return null; }
+			ParameterInfo[] ps = m.GetParameters();
+			object[] args = ps.Length == 0 ? null : new[] { value ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) };
+			try { return m.Invoke(c, args); }
+			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+		}
+
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+		{
+			Coroutine c = new Coroutine { owner = owner, method = method };
+			c.stack.Push(routine);
+			coroutines.Add(c);
+			Resume(c);
+			return c;
+		}
+		static void Resume(Coroutine c)
+		{
+			while (!c.done)
+			{
+				if (!c.owner || !c.owner.gameObject.activeInHierarchy) { c.done = true; return; }
+				if (c.wakeAt > Time.time) return;
+				IEnumerator top = c.stack.Peek();
+				if (!top.MoveNext()) { c.stack.Pop(); if (c.stack.Count == 0) c.done = true; continue; }
+				object y = top.Current;
+				if (y is WaitForSeconds) { c.wakeAt = Time.time + ((WaitForSeconds)y).seconds; return; }
+				if (y is IEnumerator) { c.stack.Push((IEnumerator)y); continue; }
+				if (y is Coroutine) { Coroutine inner = (Coroutine)y; c.stack.Push(WaitFor(inner)); continue; }
+				if (y is AsyncOperation) continue;
+				return;
+			}
+		}
+		static IEnumerator WaitFor(Coroutine inner) { while (!inner.done) yield return null; }
+
+		public static void Destroy(Object obj, float t)
+		{
+			if (obj) doomed.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+		}
+		internal static void DestroyNow(Object obj)
+		{
+			if (!obj) return;
+			GameObject go = obj as GameObject;
+			if (go == null)
+			{
+				Component c = (Component)obj;
+				if (c.gameObject.activeInHierarchy) Disable(c);
+				if (c is MonoBehaviour && ((MonoBehaviour)c).awoke) Invoke(c, "OnDestroy", null, false);
+				c.destroyed = true; c.gameObject.components.Remove(c);
+				return;
+			}
+			foreach (GameObject g in Hierarchy(go).ToList())
+			{
+				foreach (Component c in g.components.ToList())
+				{
+					if (g.activeInHierarchy) Disable(c);
+					if (c is MonoBehaviour && ((MonoBehaviour)c).awoke) Invoke(c, "OnDestroy", null, false);
+					c.destroyed = true;
+				}
+				g.destroyed = true;
+				scene.Remove(g);
+			}
+			invokes.RemoveAll(p => p.owner.destroyed);
+			if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
+		}
+
+		internal static GameObject OwnerOf(Object o) { return o is GameObject ? (GameObject)o : o is Component ? ((Component)o).gameObject : null; }
+		internal static IEnumerable<GameObject> Hierarchy(GameObject root)
+		{
+			yield return root;
+			foreach (Transform t in root.transform.children.ToList())
+				foreach (GameObject g in Hierarchy(t.gameObject)) yield return g;
+		}
+
+		// Copies an object with its children and components; references into the copied hierarchy
+		// are pointed at the copies, as the engine's Instantiate does.
+		internal static Object Clone(Object original, Transform parent)
+		{
+			GameObject src = OwnerOf(original);
+			if (src == null) return original;
+			Dictionary<object, object> map = new Dictionary<object, object>();
+			GameObject copy = CopyTree(src, map);
+			copy.name = src.name + "(Clone)";
+			foreach (KeyValuePair<object, object> pair in map.ToList())
+				if (pair.Key is Component && !(pair.Key is Transform)) Remap(pair.Value, map);
+			if (parent != null) copy.transform.SetParent(parent, false);
+			else copy.transform.position = src.transform.position;
+			foreach (GameObject g in Hierarchy(copy))
+				if (g.activeInHierarchy) foreach (Component c in g.components.ToList()) Awake(c);
+			return (Object)map[original];
+		}
+		static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
+		{
+			GameObject g = new GameObject(src.name) { tag = src.tag, layer = src.layer };
+			g.activeSelfValue = src.activeSelfValue;
+			g.isAsset = false;
+			map[src] = g; map[src.transform] = g.transform;
+			g.transform.localPosition = src.transform.localPosition;
+			g.transform.localRotation = src.transform.localRotation;
+			g.transform.localScale = src.transform.localScale;
+			((RectTransform)g.transform).sizeDelta = ((RectTransform)src.transform).sizeDelta;
+			foreach (Component c in src.components.Where(c => !(c is Transform)))
+			{
+				Component k = (Component)c.ShallowCopy();
+				MonoBehaviour b = k as MonoBehaviour;
+				if (b != null) { b.awoke = false; b.started = false; }
+				g.Attach(k);
+				map[c] = k;
+			}
+			foreach (Transform t in src.transform.children)
+				CopyTree(t.gameObject, map).transform.SetParent(g.transform, false);
+			return g;
+		}
+		static void Remap(object copy, Dictionary<object, object> map)
+		{
+			for (Type t = copy.GetType(); t != typeof(Component) && t != null; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					object v = f.GetValue(copy), to;
+					if (v != null && map.TryGetValue(v, out to)) f.SetValue(copy, to);
+					else if (v is Object[])
+					{
+						Object[] a = (Object[])((Object[])v).Clone();
+						for (int i = 0; i < a.Length; i++) if (a[i] != null && map.TryGetValue(a[i], out to)) a[i] = (Object)to;
+						f.SetValue(copy, a);
+					}
+				}
+		}
+
+		// Sets Application.LoadLevel's scene to be built at the end of this frame.
+		internal static void LoadLevel(string name) { levelToLoad = name; }
+
+		public static void Tap(float x, float y) { Input.Tap(new Vector2(x, y)); }
+	}
+
+	public static class Time
+	{
+		public static float time { get; private set; }
+		public static float deltaTime { get; private set; }
+		public static float unscaledTime { get; private set; }
+		public static float fixedDeltaTime = 0.02f;
+		public static float timeScale = 1f;
+		public static int frameCount { get { return Host.Frame; } }
+		internal static void Reset() { time = 0; deltaTime = 0; unscaledTime = 0; timeScale = 1f; }
+		internal static void Advance(float dt)
+		{
+			deltaTime = dt * timeScale; fixedDeltaTime = deltaTime; time += deltaTime; unscaledTime += dt;
+		}
+	}
+
+	public static class Resources
+	{
+		public static Object Load(string path) { return Host.LoadPrefab(path); }
+		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
+		public static Object Load(string path, Type type) { return Load(path); }
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
+	}
+
+	public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, OSXEditor, LinuxPlayer }
+
+	public static class Application
+	{
+		public static string persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "animal-game");
+		public static string loadedLevelName { get; internal set; }
+		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
+		public static readonly List<string> OpenedURLs = new List<string>();
+		public static bool isQuitting;
+		public static void LoadLevel(string name) { Host.LoadLevel(name); }
+		public static AsyncOperation LoadLevelAsync(string name) { Host.LoadLevel(name); return new AsyncOperation { isDone = true }; }
+		public static void OpenURL(string url) { OpenedURLs.Add(url); }
+		public static void Quit() { isQuitting = true; }
+	}
+
+	public static class Screen
+	{
+		public static int width = 1280, height = 720;
+		public static int sleepTimeout;
+	}
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public struct Touch
+	{
+		public Vector2 position; public TouchPhase phase; public int fingerId; public int tapCount;
+	}
+	public enum KeyCode { None, Escape, Space, Return }
+
+	public static class Input
+	{
+		static readonly List<Touch> touches = new List<Touch>();
+		static bool mouseDown;
+		public static Vector3 mousePosition;
+		public static int touchCount { get { return touches.Count; } }
+		public static Touch GetTouch(int i) { return touches[i]; }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
+		public static bool GetMouseButton(int button) { return button == 0 && mouseDown; }
+		public static bool GetMouseButtonUp(int button) { return false; }
+		public static bool GetKeyDown(KeyCode key) { return false; }
+		public static Vector3 acceleration;
+		internal static void Tap(Vector2 p)
+		{
+			touches.Clear();
+			touches.Add(new Touch { position = p, phase = TouchPhase.Began, tapCount = 1 });
+			mousePosition = p; mouseDown = true;
+		}
+		// A tap lasts one frame: it began, and it ends on the next.
+		internal static void EndFrame()
+		{
+			if (touches.Count > 0 && touches[0].phase == TouchPhase.Began)
+			{ Touch t = touches[0]; t.phase = TouchPhase.Ended; touches[0] = t; }
+			else touches.Clear();
+			mouseDown = false;
+		}
+		internal static void Clear() { touches.Clear(); mouseDown = false; }
+	}
+
+	public static class Debug
+	{
+		public static readonly List<string> Lines = new List<string>();
+		public static void Log(object message) { Lines.Add(message + ""); }
+		public static void LogWarning(object message) { Lines.Add("warning: " + message); }
+		public static void LogError(object message) { Lines.Add("error: " + message); }
+		public static void DrawRay(Vector3 start, Vector3 dir) { }
+		public static void DrawLine(Vector3 a, Vector3 b) { }
+	}
+}

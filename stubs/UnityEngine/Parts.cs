@@ -1,0 +1,148 @@
+// Stand-in for the engine's (Unity's) other components and assets: Animator (parameters and the
+// host's animation events), ParticleSystem, renderers, textures and sprites, GUI drawing (recorded,
+// not drawn), CanvasGroup, and the uGUI widgets Text, Image, Slider, Toggle.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Animator : Behaviour
+	{
+		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+		readonly List<Tuple<string, string, float>> events = new List<Tuple<string, string, float>>();
+		public float speed = 1f;
+
+		// The host's scene: when the bool turns true, the message is sent after the delay, as an
+		// animation event on the state that the bool enters.
+		public void AddEvent(string boolParameter, string message, float delay = 0f) { events.Add(Tuple.Create(boolParameter, message, delay)); }
+
+		T Get<T>(string name) { object v; return parameters.TryGetValue(name, out v) && v is T ? (T)v : default(T); }
+		public bool GetBool(string name) { return Get<bool>(name); }
+		public float GetFloat(string name) { return Get<float>(name); }
+		public int GetInteger(string name) { return Get<int>(name); }
+		public void SetFloat(string name, float value) { parameters[name] = value; }
+		public void SetInteger(string name, int value) { parameters[name] = value; }
+		public void SetTrigger(string name) { SetBool(name, true); parameters[name] = false; }
+		public void SetBool(string name, bool value)
+		{
+			bool was = GetBool(name);
+			parameters[name] = value;
+			if (!value || was) return;
+			foreach (Tuple<string, string, float> e in events)
+				if (e.Item1 == name)
+				{
+					if (e.Item3 <= 0f) gameObject.SendMessage(e.Item2, null, SendMessageOptions.DontRequireReceiver);
+					else EventRunner.For(gameObject).Later(e.Item2, e.Item3);
+				}
+		}
+
+		// Delivers delayed animation events through the engine's own Invoke.
+		internal class EventRunner : MonoBehaviour
+		{
+			readonly List<string> due = new List<string>();
+			internal static EventRunner For(GameObject g) { return g.GetComponent<EventRunner>() ?? g.AddComponent<EventRunner>(); }
+			internal void Later(string message, float delay) { due.Add(message); Invoke("Fire", delay); }
+			void Fire() { string m = due[0]; due.RemoveAt(0); gameObject.SendMessage(m, null, SendMessageOptions.DontRequireReceiver); }
+		}
+	}
+
+	public class ParticleSystem : Component
+	{
+		public bool isPlaying { get; private set; }
+		public bool loop = true, playOnAwake = true, enableEmission = true;
+		public float duration = 1f, startLifetime = 1f, emissionRate = 10f;
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+		public void Pause() { isPlaying = false; }
+		public void Clear() { }
+		public bool IsAlive() { return isPlaying; }
+	}
+
+	public class Material : Object { public Color color = Color.white; public Texture mainTexture; }
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public Material material = new Material();
+	}
+	public class MeshRenderer : Renderer { }
+
+	public class Texture : Object
+	{
+		public int width = 64, height = 64;
+		public Texture() { }
+		public Texture(string name) { this.name = name; }
+	}
+	public class Texture2D : Texture { public Texture2D(string name) : base(name) { } }
+	public class Sprite : Object
+	{
+		public Sprite() { }
+		public Sprite(string name) { this.name = name; }
+	}
+
+	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public static class GUI
+	{
+		// What OnGUI drew this frame: where, and which texture.
+		public static readonly List<KeyValuePair<Rect, Texture>> Drawn = new List<KeyValuePair<Rect, Texture>>();
+		public static Color color = Color.white;
+		public static void DrawTexture(Rect position, Texture image) { Drawn.Add(new KeyValuePair<Rect, Texture>(position, image)); }
+		public static void DrawTexture(Rect position, Texture image, ScaleMode mode) { DrawTexture(position, image); }
+	}
+
+	public class GUITexture : Behaviour
+	{
+		public Texture texture;
+		public Color color = Color.white;
+		public Rect pixelInset;
+	}
+
+	public class CanvasGroup : Component
+	{
+		float alphaValue = 1f;
+		public float alpha { get { return alphaValue; } set { alphaValue = Mathf.Clamp01(value); } }
+		public bool interactable = true, blocksRaycasts = true, ignoreParentGroups;
+	}
+
+	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
+	[AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tip) { } }
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
+}
+
+namespace UnityEngine.UI
+{
+	public class Graphic : Behaviour { public Color color = Color.white; }
+	public class Text : Graphic { public string text = ""; public int fontSize = 14; }
+
+	public enum FillMethod { Horizontal, Vertical, Radial360 }
+	public class Image : Graphic
+	{
+		float fill = 1f;
+		public Sprite sprite;
+		public FillMethod fillMethod;
+		public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
+	}
+
+	public class Selectable : Behaviour { public bool interactable = true; }
+	public class Button : Selectable { }
+
+	public class Slider : Selectable
+	{
+		float current;
+		public float minValue = 0f, maxValue = 1f;
+		public bool wholeNumbers;
+		public float value { get { return current; } set { current = Mathf.Clamp(value, minValue, maxValue); } }
+		public float normalizedValue { get { return maxValue > minValue ? (current - minValue) / (maxValue - minValue) : 0f; } }
+	}
+
+	public class Toggle : Selectable { public bool isOn; }
+}
+
+namespace UnityEngine.EventSystems
+{
+	// The UI's event data: the host's press command sends the event by the handler's name.
+	public class BaseEventData { }
+	public class PointerEventData : BaseEventData { public Vector2 position; public GameObject pointerPress; }
+}
