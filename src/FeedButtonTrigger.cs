@@ -8,6 +8,7 @@ public class FeedButtonTrigger : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
+		feedButtonPanel = GameObject.FindWithTag ("FeedButtonPanel").GetComponent<CanvasGroup> ();
 		hidePanel ();
 	}
 	// Update is called once per frame
@@ -18,11 +19,17 @@ public class FeedButtonTrigger : MonoBehaviour
 	
 	public void hidePanel ()
 	{ 
+		feedButtonPanel.alpha = 0;
+		feedButtonPanel.interactable = false;
+		feedButtonPanel.blocksRaycasts = false;
 	}
 	
 	void OnTriggerEnter (Collider other)
 	{
 		if (other.tag.Equals ("Player")) {
+			feedButtonPanel.alpha = 1;
+			feedButtonPanel.interactable = true;
+			feedButtonPanel.blocksRaycasts = true;
 		}
 	}
 	

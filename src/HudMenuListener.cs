@@ -147,8 +147,8 @@ public class HudMenuListener : MonoBehaviour
                 && (SingeltonBase<GameManager>.Instance.GetCurrentGameState() == GameManager.GameState.GAMEPLAY))
             {
                 Resources.UnloadUnusedAssets();
-                // The Player object needs an AttackOnPress method to receive this message.
-                GameObject.FindWithTag("Player").gameObject.SendMessage("AttackOnPress");
+                // PlayerController.playerAttack on the Player receives this message.
+                GameObject.FindWithTag("Player").gameObject.SendMessage("playerAttack");
 
             }
         }

@@ -44,6 +44,7 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
 		public static T FindObjectOfType<T>() where T : Object { return Host.Live.SelectMany(g => g.components).OfType<T>().FirstOrDefault(); }
+		public static Object FindObjectOfType(Type t) { return Host.Live.SelectMany(g => g.components).FirstOrDefault(c => t.IsInstanceOfType(c) && !c.destroyed); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return Host.Live.SelectMany(g => g.components).OfType<T>().ToArray(); }
 	}
 

@@ -79,6 +79,15 @@ namespace UnityEngine
 		public Sprite(string name) { this.name = name; }
 	}
 
+	public class AudioClip : Object { public AudioClip(string name) { this.name = name; } }
+	public class AudioSource : Behaviour
+	{
+		public readonly List<AudioClip> Played = new List<AudioClip>(); // what it was asked to play (recorded, not heard)
+		public AudioClip clip; public bool loop, mute, isPlaying;
+		public void Play() { isPlaying = true; Played.Add(clip); }
+		public void PlayOneShot(AudioClip c) { Played.Add(c); }
+	}
+
 	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 	public static class GUI
 	{
