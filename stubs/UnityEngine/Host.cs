@@ -28,10 +28,11 @@ namespace UnityEngine
 
 		public static IEnumerable<GameObject> Live { get { return scene.Where(g => !g.destroyed); } }
 
-		// Drops the whole world at once, as quitting the player does: no OnDisable or OnDestroy runs.
+		// Ends the whole world, as quitting the player does, and starts an empty one.
 		public static void Reset()
 		{
-			foreach (GameObject g in scene.Concat(prefabs.Values)) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
+			foreach (GameObject g in scene.ToList()) DestroyNow(g);
+			foreach (GameObject g in prefabs.Values) g.destroyed = true;
 			scene.Clear(); scenes.Clear(); prefabBuilders.Clear(); prefabs.Clear(); doomed.Clear();
 			invokes.Clear(); coroutines.Clear(); levelToLoad = null; Frame = 0;
 			Time.Reset(); Input.Clear(); Physics.Clear(); GUI.Drawn.Clear(); Debug.Lines.Clear();
