@@ -560,8 +560,8 @@ public class PlayerController : MonoBehaviour {
                 else
                 {
                     GameObject congratulationMenu = (GameObject)Instantiate(Resources.Load("uGUIMenus/LevelAnimalUnlock"));
-                }
 	            GameObject.FindWithTag("lbl_LevelAnimalUnlock").GetComponent<Text>().text = "Stealth Power +1.\n Use stealth to silently kill preys.";
+                }
             }
     	}
 

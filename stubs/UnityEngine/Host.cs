@@ -239,15 +239,32 @@ namespace UnityEngine
 			((RectTransform)g.transform).sizeDelta = ((RectTransform)src.transform).sizeDelta;
 			foreach (Component c in src.components.Where(c => !(c is Transform)))
 			{
-				Component k = (Component)c.ShallowCopy();
-				MonoBehaviour b = k as MonoBehaviour;
-				if (b != null) { b.awoke = false; b.started = false; }
+				if (c is Animator.EventRunner) continue;
+				Component k = (Component)Activator.CreateInstance(c.GetType(), true);
+				CopyFields(c, k);
 				g.Attach(k);
 				map[c] = k;
 			}
 			foreach (Transform t in src.transform.children)
 				CopyTree(t.gameObject, map).transform.SetParent(g.transform, false);
 			return g;
+		}
+		// Copies what the engine serializes: public and [SerializeField] fields of the game's
+		// scripts (private ones keep their initial values), every field of the engine's own parts;
+		// arrays and collections are copied, not shared.
+		static void CopyFields(Component from, Component to)
+		{
+			for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false) || t.Namespace != null && t.Namespace.StartsWith("UnityEngine"))) continue;
+					object v = f.GetValue(from);
+					if (v is Array) v = ((Array)v).Clone();
+					else if (v is ICollection && f.FieldType.IsGenericType) v = Activator.CreateInstance(v.GetType(), v);
+					f.SetValue(to, v);
+				}
+			MonoBehaviour b = to as MonoBehaviour;
+			if (b != null) { b.awoke = false; b.started = false; }
 		}
 		static void Remap(object copy, Dictionary<object, object> map)
 		{

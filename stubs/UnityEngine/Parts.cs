@@ -3,18 +3,20 @@
 // not drawn), CanvasGroup, and the uGUI widgets Text, Image, Slider, Toggle.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-		readonly List<Tuple<string, string, float>> events = new List<Tuple<string, string, float>>();
+		readonly List<Tuple<string, string, float, float>> events = new List<Tuple<string, string, float, float>>();
 		public float speed = 1f;
 
 		// The host's scene: when the bool turns true, the message is sent after the delay, as an
-		// animation event on the state that the bool enters.
-		public void AddEvent(string boolParameter, string message, float delay = 0f) { events.Add(Tuple.Create(boolParameter, message, delay)); }
+		// animation event on the state that the bool enters; a looping state (length > 0) sends it
+		// again each length seconds while the bool stays true.
+		public void AddEvent(string boolParameter, string message, float delay = 0f, float length = 0f) { events.Add(Tuple.Create(boolParameter, message, delay, length)); }
 
 		T Get<T>(string name) { object v; return parameters.TryGetValue(name, out v) && v is T ? (T)v : default(T); }
 		public bool GetBool(string name) { return Get<bool>(name); }
@@ -28,21 +30,31 @@ namespace UnityEngine
 			bool was = GetBool(name);
 			parameters[name] = value;
 			if (!value || was) return;
-			foreach (Tuple<string, string, float> e in events)
-				if (e.Item1 == name)
-				{
-					if (e.Item3 <= 0f) gameObject.SendMessage(e.Item2, null, SendMessageOptions.DontRequireReceiver);
-					else EventRunner.For(gameObject).Later(e.Item2, e.Item3);
-				}
+			foreach (Tuple<string, string, float, float> e in events)
+				if (e.Item1 == name) EventRunner.For(gameObject).Later(e, e.Item3);
 		}
 
-		// Delivers delayed animation events through the engine's own Invoke.
+		// Delivers animation events through the engine's own Invoke, while their state lasts.
 		internal class EventRunner : MonoBehaviour
 		{
-			readonly List<string> due = new List<string>();
+			readonly List<Tuple<Tuple<string, string, float, float>, float>> due = new List<Tuple<Tuple<string, string, float, float>, float>>();
 			internal static EventRunner For(GameObject g) { return g.GetComponent<EventRunner>() ?? g.AddComponent<EventRunner>(); }
-			internal void Later(string message, float delay) { due.Add(message); Invoke("Fire", delay); }
-			void Fire() { string m = due[0]; due.RemoveAt(0); gameObject.SendMessage(m, null, SendMessageOptions.DontRequireReceiver); }
+			internal void Later(Tuple<string, string, float, float> e, float delay)
+			{
+				if (delay <= 0f) { Fire(e); return; }
+				due.Add(Tuple.Create(e, Time.time + delay)); Invoke("FireDue", delay);
+			}
+			void FireDue()
+			{
+				Tuple<Tuple<string, string, float, float>, float> next = due.OrderBy(d => d.Item2).First();
+				due.Remove(next);
+				if (GetComponent<Animator>().GetBool(next.Item1.Item1)) Fire(next.Item1);
+			}
+			void Fire(Tuple<string, string, float, float> e)
+			{
+				gameObject.SendMessage(e.Item2, null, SendMessageOptions.DontRequireReceiver);
+				if (e.Item4 > 0f) Later(e, e.Item4);
+			}
 		}
 	}
 
