@@ -17,11 +17,17 @@ public static partial class Scenes {
 
 	static void BuildBoot () {
 		// The singletons GameManager and SwitchScene reach, on one object kept across loads.
-		Obj ("GameManager", null, null, typeof (GameManager), typeof (MenuManager), typeof (SubMenuManager),
+		GameObject game = Obj ("GameManager", null, null, typeof (GameManager), typeof (MenuManager), typeof (SubMenuManager),
 			typeof (SoundManager), typeof (GAManager), typeof (AdsManager), typeof (StoreManager));
+		// One clip per sound state, named after it.
+		SoundManager sound = game.GetComponent<SoundManager> ();
+		for (int i = 0; i < sound.sounds.Length; i++)
+			sound.sounds[i] = new AudioClip (((GameManager.SoundState)i).ToString ());
 		Obj ("SwitchScene", null, null, typeof (SwitchScene));
 		Referrer ();
-		Obj ("Main Camera", null, "MainCamera", typeof (Camera), typeof (LionSelectionCamera));
+		// The camera looks across the animals' line-up (-x), so a tap on one of them hits it.
+		At (Obj ("Main Camera", null, "MainCamera", typeof (Camera), typeof (LionSelectionCamera)), 340f, 111.65f, 771.7f)
+			.transform.eulerAngles = new Vector3 (0, -90f, 0);
 		// The animals on show in the selection (PlayerSelectionScript, MenuIbexManager, PlayerSelectionScriptNew).
 		for (int i = 1; i <= 3; i++) {
 			GameObject ibex = At (Obj ("Ibex" + i, null, "MenuIbex"), 327f, 111.6f, 768f + 3 * i);
@@ -47,6 +53,9 @@ public static partial class Scenes {
 		Host.AddPrefab ("uGUIMenus/BuyMoreStealth", BuyMoreStealth);
 		Host.AddPrefab ("uGUIMenus/LevelExit", LevelExit);
 		Host.AddPrefab ("uGUIMenus/LevelAnimalUnlock", LevelAnimalUnlock);
+		Host.AddPrefab ("uGUIMenus/LoadingMenu", LoadingMenu);
+		Host.AddPrefab ("uGUIMenus/FamilyMenu", FamilyMenu);
+		Host.AddPrefab ("uGUIMenus/RateUs", RateUs);
 		Host.AddPrefab ("uGUIMenus/LevelComplete", () => Obj ("LevelComplete", null, "LevelComplete", typeof (CanvasGroup), typeof (LevelCompleteFade)));
 		Host.AddPrefab ("Effects/AttackBuffEffect", () => Obj ("AttackBuffEffect", null, "AttackBuff", typeof (AttackBuffEffectController)));
 		Host.AddPrefab ("Effects/StealthEffectAlternative", () => Obj ("StealthEffectAlternative", null, null, typeof (StealthEffectController)));
@@ -141,6 +150,46 @@ public static partial class Scenes {
 		LevelAnimalUnlockScript s = Button ("btn_Ok", menu, null).AddComponent<LevelAnimalUnlockScript> ();
 		s.img_Congrats = congrats;
 		s.lbl_Desc = desc;
+		return menu;
+	}
+
+	static GameObject LoadingMenu () {
+		GameObject menu = Obj ("LoadingMenu", null, null, typeof (LoadingScreen));
+		LoadingMenuAdLabel ad = menu.AddComponent<LoadingMenuAdLabel> ();
+		ad.labelBG = Obj ("AdLabelBG", menu);
+		ad.AdText = Label ("lbl_Ad", menu);
+		return menu;
+	}
+
+	/// <summary>The animal unlock panels (Stag, Lion, Rhino), paged with Next and Back; the play scene's Manager makes an unlocked animal available.</summary>
+	static GameObject FamilyMenu () {
+		GameObject menu = Obj ("FamilyMenu");
+		string[] animals = { "Stag", "Lion", "Rhino" };
+		GameObject[] panels = new GameObject[animals.Length], unlocks = new GameObject[animals.Length], locks = new GameObject[animals.Length];
+		for (int i = 0; i < animals.Length; i++) {
+			panels[i] = Obj ("panel_" + animals[i], menu, null, typeof (CanvasGroup), typeof (Animator));
+			panels[i].GetComponent<CanvasGroup> ().alpha = 0;
+			Label ("lbl_" + animals[i] + "UnlockPrice", panels[i], "lbl_" + animals[i] + "UnlockPrice");
+			unlocks[i] = Group ("panelUnlock" + animals[i], panels[i]).gameObject;
+			locks[i] = Group ("lock" + animals[i], panels[i]).gameObject;
+		}
+		GameObject back = Button ("btn_Back", menu, null, typeof (CanvasGroup)), next = Button ("btn_Next", menu, null, typeof (CanvasGroup));
+		back.GetComponent<CanvasGroup> ().alpha = 0;
+		foreach (GameObject b in new[] { back, next, Button ("btn_Unlock", menu, null) }) {
+			OptionsUnlockMenu o = b.AddComponent<OptionsUnlockMenu> ();
+			o.animalPanels = panels;
+			o.btn_Back = back;
+			o.btn_Next = next;
+			o.panelUnlockStag = unlocks[0]; o.panelUnlockLion = unlocks[1]; o.panelUnlockRhino = unlocks[2];
+			o.lockStag = locks[0]; o.lockLion = locks[1]; o.lockRhino = locks[2];
+		}
+		return menu;
+	}
+
+	static GameObject RateUs () {
+		GameObject menu = Obj ("RateUs");
+		Button ("btn_RateUs", menu, null, typeof (OnClickHandlerScript));
+		Button ("btn_Close", menu, null, typeof (OnClickHandlerScript));
 		return menu;
 	}
 }

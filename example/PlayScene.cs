@@ -16,6 +16,8 @@ public static partial class Scenes {
 		Host.AddPrefab ("Animals/MeatSnatchLion", () => MeatSnatch (null, 0, 0));
 		Host.AddPrefab ("Items/AttackBuffItem", () => PowerUp ("AttackBuffItem", "AttackBuffItem", typeof (AttackBuffItemController), typeof (AttackBuffSwitchController), null, 0, 0));
 		Host.AddPrefab ("Items/StealthItem", () => PowerUp ("StealthItem", "StealthModeItem", typeof (StealthItemController), typeof (StealthSwitchController), null, 0, 0));
+		// A particle effect that removes itself when its particles have died (DestroyParticles).
+		Host.AddPrefab ("Effects/WaterSplashEffect", () => Obj ("WaterSplashEffect", null, null, typeof (ParticleSystem), typeof (DestroyParticles)));
 	}
 
 	/// <summary>An NPC animal: body collider, Animator with its attack event, health bar (Canvas/HealthBar with a Slider).</summary>
@@ -23,6 +25,7 @@ public static partial class Scenes {
 		GameObject go = At (Obj (name, parent, tag), x, 0, z);
 		go.AddComponent<Rigidbody> ().useGravity = false;
 		Box (go, new Vector3 (1, 2, 2), false);
+		Sphere<SphereCollider> (go, 2f, true); // the eat trigger: it stays when the body collider goes at death
 		Animator anim = go.AddComponent<Animator> ();
 		anim.AddEvent ("IsAttack", tag == "Type2Animal" ? "deliverAttackType2" : "deliverAttackType1", 0.5f, 1.5f);
 		GameObject bar = Obj ("HealthBar", Obj ("Canvas", go), null, typeof (CanvasGroup));
@@ -60,7 +63,7 @@ public static partial class Scenes {
 		GameObject pool = Spot (At (Obj ("Pool", null, "WaterPlaneMesh", typeof (PoolHandler)), 0, 0, 15));
 		Box (pool, new Vector3 (3, 1, 3), true);
 
-		Obj ("Main Camera", null, "MainCamera", typeof (Camera), typeof (SmoothFollow));
+		Obj ("Main Camera", null, "MainCamera", typeof (Camera), typeof (SmoothFollow), typeof (OcclusionController));
 		Obj ("DayNightManager", null, "DayNightManager", typeof (DayNightController));
 		Obj ("Joystick", null, "Joystick", typeof (EasyMobileJoystick));
 		GameObject arrow = Obj ("HintArrow", null, "AlignedArrow", typeof (ArrowController));
@@ -109,7 +112,8 @@ public static partial class Scenes {
 		Sphere<SphereCollider> (mate, 1.5f, true);
 		Button ("btn_Mate", Obj ("MatePanel", mate, null, typeof (CanvasGroup)), null);
 		mate.AddComponent<MateController> ();
-		Spot (PowerUp ("AttackBuffItem", "AttackBuffItem", typeof (AttackBuffItemController), typeof (AttackBuffSwitchController), null, 0, 50));
+		// The attack-buff item bobs along its local x (AttackBuffItemController), so it lies turned for local +x to point down.
+		Spot (PowerUp ("AttackBuffItem", "AttackBuffItem", typeof (AttackBuffItemController), typeof (AttackBuffSwitchController), null, 0, 50)).transform.rotation = Quaternion.Euler (0, 0, -90);
 		Spot (PowerUp ("StealthItem", "StealthModeItem", typeof (StealthItemController), typeof (StealthSwitchController), null, 0, 55));
 		GameObject areas = Obj ("ChallengeAreas");
 		Sphere<SphereCollider> (Spot (At (Obj ("ChallengeArea1", areas, null, typeof (ChallengeAreasController)), 0, 0, 60)), 1.5f, true);
@@ -121,6 +125,15 @@ public static partial class Scenes {
 		foreach (string wolf in new[] { "OriginalWolf", "BigWolf", "RoboticWolf" })
 			Obj (wolf, cage, null, typeof (Animator), typeof (CageTrappedAnimal));
 		cage.AddComponent<CageController> ();
+
+		// Ambient things: bees at the honeycomb, the mate's highlight ring, a fish in the pond, rain
+		// over the player, lightning shown in the morning, a pulsing mark over the challenge area.
+		Obj ("Bees", honey, null, typeof (ParticleSystem), typeof (BeeSwarmEffect));
+		Obj ("HighlightCircle", mate, null, typeof (MeshRenderer), typeof (HighlightCircleController));
+		Obj ("Fish", GameObject.Find ("Pond"), null, typeof (FishAI));
+		Obj ("Rain", null, null, typeof (RainPositionController));
+		Obj ("Lightning", null, null, typeof (MenuLightningController));
+		At (Obj ("Exclamation", areas, null, typeof (ExclamationScript)), 0, 3, 60);
 
 		// Animals, under AnimalSetup by species (SpawnManager puts respawns there).
 		GameObject setup = Obj ("AnimalSetup");
@@ -140,7 +153,6 @@ public static partial class Scenes {
 			sa.AddEvent ("IsAttack2", "deliverAttack", 0.3f);
 			Obj ("WhiteSmokeF", support, null, typeof (ParticleSystem));
 			Obj ("WhiteSmokeB", support, null, typeof (ParticleSystem));
-			Button ("btn_Feed" + i, Obj ("FeedButtonPanel", support, "FeedButtonPanel", typeof (CanvasGroup)), null);
 			support.AddComponent<SupportController> ().enabled = false;
 			support.AddComponent<FeedButtonTrigger> ();
 		}
@@ -215,6 +227,7 @@ public static partial class Scenes {
 		GameObject drink = Obj ("DrinkButtonPanel", hud, "DrinkButtonPanel", typeof (CanvasGroup));
 		Button ("btn_Drink", drink, null);
 		Img ("DrinkProgressBar", drink, "DrinkProgressBar");
+		Button ("btn_Feed", Obj ("FeedButtonPanel", hud, "FeedButtonPanel", typeof (CanvasGroup)), null);
 		Button ("btn_PlayerSpecific", Obj ("PlayerSpecificButtonPanel", hud, "PlayerSpecificButtonPanel", typeof (CanvasGroup)), null);
 		GameObject defend = Obj ("DefendPanel", hud, "DefendPanel", typeof (CanvasGroup));
 		defend.GetComponent<CanvasGroup> ().alpha = 0;
@@ -225,6 +238,9 @@ public static partial class Scenes {
 		Button ("AttackBtn", hud, null).AddComponent<HudMenuListener> ().slider = slider;
 		Button ("btn_Stealth", hud, null);
 		Button ("btn_Reset", hud, null);
+		// HUD buttons that act by their own name (HudMenuListener).
+		foreach (string b in new[] { "btnCamera", "Whip", "Up", "Down" })
+			Button (b, hud, null).AddComponent<HudMenuListener> ().slider = slider;
 		Label ("lbl_StealthCounter", hud, "lbl_StealthCounter");
 		Label ("lbl_Time", Obj ("Timer", hud, "Timer", typeof (CanvasGroup)), "lbl_Time");
 		Obj ("MateExperienceText", hud);

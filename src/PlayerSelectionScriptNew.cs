@@ -12,8 +12,8 @@ public class PlayerSelectionScriptNew : MonoBehaviour{
      public Hashtable ht;
      public GameObject panel1, panel2;
      /// <summary>
-     /// Four camera positions, so the valid index range is 0 to 3, which the bounds checks below
-     /// rely on.
+     /// One camera position per animal used (0 to 2, as the Constants arrays and the unlock array);
+     /// the bounds checks below stop at the third.
      /// </summary>
      private string[] playSelectionArray = new string[] {
         "pos1",
@@ -50,8 +50,8 @@ public class PlayerSelectionScriptNew : MonoBehaviour{
     /// </summary>
      public void NextOnCLick()
      {
-         // Stops at the last entry of playSelectionArray.
-         if (currentSelectedPLayercount+1 < 4)
+         // Stops at the third animal.
+         if (currentSelectedPLayercount+1 < 3)
          {
              currentSelectedPLayercount++;
              UserPrefs.playerID = currentSelectedPLayercount;
@@ -67,7 +67,7 @@ public class PlayerSelectionScriptNew : MonoBehaviour{
          }
 
          // At the last position only "prev" stays visible; otherwise both buttons are shown.
-         if (currentSelectedPLayercount == 3)
+         if (currentSelectedPLayercount == 2)
          {
              panel1.SetActive(false);
              panel2.SetActive(true);

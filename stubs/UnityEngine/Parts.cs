@@ -34,26 +34,28 @@ namespace UnityEngine
 				if (e.Item1 == name) EventRunner.For(gameObject).Later(e, e.Item3);
 		}
 
-		// Delivers animation events through the engine's own Invoke, while their state lasts.
+		// Delivers animation events through the engine's own Invoke: the first once its state has
+		// been entered, the repeats of a looping state only while the bool stays true.
 		internal class EventRunner : MonoBehaviour
 		{
-			readonly List<Tuple<Tuple<string, string, float, float>, float>> due = new List<Tuple<Tuple<string, string, float, float>, float>>();
+			class Due { public Tuple<string, string, float, float> e; public float at; public bool repeat; }
+			readonly List<Due> due = new List<Due>();
 			internal static EventRunner For(GameObject g) { return g.GetComponent<EventRunner>() ?? g.AddComponent<EventRunner>(); }
-			internal void Later(Tuple<string, string, float, float> e, float delay)
+			internal void Later(Tuple<string, string, float, float> e, float delay, bool repeat = false)
 			{
 				if (delay <= 0f) { Fire(e); return; }
-				due.Add(Tuple.Create(e, Time.time + delay)); Invoke("FireDue", delay);
+				due.Add(new Due { e = e, at = Time.time + delay, repeat = repeat }); Invoke("FireDue", delay);
 			}
 			void FireDue()
 			{
-				Tuple<Tuple<string, string, float, float>, float> next = due.OrderBy(d => d.Item2).First();
+				Due next = due.OrderBy(d => d.at).First();
 				due.Remove(next);
-				if (GetComponent<Animator>().GetBool(next.Item1.Item1)) Fire(next.Item1);
+				if (!next.repeat || GetComponent<Animator>().GetBool(next.e.Item1)) Fire(next.e);
 			}
 			void Fire(Tuple<string, string, float, float> e)
 			{
 				gameObject.SendMessage(e.Item2, null, SendMessageOptions.DontRequireReceiver);
-				if (e.Item4 > 0f) Later(e, e.Item4);
+				if (e.Item4 > 0f) Later(e, e.Item4, true);
 			}
 		}
 	}
