@@ -16,11 +16,15 @@ public static partial class Scenes {
 		Host.AddPrefab ("Animals/MeatSnatchLion", () => MeatSnatch (null, 0, 0));
 		Host.AddPrefab ("Items/AttackBuffItem", () => PowerUp ("AttackBuffItem", "AttackBuffItem", typeof (AttackBuffItemController), typeof (AttackBuffSwitchController), null, 0, 0));
 		Host.AddPrefab ("Items/StealthItem", () => PowerUp ("StealthItem", "StealthModeItem", typeof (StealthItemController), typeof (StealthSwitchController), null, 0, 0));
-		// A particle effect that removes itself when its particles have died (DestroyParticles).
-		Host.AddPrefab ("Effects/WaterSplashEffect", () => Obj ("WaterSplashEffect", null, null, typeof (ParticleSystem), typeof (DestroyParticles)));
+		// A one-shot particle effect that removes itself when its particles have died (DestroyParticles).
+		Host.AddPrefab ("Effects/WaterSplashEffect", () => {
+			GameObject splash = Obj ("WaterSplashEffect", null, null, typeof (ParticleSystem), typeof (DestroyParticles));
+			splash.GetComponent<ParticleSystem> ().loop = false;
+			return splash;
+		});
 	}
 
-	/// <summary>An NPC animal: body collider, Animator with its attack event, health bar (Canvas/HealthBar with a Slider).</summary>
+	/// <summary>An NPC animal: body collider, Animator with its attack and death events, health bar (Canvas/HealthBar with a Slider).</summary>
 	static GameObject Animal (string name, string tag, Type controller, GameObject parent, float x, float z) {
 		GameObject go = At (Obj (name, parent, tag), x, 0, z);
 		go.AddComponent<Rigidbody> ().useGravity = false;
@@ -28,6 +32,7 @@ public static partial class Scenes {
 		Sphere<SphereCollider> (go, 2f, true); // the eat trigger: it stays when the body collider goes at death
 		Animator anim = go.AddComponent<Animator> ();
 		anim.AddEvent ("IsAttack", tag == "Type2Animal" ? "deliverAttackType2" : "deliverAttackType1", 0.5f, 1.5f);
+		anim.AddEvent ("IsDeath", "showEatBar", 0.3f); // the fallen body offers itself to eat (Type1/Type2)
 		GameObject bar = Obj ("HealthBar", Obj ("Canvas", go), null, typeof (CanvasGroup));
 		bar.AddComponent<Slider> ().value = 1;
 		go.AddComponent (controller);

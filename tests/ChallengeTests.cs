@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class ChallengeTests : PlaySceneTest
+public class ChallengeTests : PlayTest
 {
 	static bool ArrowShown { get { return Tagged("AlignedArrow").GetComponentInChildren<MeshRenderer>().enabled; } }
 

@@ -18,6 +18,8 @@ public abstract class PlayTest : GameTest
 		Variables.grassEatInProgress = false;
 		Constants.isType1Killable = true;
 		Constants.upperLimitZ = 250f;
+		Variables.challengeStarted = Variables.isPaused = false;
+		SleepController.timeStamp = -100;
 		GoogleMobileAds.Api.InterstitialAd.Calls.Clear();
 	}
 
@@ -34,7 +36,16 @@ public abstract class PlayTest : GameTest
 
 	protected static GameObject Named(string name) { return GameObject.Find(name); }
 	protected static float Fill(string tag) { return Tagged(tag).GetComponent<Image>().fillAmount; }
-	protected static float Alpha(string tag) { return Tagged(tag).GetComponent<CanvasGroup>().alpha; }
+	/// <summary>The alpha of the prompt with that tag, else of the one with that name.</summary>
+	protected static float Alpha(string tagOrName) { return (Tagged(tagOrName) ?? Named(tagOrName)).GetComponent<CanvasGroup>().alpha; }
+	protected static string Text(string name) { return Named(name).GetComponent<Text>().text; }
+	protected static QuestManager Quests { get { return Tagged("Manager").GetComponent<QuestManager>(); } }
+	protected static void RunTo(float z)
+	{
+		Named("RunToggle").GetComponent<Toggle>().isOn = true;
+		WalkTo(z);
+		Named("RunToggle").GetComponent<Toggle>().isOn = false;
+	}
 	protected static float Bar(GameObject animal) { return animal.GetComponentInChildren<Slider>().value; }
 	protected static float Dist(GameObject a) { return Vector3.Distance(Player.transform.position, a.transform.position); }
 	/// <summary>The animal of that name (its group under AnimalSetup has the same name).</summary>
@@ -356,10 +367,14 @@ public class EatingTests : PlayTest
 		GameObject bear = Animal("Bear");
 		AttackUntilDead(bear, 8);
 		Assert.True(bear.GetComponent<Type1NPCAnimalController>().getDeathStatus());
+		Assert.Equal(1f, Alpha("EatButtonPanel")); // the body offers itself
 		int coins = UserPrefs.totalCoins;
+		Tagged("HungerBar").GetComponent<Image>().fillAmount = 0.5f; // a hungry player
 		Press("btn_Eat", "OnEatDown");
 		Assert.True(Player.GetComponent<PlayerController>().getEatStatus());
-		Wait(2.5f);
+		Wait(0.5f);
+		Assert.True(Fill("HungerBar") > 0.6f, "eating fills hunger");
+		Wait(2f);
 		Press("btn_Eat", "OnEatUp");
 		Assert.Equal(coins + 20, UserPrefs.totalCoins);
 	}

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class PowerUpTests : PlaySceneTest
+public class PowerUpTests : PlayTest
 {
 	[Fact]
 	public void PowerUpsArePickedUpGiveTheirEffectAndComeBack()

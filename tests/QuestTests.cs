@@ -2,38 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The play scene opened as a player finds it, with the tutorial prompt and quest detail closed.</summary>
-public abstract class PlaySceneTest : GameTest
-{
-	protected PlaySceneTest()
-	{
-		ExperienceManager.currentQuest = 0;
-		Variables.isStealth = Variables.isAttackBuff = Variables.challengeStarted = Variables.isPaused = false;
-		SleepController.timeStamp = -100;
-	}
-
-	protected static void StartPlay()
-	{
-		Scenes.Play();
-		Wait(0.2f);
-		Press("CloseBtn", "OnClick");
-		Press("btn_QuestOk", "onBtnClick");
-		Wait(0.2f);
-	}
-
-	protected static void RunTo(float z)
-	{
-		GameObject.Find("RunToggle").GetComponent<Toggle>().isOn = true;
-		WalkTo(z);
-		GameObject.Find("RunToggle").GetComponent<Toggle>().isOn = false;
-	}
-
-	protected static string Text(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
-	protected static float Alpha(string name) { return GameObject.Find(name).GetComponent<CanvasGroup>().alpha; }
-	protected static QuestManager Quests { get { return Tagged("Manager").GetComponent<QuestManager>(); } }
-}
-
-public class QuestTests : PlaySceneTest
+public class QuestTests : PlayTest
 {
 	[Fact]
 	public void KillingTheQuestDeerPaysTheQuestAndStartsTheNext()

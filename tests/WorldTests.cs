@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class WorldTests : PlaySceneTest
+public class WorldTests : PlayTest
 {
 	[Fact]
 	public void RadarDrawsAnimalsInRangeAndHudButtonsAct()

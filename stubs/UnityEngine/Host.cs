@@ -78,7 +78,7 @@ namespace UnityEngine
 			foreach (Pending p in invokes.Where(p => p.at <= Time.time).ToList())
 			{
 				if (p.repeat < 0) invokes.Remove(p); else p.at += Math.Max(p.repeat, FrameTime);
-				if (p.owner) Call(p.owner, p.method, null);
+				if (p.owner && !Call(p.owner, p.method, null)) Debug.LogError("Trying to Invoke method: " + p.owner.GetType().Name + "." + p.method + " couldn't be called.");
 			}
 			Broadcast("Update");
 			foreach (Coroutine c in coroutines.ToList()) Resume(c);
@@ -101,6 +101,7 @@ namespace UnityEngine
 		internal static void Awake(Component c)
 		{
 			MonoBehaviour b = c as MonoBehaviour;
+			if (c is ParticleSystem && ((ParticleSystem)c).playOnAwake) ((ParticleSystem)c).Play(); // plays from its object's start
 			if (b == null) return;
 			if (!b.awoke) { b.awoke = true; Invoke(b, "Awake", null, false); }
 			if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Invoke(b, "OnEnable", null, false);

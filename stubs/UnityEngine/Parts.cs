@@ -65,11 +65,13 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 		public bool loop = true, playOnAwake = true, enableEmission = true;
 		public float duration = 1f, startLifetime = 1f, emissionRate = 10f;
-		public void Play() { isPlaying = true; }
+		float playedAt;
+		public void Play() { isPlaying = true; playedAt = Time.time; }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
 		public void Clear() { }
-		public bool IsAlive() { return isPlaying; }
+		// Alive while it plays; one that does not loop stops emitting after its duration and is gone once its last particles die.
+		public bool IsAlive() { return isPlaying && (loop || Time.time < playedAt + duration + startLifetime); }
 	}
 
 	public class Material : Object { public Color color = Color.white; public Texture mainTexture; }
