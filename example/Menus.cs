@@ -34,7 +34,7 @@ public static partial class Scenes {
 			Sphere<SphereCollider> (ibex, 1f, false);
 			Obj ("HighlightCircle", ibex, null, typeof (MeshRenderer));
 		}
-		for (int i = 1; i <= 4; i++)
+		for (int i = 1; i <= 3; i++)
 			At (Obj ("pos" + i), 320f + 3 * i, 112f, 772f);
 		GameObject light = Obj ("PlayerSelectionLight");
 		GameObject selection = Obj ("PlayerSelectionScript");
