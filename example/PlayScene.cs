@@ -111,11 +111,11 @@ public static partial class Scenes {
 		Box (Spot (At (Obj ("Pond", null, "Water", typeof (PondScript)), 0, 0, 35)), new Vector3 (3, 1, 3), false);
 		GameObject sleep = Spot (At (Obj ("SleepingPlace", null, "SleepingPlace"), 0, 0, 40));
 		Sphere<SphereCollider> (sleep, 1.5f, true);
-		Button ("btn_Sleep", Obj ("SleepPanel", sleep, null, typeof (CanvasGroup)), null);
+		Obj ("SleepPanel", sleep, null, typeof (CanvasGroup));
 		sleep.AddComponent<SleepController> ();
 		GameObject mate = Spot (At (Obj ("Mate", null, "Mate"), 0, 0, 45));
 		Sphere<SphereCollider> (mate, 1.5f, true);
-		Button ("btn_Mate", Obj ("MatePanel", mate, null, typeof (CanvasGroup)), null);
+		Obj ("MatePanel", mate, null, typeof (CanvasGroup));
 		mate.AddComponent<MateController> ();
 		// The attack-buff item bobs along its local x (AttackBuffItemController), so it lies turned for local +x to point down.
 		Spot (PowerUp ("AttackBuffItem", "AttackBuffItem", typeof (AttackBuffItemController), typeof (AttackBuffSwitchController), null, 0, 50)).transform.rotation = Quaternion.Euler (0, 0, -90);
@@ -186,7 +186,7 @@ public static partial class Scenes {
 		GameObject hud = GameObject.Find ("Hud");
 		mates.mateExperienceText = hud.transform.Find ("MateExperienceText").gameObject;
 		mates.mateFindText = hud.transform.Find ("MateFindText").gameObject;
-		mates.lockIcon = hud.transform.Find ("MateLockIcon").gameObject;
+		mates.lockIcon = hud.transform.Find ("btn_Mate/MateLockIcon").gameObject;
 		manager.AddComponent<SleepManager> ().sleepText = hud.transform.Find ("SleepText").gameObject;
 		manager.SetActive (true);
 		// The prompts' buttons act on the Manager's handlers.
@@ -250,8 +250,10 @@ public static partial class Scenes {
 		Label ("lbl_Time", Obj ("Timer", hud, "Timer", typeof (CanvasGroup)), "lbl_Time");
 		Obj ("MateExperienceText", hud);
 		Obj ("MateFindText", hud);
-		Obj ("MateLockIcon", hud);
+		// The mate and sleep buttons answer everywhere: away from the mate or the bed they tell why not.
+		Obj ("MateLockIcon", Button ("btn_Mate", hud, null));
 		Obj ("SleepText", hud);
+		Button ("btn_Sleep", hud, null);
 
 		// Tutorial hints: Tut0..Tut3 (move, attack, run, stealth) and TutDefend.
 		GameObject tutorial = Obj ("TutorialHints", hud, "Tutorial");

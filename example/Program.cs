@@ -30,6 +30,8 @@ public static class Program {
 		}
 	}
 
+	static readonly HashSet<GameObject> held = new HashSet<GameObject> ();
+
 	static float F (string s) { return float.Parse (s, inv); }
 
 	static void Run (string[] w) {
@@ -77,6 +79,8 @@ public static class Program {
 	/// A button or pointer event as the UI sends it: the named method on the object's components,
 	/// else on those of the button's target (UiTarget); a GameObject parameter gets the object itself,
 	/// another parameter gets ARG. "press NAME Toggle" flips a Toggle, as a tap on it does.
+	/// A CanvasGroup on or above the object that is not interactable or blocks no raycasts lets no press through;
+	/// a release ("...Up") still reaches the object that took the press ("...Down"), as the UI sends it.
 	/// </summary>
 	public static bool Press (string objectName, string method, string arg = null) {
 		GameObject go = GameObject.Find (objectName);
@@ -84,6 +88,12 @@ public static class Program {
 			Console.WriteLine ("no object " + objectName);
 			return false;
 		}
+		CanvasGroup shut = method.EndsWith ("Up") && held.Remove (go) ? null : Shut (go);
+		if (shut != null) {
+			Console.WriteLine (objectName + " can't be pressed now: " + shut.name + " lets no click through");
+			return false;
+		}
+		if (method.EndsWith ("Down")) held.Add (go);
 		Toggle toggle = go.GetComponent<Toggle> ();
 		if (toggle != null && method == "Toggle") {
 			toggle.isOn = !toggle.isOn;
@@ -96,6 +106,17 @@ public static class Program {
 		if (!done)
 			Console.WriteLine (objectName + " has no handler " + method);
 		return done;
+	}
+
+	/// <summary>The CanvasGroup that shuts the object off from the UI's clicks, looking up to a group that ignores its parents.</summary>
+	static CanvasGroup Shut (GameObject go) {
+		for (Transform t = go.transform; t != null; t = t.parent) {
+			CanvasGroup g = t.GetComponent<CanvasGroup> ();
+			if (g == null) continue;
+			if (!g.interactable || !g.blocksRaycasts) return g;
+			if (g.ignoreParentGroups) break;
+		}
+		return null;
 	}
 
 	static bool Send (GameObject receiver, GameObject pressed, string method, string arg) {

@@ -130,4 +130,14 @@ public class FamilyTests : PlayTest
 		Assert.False(Variables.isPaused);
 		Assert.Equal(Scenes.BootScene, Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void FromLevelOneToFourTheMateIsGoneButTheHudMateButtonExplains()
+	{
+		StartPlay();
+		Tagged("Manager").GetComponent<ExperienceManager>().saveExp(10); // level 1
+		Assert.Null(Tagged("Mate"));
+		Press("btn_Mate", "onMatingBtnClick");
+		Assert.True(Active("MateExperienceText") && Active("MateLockIcon"));
+	}
 }

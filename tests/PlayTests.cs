@@ -327,9 +327,7 @@ public class EatingTests : PlayTest
 	public void GrassHoneycombAndCarrionAreEaten()
 	{
 		StartPlay();
-		Press("btn_Eat", "OnEatDown"); // nothing to eat here
 		Wait(2.5f);
-		Press("btn_Eat", "OnEatUp");
 		Assert.False(Player.GetComponent<PlayerController>().getEatStatus());
 		Assert.True(Fill("HungerBar") < 1, "hunger drains");
 
@@ -448,6 +446,17 @@ public class DrinkAndDigTests : PlayTest
 		Wait(3);
 		WalkTo(Scenes.Spots["Pool"].z);
 		Assert.Equal(0f, Alpha("DrinkButtonPanel"));
+	}
+
+	[Fact]
+	public void AwayFromABurrowTheDigButtonTakesNoPress()
+	{
+		StartPlay();
+		Assert.False(Program.Press("btn_Dig", "OnDigDown")); // its hidden prompt lets no click through
+		Wait(1);
+		Assert.Equal(1f, Fill("DigProgressBar"));
+		WalkTo(2);
+		Assert.False(Player.GetComponent<PlayerController>().getDigStatus());
 	}
 }
 
