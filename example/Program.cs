@@ -14,8 +14,8 @@ public static class Program {
 	static readonly CultureInfo inv = CultureInfo.InvariantCulture;
 
 	public static void Main () {
-		// A new device each run: the saved progress starts empty.
-		Application.persistentDataPath = System.IO.Path.Combine (System.IO.Path.GetTempPath (), "animal-game-" + Guid.NewGuid ().ToString ("N"));
+		// The saved progress stays in the engine's default folder (animal-game under the system's
+		// temp folder), so each run goes on from the last.
 		Scenes.Boot ();
 		string line;
 		while ((line = Console.ReadLine ()) != null) {

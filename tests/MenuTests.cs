@@ -504,6 +504,18 @@ public class SavedProgressTests : MenuTest
 		Assert.Equal("300", Label("lbl_CoinsEvolveMenu"));
 		Assert.Equal("300", Label("lbl_AttackPrice"));
 	}
+
+	[Fact]
+	public void ASecondRunOfTheStartGoesOnFromWhatTheFirstSaved()
+	{
+		foreach (string typed in new[] { "wait 0.1\npress btn_SoundOff OnClick\n", "wait 0.1\n" })
+		{
+			PreviewLabs.PlayerPrefs.Reset(); // a new run reads the saved file again
+			System.Console.SetIn(new System.IO.StringReader(typed));
+			Program.Main();
+		}
+		Assert.True(SingeltonBase<SoundManager>.Instance.GetComponents<AudioSource>()[1].mute);
+	}
 }
 
 public class LoadingScreenTests : MenuTest
