@@ -19,10 +19,14 @@ public static partial class Scenes {
 		// The singletons GameManager and SwitchScene reach, on one object kept across loads.
 		GameObject game = Obj ("GameManager", null, null, typeof (GameManager), typeof (MenuManager), typeof (SubMenuManager),
 			typeof (SoundManager), typeof (GAManager), typeof (AdsManager), typeof (StoreManager));
-		// One clip per sound state, named after it.
+		// One clip per sound state, named after it; one per prey index (the animals' controllers play
+		// them by index), named after that; and the music.
 		SoundManager sound = game.GetComponent<SoundManager> ();
 		for (int i = 0; i < sound.sounds.Length; i++)
 			sound.sounds[i] = new AudioClip (((GameManager.SoundState)i).ToString ());
+		for (int i = 0; i < sound.preySounds.Length; i++)
+			sound.preySounds[i] = new AudioClip ("PreySound" + i);
+		sound.music = new AudioClip ("Music");
 		Obj ("SwitchScene", null, null, typeof (SwitchScene));
 		Referrer ();
 		// The camera looks across the animals' line-up (-x), so a tap on one of them hits it.

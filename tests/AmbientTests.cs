@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The play scene's ambient things (bees, highlight ring, fish, rain, lightning, culling, splashes, pulse).</summary>
+/// <summary>The play scene's ambient things (bees, highlight ring, fish, rain, lightning, culling, splashes, pulse, music and prey sounds).</summary>
 public class AmbientTests : PlayTest
 {
 	static GameObject Child(string parent, string name) { return GameObject.Find(parent).transform.Find(name).gameObject; }
@@ -69,5 +69,22 @@ public class AmbientTests : PlayTest
 		GameObject.Find("DayNightManager").GetComponent<DayNightController>().SetDay();
 		Host.Step();
 		Assert.False(lightning.activeSelf, "no lightning by day");
+	}
+
+	[Fact]
+	public void FromTheMenuTheMusicPlaysAndADeerCriesAsThePlayerComesNear()
+	{
+		Scenes.Boot();
+		Wait(0.1f);
+		AudioSource[] sources = SingeltonBase<SoundManager>.Instance.GetComponents<AudioSource>();
+		Assert.Equal("Music", sources[0].Played.Last().name);
+		Press("btn_Play", "OnClick");
+		Wait(0.1f);
+		Press("btn_Play", "BtnOnClick");
+		Wait(2);
+		Press("CloseBtn", "OnClick");
+		PlaceInFront("Deer", 20);
+		Wait(1);
+		Assert.Contains(sources[1].Played, c => c != null && c.name == "PreySound6");
 	}
 }
