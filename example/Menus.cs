@@ -88,8 +88,10 @@ public static partial class Scenes {
 			Img ("WolfHealthbar_" + i, health);
 		}
 		Obj ("btn_Unlock", menu, null, typeof (CanvasGroup));
+		// The bottom bar (Play, Back, Store) slides into place as the menu opens.
+		GameObject bar = Obj ("BottomBar", menu, null, typeof (AnimationBottom));
 		foreach (string b in new[] { "btn_Play", "btn_Back", "btn_Store", "btn_Unlock" }) {
-			GameObject go = menu.transform.Find (b) != null ? menu.transform.Find (b).gameObject : Obj (b, menu);
+			GameObject go = menu.transform.Find (b) != null ? menu.transform.Find (b).gameObject : Obj (b, bar);
 			go.AddComponent<PlayerSelectionListener> ();
 		}
 		GameObject arrows = Obj ("SelectionArrows", menu, null, typeof (PlayerSelectionScriptNew));
@@ -147,8 +149,9 @@ public static partial class Scenes {
 		return menu;
 	}
 
+	/// <summary>The unlock or challenge pop-up; it shakes once as it appears (PunchAnimation).</summary>
 	static GameObject LevelAnimalUnlock () {
-		GameObject menu = Obj ("LevelAnimalUnlock", null, "LevelAnimalUnlock");
+		GameObject menu = Obj ("LevelAnimalUnlock", null, "LevelAnimalUnlock", typeof (PunchAnimation));
 		GameObject congrats = Obj ("sprite_Congrats", menu, null, typeof (Image));
 		GameObject desc = Obj ("lbl_Desc", menu, "lbl_LevelAnimalUnlock", typeof (Text));
 		LevelAnimalUnlockScript s = Button ("btn_Ok", menu, null).AddComponent<LevelAnimalUnlockScript> ();

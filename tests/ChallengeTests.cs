@@ -56,4 +56,15 @@ public class ChallengeTests : PlayTest
 		Assert.False(ArrowShown);
 		Assert.Contains("Progression:GAProgressionStatusFail:MainEnv:Challenge:Challenge#1:0", GameAnalyticsSDK.GameAnalytics.Events);
 	}
+
+	[Fact]
+	public void TheChallengePopUpShakesOnceAsItAppears()
+	{
+		StartPlay();
+		RunTo(58.5f);
+		Transform popUp = Tagged("LevelAnimalUnlock").transform;
+		Assert.NotEqual(1f, popUp.localScale.y);
+		Wait(1.1f);
+		Assert.Equal(Vector3.one, popUp.localScale);
+	}
 }

@@ -376,6 +376,16 @@ public class AnimalSelectionTests : MenuTest
 		Assert.Null(Find("PlayerSelectionMenu(Clone)"));
 		Assert.False(Find("PlayerSelectionScript").GetComponent<PlayerSelectionScript>().enabled);
 	}
+
+	[Fact]
+	public void TheBottomBarSlidesIntoPlaceAsTheMenuOpens()
+	{
+		OpenSelection(0);
+		Transform bar = Find("BottomBar").transform;
+		Assert.True(bar.position.y > 90);
+		Wait(1.1f);
+		Assert.Equal(Vector3.zero, bar.position);
+	}
 }
 
 public class AnimalUnlockMenuTests : MenuTest
