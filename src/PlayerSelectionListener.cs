@@ -236,9 +236,8 @@ public class PlayerSelectionListener : MonoBehaviour
 			bars.GetComponent<Image>().sprite = references.GetSprite("disable");
 		}
 		
-		// Every attack bar ends up filled whatever the index, so the disable pass above has no
-		// visible effect on attack.
-		for(int attack = 1; attack <= 10; attack++)
+		// The first wolfAttack[index] attack bars are filled, as the health bars below.
+		for(int attack = 1; attack <= Constants.wolfAttack[index]; attack++)
 		{
 			GameObject ba = attackBarPanel.transform.Find("WolfAttackbar_"+attack.ToString()).gameObject;
 			ba.GetComponent<Image>().sprite = references.GetSprite("bar-filled");

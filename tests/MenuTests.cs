@@ -306,6 +306,8 @@ public class AnimalSelectionTests : MenuTest
 		Assert.Equal(0, Alpha("lock"));
 		Assert.Equal("bar-filled", SpriteOf("HealthBarPanel", "WolfHealthbar_6").name);
 		Assert.Equal("disable", SpriteOf("HealthBarPanel", "WolfHealthbar_7").name);
+		Assert.Equal("bar-filled", SpriteOf("AttackBarPanel", "WolfAttackbar_6").name);
+		Assert.Equal("disable", SpriteOf("AttackBarPanel", "WolfAttackbar_7").name);
 
 		Vector3 camera = Camera.main.transform.position;
 		Click("next", "NextOnCLick");
@@ -314,6 +316,8 @@ public class AnimalSelectionTests : MenuTest
 		Assert.Equal("name_Ibex2", Tagged("WolfName").GetComponent<Image>().sprite.name);
 		Assert.Equal(1, Alpha("lock"));
 		Assert.Equal("bar-filled", SpriteOf("HealthBarPanel", "WolfHealthbar_8").name);
+		Assert.Equal("bar-filled", SpriteOf("AttackBarPanel", "WolfAttackbar_8").name);
+		Assert.Equal("disable", SpriteOf("AttackBarPanel", "WolfAttackbar_9").name);
 		Assert.NotNull(Find("prev"));
 		Wait(6f);
 		Assert.Equal(Find("pos2").transform.position, Camera.main.transform.position);
