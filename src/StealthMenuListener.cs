@@ -67,5 +67,6 @@ public class StealthMenuListener : MonoBehaviour {
     private void Close() {
         Destroy (GameObject.FindWithTag("BuyMoreStealth"));
         Resources.UnloadUnusedAssets();
+        SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.GAMEPLAY);
     }
 }

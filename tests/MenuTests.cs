@@ -463,12 +463,14 @@ public class StealthPopupTests : MenuTest
 		Assert.Equal("3", Saved("stealthCounter"));
 		Assert.Equal("3", Label("lbl_StealthCounter"));
 		Assert.Null(Tagged("BuyMoreStealth"));
+		Assert.Equal(GS.GAMEPLAY, State);
 
 		UserPrefs.stealthCounter = 0;
 		Click("btn_Stealth", "OnStealthClick");
 		Click("btn_Cancel", "BtnOnClick");
 		Assert.Null(Tagged("BuyMoreStealth"));
 		Assert.Equal(300, UserPrefs.totalCoins);
+		Assert.Equal(GS.GAMEPLAY, State);
 	}
 }
 
