@@ -183,6 +183,7 @@ public static partial class Scenes {
 			o.panelUnlockStag = unlocks[0]; o.panelUnlockLion = unlocks[1]; o.panelUnlockRhino = unlocks[2];
 			o.lockStag = locks[0]; o.lockLion = locks[1]; o.lockRhino = locks[2];
 		}
+		Button ("btn_Close", menu, null, typeof (OnClickHandlerScript));
 		return menu;
 	}
 

@@ -243,6 +243,7 @@ public static partial class Scenes {
 		Button ("AttackBtn", hud, null).AddComponent<HudMenuListener> ().slider = slider;
 		Button ("btn_Stealth", hud, null);
 		Button ("btn_Reset", hud, null);
+		Button ("btn_Family", hud, null, typeof (OnClickHandlerScript));
 		// HUD buttons that act by their own name (HudMenuListener).
 		foreach (string b in new[] { "btnCamera", "Whip", "Up", "Down" })
 			Button (b, hud, null).AddComponent<HudMenuListener> ().slider = slider;

@@ -38,7 +38,10 @@ public class SubMenusListener {
 			gameManager.ChangeState(GameManager.SoundState.UNMUTEMUSIC);
 			break;
 
-		// Pop-ups during play: rate us, instructions, settings, leaving the level
+		// Pop-ups during play: the animal unlock menu, rate us, instructions, settings, leaving the level
+		case "btn_Family":
+			gameManager.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.FAMILYMENU);
+			break;
 		case "btn_RateUs":
 			UserPrefs.isRatesUS = true;
 			UserPrefs.Save();

@@ -385,7 +385,7 @@ public class AnimalSelectionTests : MenuTest
 public class AnimalUnlockMenuTests : MenuTest
 {
 	[Fact]
-	public void UnlockingSpendsSavesMakesTheAnimalAvailableAndCongratulates()
+	public void TheHudOpensItUnlockingSpendsSavesMakesTheAnimalAvailableAndCongratulatesCloseReturnsToPlay()
 	{
 		Variables.animalUnlock = false;
 		Scenes.Play();
@@ -394,8 +394,8 @@ public class AnimalUnlockMenuTests : MenuTest
 		Wait(1f);
 		UserPrefs.totalCoins = 500;
 		GoogleIAB.Requested.Clear();
-		Game.ChangeState(GS.FAMILYMENU);
-		Host.Step();
+		Click("btn_Family", "OnClick");
+		Assert.Equal(GS.FAMILYMENU, State);
 		Assert.Equal("1000", Label("lbl_StagUnlockPrice"));
 		Assert.Equal("1500", Label("lbl_RhinoUnlockPrice"));
 		Assert.Equal(1, Alpha("panel_Stag"));
@@ -435,6 +435,10 @@ public class AnimalUnlockMenuTests : MenuTest
 		Click("btn_Back", "BtnOnClick");
 		Assert.Equal(1, Alpha("panel_Stag"));
 		Assert.Equal(0, Alpha("btn_Back"));
+
+		Click("btn_Close", "OnClick");
+		Assert.Equal(GS.GAMEPLAY, State);
+		Assert.Null(Find("FamilyMenu(Clone)"));
 	}
 }
 
