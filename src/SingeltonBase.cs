@@ -20,4 +20,12 @@ public class SingeltonBase<T> : MonoBehaviour where T : MonoBehaviour {
 			return instance;
 		}
 	}
+
+	// A later copy (the boot scene loaded again) goes with its object before it starts.
+	void OnEnable() {
+		if (Instance != this) {
+			enabled = false;
+			Destroy(gameObject);
+		}
+	}
 }

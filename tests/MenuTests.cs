@@ -136,24 +136,31 @@ public class SubMenuClickTests : MenuTest
 	}
 
 	[Fact]
-	public void LevelExitNoResumesPlayAndYesGoesBackToTheMenuScene()
+	public void LevelExitNoResumesPlayAndYesGoesBackToTheMenuSceneWithTheCoinsEarned()
 	{
 		BootWith(0);
-		Game.ChangeState(GS.LEVELEXIT);
-		Host.Step();
-		Variables.isPaused = true;
+		Click("btn_Play", "OnClick");
+		Click("btn_Play", "BtnOnClick");
+		Wait(1.2f);
+		Click("btn_Reset", "OnResetClick");
+		Assert.Equal(GS.LEVELEXIT, State);
+		Assert.True(Variables.isPaused);
 		Click("btn_No", "OnClick");
 		Assert.False(Variables.isPaused);
 		Assert.Equal(GS.GAMEPLAY, State);
 
-		Scenes.Play();
-		Wait(0.1f);
-		Game.ChangeState(GS.LEVELEXIT);
-		Host.Step();
+		UserPrefs.totalCoins = 210; // earned in play, not saved yet
+		Click("btn_Reset", "OnResetClick");
 		Click("btn_Yes", "OnClick");
 		Wait(0.1f);
 		Assert.Equal(Scenes.BootScene, Application.loadedLevelName);
 		Assert.Equal(GS.MAINMENU, State);
+		Assert.Equal(210, UserPrefs.totalCoins);
+		Assert.Single(GameAnalyticsSDK.GameAnalytics.Events, "Design:GameLaunch::Splash");
+		GoogleIAB.TestAnswerPaid(true);
+		Click("btn_Store", "OnClick");
+		Click("btn_Package1", "BtnOnClick");
+		Assert.Equal(2710, UserPrefs.totalCoins); // the boot scene's second StoreManager is gone: paid once
 	}
 }
 
