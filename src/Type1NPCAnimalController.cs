@@ -477,6 +477,12 @@ public class Type1NPCAnimalController : MonoBehaviour {
 		}
 	}
 
+	void hideEatBar () {
+		eatButtonPanel.alpha = 0f;
+		eatButtonPanel.interactable = false;
+		eatButtonPanel.blocksRaycasts = false;
+	}
+
 	public bool getDeathStatus () {
 		return isDead;
 	}

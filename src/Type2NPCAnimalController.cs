@@ -552,6 +552,13 @@ public class Type2NPCAnimalController : MonoBehaviour
         }
     }
 
+    void hideEatBar()
+    {
+        eatButtonPanel.alpha = 0.0f;
+        eatButtonPanel.interactable = false;
+        eatButtonPanel.blocksRaycasts = false;
+    }
+
     public bool getDeathStatus()
     {
         return isDead;

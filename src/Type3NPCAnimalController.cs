@@ -123,6 +123,23 @@ public class Type3NPCAnimalController : MonoBehaviour {
 		}
 	}
 
+	// Sent by the death animation: a body that falls next to the player offers itself at once.
+	void showEatBar () {
+		if (Vector3.Distance (player.transform.position, animalTransform.position) < eatRange) {
+			eatButtonPanel.alpha = 1f;
+			eatButtonPanel.interactable = true;
+			eatButtonPanel.blocksRaycasts = true;
+			eatProgressBar.fillAmount = 1f;
+			Invoke ("hideEatBar", 10f);
+		}
+	}
+
+	void hideEatBar () {
+		eatButtonPanel.alpha = 0f;
+		eatButtonPanel.interactable = false;
+		eatButtonPanel.blocksRaycasts = false;
+	}
+
 	void escapePlayer () {
 		moveDirection = animalTransform.position - player.transform.position;
 		// The height difference is flattened so that the turn stays around the Y axis.
