@@ -466,14 +466,14 @@ public class Type1NPCAnimalController : MonoBehaviour {
  	}
 
 	void showEatBar () {
-		// The eat panel opens only within 7 units and closes itself through hideEatBar after 10
-		// seconds.
+		// The eat panel opens only within 7 units and closes itself through hideEatBar after 5
+		// seconds, before HealthManager.killenemy removes the body (5.5 seconds after death).
 		if (Vector3.Distance (player.transform.position, transform.position) < 7f) {
 			eatButtonPanel.alpha = 1f;
 			eatButtonPanel.interactable = true;
 			eatButtonPanel.blocksRaycasts = true;
 			eatProgressBar.fillAmount = 1;
-			Invoke ("hideEatBar", 10f);
+			Invoke ("hideEatBar", 5f);
 		}
 	}
 

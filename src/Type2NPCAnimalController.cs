@@ -548,7 +548,7 @@ public class Type2NPCAnimalController : MonoBehaviour
             eatButtonPanel.blocksRaycasts = true;
             eatProgressBar.fillAmount = 1.0f;
 
-            Invoke("hideEatBar", 10.0f);
+            Invoke("hideEatBar", 5.0f);
         }
     }
 

@@ -130,7 +130,7 @@ public class Type3NPCAnimalController : MonoBehaviour {
 			eatButtonPanel.interactable = true;
 			eatButtonPanel.blocksRaycasts = true;
 			eatProgressBar.fillAmount = 1f;
-			Invoke ("hideEatBar", 10f);
+			Invoke ("hideEatBar", 5f);
 		}
 	}
 

@@ -400,6 +400,23 @@ public class EatingTests : PlayTest
 		Wait(4.5f);
 		Assert.Equal(0, jaw.transform.childCount);
 	}
+
+	[Fact]
+	public void AKilledBodyOffersItselfAndThePromptClosesBeforeTheBodyGoes()
+	{
+		// The hare stands behind the player: it flees, and ahead the grass has a prompt of its own.
+		foreach (var kind in new[] { new { name = "Bear", z = 3.5f }, new { name = "Hare", z = -3.5f } })
+		{
+			StartPlay(() => PlaceInFront(kind.name, kind.z));
+			Press("RunToggle", "Toggle");
+			GameObject body = Animal(kind.name);
+			AttackUntilDead(body, 8);
+			Assert.Equal(1f, Alpha("EatButtonPanel"));
+			Wait(5f);
+			Assert.Equal(0f, Alpha("EatButtonPanel"));
+			Assert.True(body != null, kind.name + " still lies there");
+		}
+	}
 }
 
 public class DrinkAndDigTests : PlayTest
