@@ -548,8 +548,15 @@ public class Type2NPCAnimalController : MonoBehaviour
             eatButtonPanel.blocksRaycasts = true;
             eatProgressBar.fillAmount = 1.0f;
 
-            Invoke("hideEatBar", 10.0f);
+            Invoke("hideEatBar", 5.0f);
         }
+    }
+
+    void hideEatBar()
+    {
+        eatButtonPanel.alpha = 0.0f;
+        eatButtonPanel.interactable = false;
+        eatButtonPanel.blocksRaycasts = false;
     }
 
     public bool getDeathStatus()

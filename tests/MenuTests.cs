@@ -136,24 +136,31 @@ public class SubMenuClickTests : MenuTest
 	}
 
 	[Fact]
-	public void LevelExitNoResumesPlayAndYesGoesBackToTheMenuScene()
+	public void LevelExitNoResumesPlayAndYesGoesBackToTheMenuSceneWithTheCoinsEarned()
 	{
 		BootWith(0);
-		Game.ChangeState(GS.LEVELEXIT);
-		Host.Step();
-		Variables.isPaused = true;
+		Click("btn_Play", "OnClick");
+		Click("btn_Play", "BtnOnClick");
+		Wait(1.2f);
+		Click("btn_Reset", "OnResetClick");
+		Assert.Equal(GS.LEVELEXIT, State);
+		Assert.True(Variables.isPaused);
 		Click("btn_No", "OnClick");
 		Assert.False(Variables.isPaused);
 		Assert.Equal(GS.GAMEPLAY, State);
 
-		Scenes.Play();
-		Wait(0.1f);
-		Game.ChangeState(GS.LEVELEXIT);
-		Host.Step();
+		UserPrefs.totalCoins = 210; // earned in play, not saved yet
+		Click("btn_Reset", "OnResetClick");
 		Click("btn_Yes", "OnClick");
 		Wait(0.1f);
 		Assert.Equal(Scenes.BootScene, Application.loadedLevelName);
 		Assert.Equal(GS.MAINMENU, State);
+		Assert.Equal(210, UserPrefs.totalCoins);
+		Assert.Single(GameAnalyticsSDK.GameAnalytics.Events, "Design:GameLaunch::Splash");
+		GoogleIAB.TestAnswerPaid(true);
+		Click("btn_Store", "OnClick");
+		Click("btn_Package1", "BtnOnClick");
+		Assert.Equal(2710, UserPrefs.totalCoins); // the boot scene's second StoreManager is gone: paid once
 	}
 }
 
@@ -306,6 +313,8 @@ public class AnimalSelectionTests : MenuTest
 		Assert.Equal(0, Alpha("lock"));
 		Assert.Equal("bar-filled", SpriteOf("HealthBarPanel", "WolfHealthbar_6").name);
 		Assert.Equal("disable", SpriteOf("HealthBarPanel", "WolfHealthbar_7").name);
+		Assert.Equal("bar-filled", SpriteOf("AttackBarPanel", "WolfAttackbar_6").name);
+		Assert.Equal("disable", SpriteOf("AttackBarPanel", "WolfAttackbar_7").name);
 
 		Vector3 camera = Camera.main.transform.position;
 		Click("next", "NextOnCLick");
@@ -314,6 +323,8 @@ public class AnimalSelectionTests : MenuTest
 		Assert.Equal("name_Ibex2", Tagged("WolfName").GetComponent<Image>().sprite.name);
 		Assert.Equal(1, Alpha("lock"));
 		Assert.Equal("bar-filled", SpriteOf("HealthBarPanel", "WolfHealthbar_8").name);
+		Assert.Equal("bar-filled", SpriteOf("AttackBarPanel", "WolfAttackbar_8").name);
+		Assert.Equal("disable", SpriteOf("AttackBarPanel", "WolfAttackbar_9").name);
 		Assert.NotNull(Find("prev"));
 		Wait(6f);
 		Assert.Equal(Find("pos2").transform.position, Camera.main.transform.position);
@@ -391,7 +402,7 @@ public class AnimalSelectionTests : MenuTest
 public class AnimalUnlockMenuTests : MenuTest
 {
 	[Fact]
-	public void UnlockingSpendsSavesMakesTheAnimalAvailableAndCongratulates()
+	public void TheHudOpensItUnlockingSpendsSavesMakesTheAnimalAvailableAndCongratulatesCloseReturnsToPlay()
 	{
 		Variables.animalUnlock = false;
 		Scenes.Play();
@@ -400,8 +411,8 @@ public class AnimalUnlockMenuTests : MenuTest
 		Wait(1f);
 		UserPrefs.totalCoins = 500;
 		GoogleIAB.Requested.Clear();
-		Game.ChangeState(GS.FAMILYMENU);
-		Host.Step();
+		Click("btn_Family", "OnClick");
+		Assert.Equal(GS.FAMILYMENU, State);
 		Assert.Equal("1000", Label("lbl_StagUnlockPrice"));
 		Assert.Equal("1500", Label("lbl_RhinoUnlockPrice"));
 		Assert.Equal(1, Alpha("panel_Stag"));
@@ -441,6 +452,10 @@ public class AnimalUnlockMenuTests : MenuTest
 		Click("btn_Back", "BtnOnClick");
 		Assert.Equal(1, Alpha("panel_Stag"));
 		Assert.Equal(0, Alpha("btn_Back"));
+
+		Click("btn_Close", "OnClick");
+		Assert.Equal(GS.GAMEPLAY, State);
+		Assert.Null(Find("FamilyMenu(Clone)"));
 	}
 }
 
@@ -469,12 +484,14 @@ public class StealthPopupTests : MenuTest
 		Assert.Equal("3", Saved("stealthCounter"));
 		Assert.Equal("3", Label("lbl_StealthCounter"));
 		Assert.Null(Tagged("BuyMoreStealth"));
+		Assert.Equal(GS.GAMEPLAY, State);
 
 		UserPrefs.stealthCounter = 0;
 		Click("btn_Stealth", "OnStealthClick");
 		Click("btn_Cancel", "BtnOnClick");
 		Assert.Null(Tagged("BuyMoreStealth"));
 		Assert.Equal(300, UserPrefs.totalCoins);
+		Assert.Equal(GS.GAMEPLAY, State);
 	}
 }
 
