@@ -246,6 +246,8 @@ public static partial class Scenes {
 		// HUD buttons that act by their own name (HudMenuListener).
 		foreach (string b in new[] { "btnCamera", "Whip", "Up", "Down" })
 			Button (b, hud, null).AddComponent<HudMenuListener> ().slider = slider;
+		// The level clock (HudMenuListener by the name Thumb): GameManager.AddTime sends it "AddTime".
+		Obj ("Thumb", hud, "Thumb").AddComponent<HudMenuListener> ().slider = slider;
 		Label ("lbl_StealthCounter", hud, "lbl_StealthCounter");
 		Label ("lbl_Time", Obj ("Timer", hud, "Timer", typeof (CanvasGroup)), "lbl_Time");
 		Obj ("MateExperienceText", hud);

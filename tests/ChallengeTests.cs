@@ -56,4 +56,16 @@ public class ChallengeTests : PlayTest
 		Assert.False(ArrowShown);
 		Assert.Contains("Progression:GAProgressionStatusFail:MainEnv:Challenge:Challenge#1:0", GameAnalyticsSDK.GameAnalytics.Events);
 	}
+
+	[Fact]
+	public void AcceptingTheTutorialChallengeTakesTwentySecondsOffTheLevelTime()
+	{
+		Scenes.Play();
+		Host.Step();
+		Press("AcceptBtn", "OnClick");
+		Assert.Equal(GameManager.GameState.GAMEPLAY, State);
+		Assert.True(Constants.ChallengeState);
+		Wait(0.5f);
+		Assert.Equal((Constants.timePerLevel[0, 0] - 20 - 1).ToString(), UserPrefs.remainingtTimeForCurrentLevel);
+	}
 }

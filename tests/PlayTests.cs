@@ -19,6 +19,7 @@ public abstract class PlayTest : GameTest
 		Constants.isType1Killable = true;
 		Constants.upperLimitZ = 250f;
 		Variables.challengeStarted = Variables.isPaused = false;
+		Constants.ChallengeState = false;
 		SleepController.timeStamp = -100;
 		GoogleMobileAds.Api.InterstitialAd.Calls.Clear();
 	}
