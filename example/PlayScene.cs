@@ -1,18 +1,21 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
 // The play scene ("Goat Sim Env_01"): the Manager with its managers, the Player, the HUD, and one
 // of each thing the jobs act on. Everything stands along the +z axis from the player (walk straight
 // on to reach it): first the job things 5 apart, then the animals, each beyond the range where the
-// one before would have noticed the player; the two support animals stand beside the start.
+// one before would have noticed the player; the other kinds the quests name stand likewise in two lines
+// beside it (x=110 and x=-110); the two support animals stand beside the start.
 public static partial class Scenes {
 
 	static void RegisterPlayPrefabs () {
 		// Prefabs the Manager's Inspector fields name (respawns, the unlockable animals, power-ups).
-		Host.AddPrefab ("Animals/Deer", () => Animal ("Deer", "Type2Animal", typeof (Type2NPCAnimalController), null, 0, 0));
-		Host.AddPrefab ("Animals/Bear", () => Animal ("Bear", "Type1Animal", typeof (Type1NPCAnimalController), null, 0, 0));
-		Host.AddPrefab ("Animals/Hare", () => Animal ("Hare", "Type3Animal", typeof (Type3NPCAnimalController), null, 0, 0));
+		foreach (string kind in type1Kinds.Concat (type2Kinds).Concat (type3Kinds)) {
+			string k = kind;
+			Host.AddPrefab ("Animals/" + k, () => Kind (k, null, 0, 0));
+		}
 		Host.AddPrefab ("Animals/MeatSnatchLion", () => MeatSnatch (null, 0, 0));
 		Host.AddPrefab ("Items/AttackBuffItem", () => PowerUp ("AttackBuffItem", "AttackBuffItem", typeof (AttackBuffItemController), typeof (AttackBuffSwitchController), null, 0, 0));
 		Host.AddPrefab ("Items/StealthItem", () => PowerUp ("StealthItem", "StealthModeItem", typeof (StealthItemController), typeof (StealthSwitchController), null, 0, 0));
@@ -22,6 +25,18 @@ public static partial class Scenes {
 			splash.GetComponent<ParticleSystem> ().loop = false;
 			return splash;
 		});
+	}
+
+	// The kinds each NPC controller knows by name (its speeds, rewards and respawn id).
+	static readonly string[] type1Kinds = { "Bear", "Lion", "Zebra", "Buffalo", "Rhino", "Elephant", "Sabertooth", "Cow" };
+	static readonly string[] type2Kinds = { "Deer", "Goat", "Stag", "Boar", "Fox", "Wolf" };
+	static readonly string[] type3Kinds = { "Hare", "Sheep" };
+
+	/// <summary>An NPC animal of that kind, with the tag and controller whose code handles the kind.</summary>
+	static GameObject Kind (string kind, GameObject parent, float x, float z) {
+		if (Array.IndexOf (type1Kinds, kind) >= 0) return Animal (kind, "Type1Animal", typeof (Type1NPCAnimalController), parent, x, z);
+		if (Array.IndexOf (type2Kinds, kind) >= 0) return Animal (kind, "Type2Animal", typeof (Type2NPCAnimalController), parent, x, z);
+		return Animal (kind, "Type3Animal", typeof (Type3NPCAnimalController), parent, x, z);
 	}
 
 	/// <summary>An NPC animal: body collider, Animator with its attack and death events, health bar (Canvas/HealthBar with a Slider).</summary>
@@ -142,11 +157,20 @@ public static partial class Scenes {
 
 		// Animals, under AnimalSetup by species (SpawnManager puts respawns there).
 		GameObject setup = Obj ("AnimalSetup");
+		// The other kinds the quests name stand in two lines beside the one below, 110 to its right (+x)
+		// and left (-x), out of sight of its animals, 45 apart from z=20 (the Goat level with the Deer);
+		// built first, as a tag lookup meets the newest object. The Lion and the Rhino wait inactive
+		// until unlocked (AnimalUnlockManger).
+		string[] right = { "Boar", "Cow", "Goat", "Buffalo", "Fox", "Zebra" }, left = { "Lion", "Sabertooth", "Wolf", "Elephant", "Sheep", "Rhino" };
+		for (int i = 0; i < 6; i++) {
+			Spot (Kind (right[i], Obj (right[i], setup), 110, 20 + 45 * i));
+			Spot (Kind (left[i], Obj (left[i], setup), -110, 20 + 45 * i));
+		}
 		Spot (Animal ("Deer", "Type2Animal", typeof (Type2NPCAnimalController), Obj ("Deer", setup), 0, 110));
 		Spot (Animal ("Bear", "Type1Animal", typeof (Type1NPCAnimalController), Obj ("Bear", setup), 0, 160));
 		Spot (Animal ("Hare", "Type3Animal", typeof (Type3NPCAnimalController), Obj ("Hare", setup), 0, 80));
 		Spots["MeatSnatchLion"] = MeatSnatch (null, 0, 200).transform.position;
-		GameObject stag = Animal ("Stag", "Type2Animal", typeof (Type2NPCAnimalController), Obj ("Stag", setup), 0, 240);
+		GameObject stag = Spot (Animal ("Stag", "Type2Animal", typeof (Type2NPCAnimalController), Obj ("Stag", setup), 0, 240));
 		stag.SetActive (false);
 
 		// The two support animals, waiting to be fed (FeedButtonTrigger) and then following (SupportController).
@@ -176,12 +200,19 @@ public static partial class Scenes {
 		spawn.deer = Prefab ("Animals/Deer");
 		spawn.bear = Prefab ("Animals/Bear");
 		spawn.hare = Prefab ("Animals/Hare");
+		spawn.lion = Prefab ("Animals/Lion"); spawn.zebra = Prefab ("Animals/Zebra"); spawn.buffalo = Prefab ("Animals/Buffalo");
+		spawn.fox = Prefab ("Animals/Fox"); spawn.wolf = Prefab ("Animals/Wolf"); spawn.rhino = Prefab ("Animals/Rhino");
+		spawn.elephant = Prefab ("Animals/Elephant"); spawn.stag = Prefab ("Animals/Stag"); spawn.sheep = Prefab ("Animals/Sheep");
+		spawn.goat = Prefab ("Animals/Goat"); spawn.Boar = Prefab ("Animals/Boar"); spawn.Cow = Prefab ("Animals/Cow");
+		spawn.sabertooth = Prefab ("Animals/Sabertooth");
 		spawn.attackBuffItem = Prefab ("Items/AttackBuffItem");
 		spawn.stealthItem = Prefab ("Items/StealthItem");
 		AnimalUnlockManger unlock = manager.AddComponent<AnimalUnlockManger> ();
 		unlock.stag = stag;
-		unlock.lion = unlock.rhino = Obj ("LockedAnimal");
+		unlock.lion = setup.transform.Find ("Lion/Lion").gameObject;
+		unlock.rhino = setup.transform.Find ("Rhino/Rhino").gameObject;
 		unlock.lion.SetActive (false);
+		unlock.rhino.SetActive (false);
 		MateManager mates = manager.AddComponent<MateManager> ();
 		GameObject hud = GameObject.Find ("Hud");
 		mates.mateExperienceText = hud.transform.Find ("MateExperienceText").gameObject;
@@ -205,6 +236,10 @@ public static partial class Scenes {
 		radar.blipHare = new Texture ("HareBlip");
 		radar.blipLion = new Texture ("LionBlip");
 		radar.blipStag = new Texture ("StagBlip");
+		radar.blipGoat = new Texture ("GoatBlip"); radar.blipBoar = new Texture ("BoarBlip"); radar.blipCow = new Texture ("CowBlip");
+		radar.blipBuffalo = new Texture ("BuffaloBlip"); radar.blipFox = new Texture ("FoxBlip"); radar.blipZebra = new Texture ("ZebraBlip");
+		radar.blipSabertooth = new Texture ("SabertoothBlip"); radar.blipWolf = new Texture ("WolfBlip");
+		radar.blipElephant = new Texture ("ElephantBlip"); radar.blipSheep = new Texture ("SheepBlip"); radar.blipRhino = new Texture ("RhinoBlip");
 	}
 
 	static void Hud () {

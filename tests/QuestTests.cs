@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -61,5 +62,19 @@ public class QuestTests : PlayTest
 		Assert.Equal(1, Constants.currentQuestCount);
 		Assert.Equal("Quest: 1 / 20", Text("lbl_questNumber"));
 		Assert.Equal("Kill a Deer", Text("qdlbl_1"));
+	}
+
+	[Fact]
+	public void TheGoatOfQuestTwoIsInTheSceneAndAKilledMeatSnatchLionComesBack()
+	{
+		ExperienceManager.currentQuest = 1; // Fight with Goat
+		StartPlay(() => { PlaceInFront("Goat"); PlaceInFront("Lion"); });
+		GameObject goat = Animal("Goat"), lion = Animal("Lion");
+		AttackUntilDead(lion, 8);
+		AttackUntilDead(goat, 8);
+		Assert.Equal(2, ExperienceManager.currentQuest);
+		Wait(31);
+		foreach (string kind in new[] { "Goat", "Lion" }) // respawned into their groups
+			Assert.Contains(Named("AnimalSetup").transform.Find(kind).Cast<Transform>(), t => t.gameObject.activeSelf && t.gameObject != goat);
 	}
 }
