@@ -19,6 +19,8 @@ public static partial class Scenes {
 		Host.AddPrefab ("Animals/MeatSnatchLion", () => MeatSnatch (null, 0, 0));
 		Host.AddPrefab ("Items/AttackBuffItem", () => PowerUp ("AttackBuffItem", "AttackBuffItem", typeof (AttackBuffItemController), typeof (AttackBuffSwitchController), null, 0, 0));
 		Host.AddPrefab ("Items/StealthItem", () => PowerUp ("StealthItem", "StealthModeItem", typeof (StealthItemController), typeof (StealthSwitchController), null, 0, 0));
+		// A piece of the broken cage (CageController); CageDoorController's Awake reads its Rigidbody.
+		Host.AddPrefab ("EnvrionmentRelated/CagePiece", () => Obj ("CagePiece", null, null, typeof (Rigidbody), typeof (CageDoorController)));
 		// A one-shot particle effect that removes itself when its particles have died (DestroyParticles).
 		Host.AddPrefab ("Effects/WaterSplashEffect", () => {
 			GameObject splash = Obj ("WaterSplashEffect", null, null, typeof (ParticleSystem), typeof (DestroyParticles));

@@ -206,12 +206,16 @@ public class AttackTests : PlayTest
 		Assert.False(cage.GetComponent<BoxCollider>().enabled);
 		Assert.False(cage.transform.Find("iron_cage").GetComponent<MeshRenderer>().enabled);
 		Assert.Equal(coins + 20, UserPrefs.totalCoins);
+		CageDoorController[] pieces = Object.FindObjectsOfType<CageDoorController>(); // the broken cage's pieces fly up
+		Assert.Equal(4, pieces.Length);
+		Assert.All(pieces, p => Assert.True(p.transform.position.y > Scenes.Spots["Cage"].y + 4));
 		float z = wolf.transform.position.z;
 		Wait(1);
 		Assert.NotEqual(z, wolf.transform.position.z);
 		Assert.Equal(Scenes.Spots["Cage"], Named("BigWolf").transform.position); // only the player's own kind runs free
 		Wait(5);
 		Assert.True(cage == null);
+		Assert.Empty(Object.FindObjectsOfType<CageDoorController>());
 	}
 }
 
