@@ -405,6 +405,16 @@ public class EatingTests : PlayTest
 		Wait(4.5f);
 		Assert.Equal(0, jaw.transform.childCount);
 	}
+
+	[Fact]
+	public void TheFruitTreeDropsAFruitThePlayerEats()
+	{
+		StartPlay();
+		WalkTo(Scenes.Spots["FruitTree"].z - 1);
+		Press("btn_Eat", "OnEatDown");
+		Assert.True(Player.GetComponent<PlayerController>().getEatStatus());
+		Assert.True(Player.GetComponent<Animator>().GetBool("IsEat"));
+	}
 }
 
 public class DrinkAndDigTests : PlayTest
