@@ -238,7 +238,7 @@ public static partial class Scenes {
 		radar.radarZoom = 1;
 		radar.radarBG = new Texture ("radarBG");
 		radar.blipPlayer = new Texture ("PlayerBlip");
-		radar.blipFOV = new Texture ("radarFOV");
+		radar.blipFOV = new Texture ("arrowFOV"); // the view cone: RadarNew draws it for an "arrow" name
 		radar.blipDeer = new Texture ("DeerBlip");
 		radar.blipBear = new Texture ("BearBlip");
 		radar.blipHare = new Texture ("HareBlip");

@@ -11,6 +11,7 @@ public class WorldTests : PlayTest
 		Wait(0.1f);
 		Assert.DoesNotContain(GUI.Drawn, d => d.Value.name == "HareBlip"); // 80 away
 		Assert.Contains(GUI.Drawn, d => d.Value.name == "PlayerBlip");
+		Assert.Contains(GUI.Drawn, d => d.Value == Tagged("radar").GetComponent<RadarNew>().blipFOV && d.Key.width == Screen.width / 10f); // the view cone
 		WalkTo(8);
 		Wait(0.1f);
 		Assert.Contains(GUI.Drawn, d => d.Value.name == "HareBlip");
