@@ -110,6 +110,7 @@ public static partial class Scenes {
 		anim.AddEvent ("IsDig", "isDigFalse", 3f);
 		anim.AddEvent ("IsSleep", "SleepEffect", 1f);
 		anim.AddEvent ("IsYes", "setJumpFalse", 1f);
+		anim.AddEvent ("IsHit2", "PlayHitSound", 0.1f);
 		Obj ("WhiteSmokeF", player, null, typeof (ParticleSystem));
 		Obj ("WhiteSmokeB", player, null, typeof (ParticleSystem));
 		At (Obj ("EmptyBody", player), 0, 3, -6);

@@ -324,6 +324,14 @@ public class PlayerBarTests : PlayTest
 		Assert.Equal(Scenes.PlayScene, Application.loadedLevelName);
 		Assert.Equal(Vector3.zero, Player.transform.position);
 	}
+
+	[Fact]
+	public void AHitOnThePlayerPlaysTheHitSound()
+	{
+		StartPlay(() => PlaceInFront("Bear"));
+		for (int i = 0; i < 300 && Game.GetSoundState() != GameManager.SoundState.HITSOUND; i++) Host.Step();
+		Assert.Equal(GameManager.SoundState.HITSOUND, Game.GetSoundState()); // the hit animation's event
+	}
 }
 
 public class EatingTests : PlayTest
