@@ -182,9 +182,10 @@ public static partial class Scenes {
 		GameObject stag = Spot (Animal ("Stag", "Type2Animal", typeof (Type2NPCAnimalController), Obj ("Stag", setup), 0, 240));
 		stag.SetActive (false);
 
-		// The two support animals, waiting to be fed (FeedButtonTrigger) and then following (SupportController).
+		// The two support animals, waiting to be fed (FeedButtonTrigger) and then following (SupportController,
+		// which knows them by name: 1 and 2 with the first animal chosen, 3 and 4 with the second, 5 and 6 with the third).
 		for (int i = 1; i <= 2; i++) {
-			GameObject support = Spot (At (Obj ("SupportPlayerIbex" + i, null, "SupportPlayer" + i), i == 1 ? -10 : 10, 0, 0));
+			GameObject support = Spot (At (Obj ("SupportPlayerIbex" + (2 * UserPrefs.playerID + i), null, "SupportPlayer" + i), i == 1 ? -10 : 10, 0, 0));
 			Sphere<SphereCollider> (support, 1.5f, true);
 			Animator sa = support.AddComponent<Animator> ();
 			sa.AddEvent ("IsAttack1", "deliverAttack", 0.3f);

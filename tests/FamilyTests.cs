@@ -130,4 +130,17 @@ public class FamilyTests : PlayTest
 		Assert.False(Variables.isPaused);
 		Assert.Equal(Scenes.BootScene, Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void TheFamilyOfTheThirdAnimalFollowsIt()
+	{
+		UserPrefs.playerID = 2;
+		UserPrefs.supportAnimal1 = UserPrefs.supportAnimal2 = true; // the third animal's family from an earlier game
+		UserPrefs.Save();
+		StartPlay();
+		Assert.NotNull(Named("SupportPlayerIbex5"));
+		Stick(0, 1);
+		Wait(2);
+		Assert.True(Dist(Tagged("SupportPlayer1")) < 4 && Dist(Tagged("SupportPlayer2")) < 4, "both follow");
+	}
 }
