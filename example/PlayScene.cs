@@ -1,27 +1,50 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
 // The play scene ("Goat Sim Env_01"): the Manager with its managers, the Player, the HUD, and one
 // of each thing the jobs act on. Everything stands along the +z axis from the player (walk straight
 // on to reach it): first the job things 5 apart, then the animals, each beyond the range where the
-// one before would have noticed the player; the two support animals stand beside the start.
+// one before would have noticed the player; the other kinds the quests name stand likewise in two lines
+// beside it (x=110 and x=-110); the two support animals stand beside the start.
 public static partial class Scenes {
 
 	static void RegisterPlayPrefabs () {
 		// Prefabs the Manager's Inspector fields name (respawns, the unlockable animals, power-ups).
-		Host.AddPrefab ("Animals/Deer", () => Animal ("Deer", "Type2Animal", typeof (Type2NPCAnimalController), null, 0, 0));
-		Host.AddPrefab ("Animals/Bear", () => Animal ("Bear", "Type1Animal", typeof (Type1NPCAnimalController), null, 0, 0));
-		Host.AddPrefab ("Animals/Hare", () => Animal ("Hare", "Type3Animal", typeof (Type3NPCAnimalController), null, 0, 0));
+		foreach (string kind in type1Kinds.Concat (type2Kinds).Concat (type3Kinds)) {
+			string k = kind;
+			Host.AddPrefab ("Animals/" + k, () => Kind (k, null, 0, 0));
+		}
 		Host.AddPrefab ("Animals/MeatSnatchLion", () => MeatSnatch (null, 0, 0));
 		Host.AddPrefab ("Items/AttackBuffItem", () => PowerUp ("AttackBuffItem", "AttackBuffItem", typeof (AttackBuffItemController), typeof (AttackBuffSwitchController), null, 0, 0));
 		Host.AddPrefab ("Items/StealthItem", () => PowerUp ("StealthItem", "StealthModeItem", typeof (StealthItemController), typeof (StealthSwitchController), null, 0, 0));
+		// A piece of the broken cage (CageController); CageDoorController's Awake reads its Rigidbody.
+		Host.AddPrefab ("EnvrionmentRelated/CagePiece", () => Obj ("CagePiece", null, null, typeof (Rigidbody), typeof (CageDoorController)));
+		// The fruit the fruit tree drops (FruitTreeScript), which the player eats (PlayerController.playerEat: "Eatable").
+		Host.AddPrefab ("Fruits/watermelon", () => {
+			GameObject fruit = Obj ("watermelon", null, "Eatable");
+			Sphere<SphereCollider> (fruit, 0.3f, false);
+			return fruit;
+		});
 		// A one-shot particle effect that removes itself when its particles have died (DestroyParticles).
 		Host.AddPrefab ("Effects/WaterSplashEffect", () => {
 			GameObject splash = Obj ("WaterSplashEffect", null, null, typeof (ParticleSystem), typeof (DestroyParticles));
 			splash.GetComponent<ParticleSystem> ().loop = false;
 			return splash;
 		});
+	}
+
+	// The kinds each NPC controller knows by name (its speeds, rewards and respawn id).
+	static readonly string[] type1Kinds = { "Bear", "Lion", "Zebra", "Buffalo", "Rhino", "Elephant", "Sabertooth", "Cow" };
+	static readonly string[] type2Kinds = { "Deer", "Goat", "Stag", "Boar", "Fox", "Wolf" };
+	static readonly string[] type3Kinds = { "Hare", "Sheep" };
+
+	/// <summary>An NPC animal of that kind, with the tag and controller whose code handles the kind.</summary>
+	static GameObject Kind (string kind, GameObject parent, float x, float z) {
+		if (Array.IndexOf (type1Kinds, kind) >= 0) return Animal (kind, "Type1Animal", typeof (Type1NPCAnimalController), parent, x, z);
+		if (Array.IndexOf (type2Kinds, kind) >= 0) return Animal (kind, "Type2Animal", typeof (Type2NPCAnimalController), parent, x, z);
+		return Animal (kind, "Type3Animal", typeof (Type3NPCAnimalController), parent, x, z);
 	}
 
 	/// <summary>An NPC animal: body collider, Animator with its attack and death events, health bar (Canvas/HealthBar with a Slider).</summary>
@@ -87,6 +110,7 @@ public static partial class Scenes {
 		anim.AddEvent ("IsDig", "isDigFalse", 3f);
 		anim.AddEvent ("IsSleep", "SleepEffect", 1f);
 		anim.AddEvent ("IsYes", "setJumpFalse", 1f);
+		anim.AddEvent ("IsHit2", "PlayHitSound", 0.1f);
 		Obj ("WhiteSmokeF", player, null, typeof (ParticleSystem));
 		Obj ("WhiteSmokeB", player, null, typeof (ParticleSystem));
 		At (Obj ("EmptyBody", player), 0, 3, -6);
@@ -108,6 +132,8 @@ public static partial class Scenes {
 		Sphere<SphereCollider> (tree, 1.5f, true);
 		At (Obj ("FruitSpawn", tree), 0, 2, 0);
 		tree.AddComponent<FruitTreeScript> ();
+		// It stands in grass: the grass's eat prompt is the one that takes the fallen fruit.
+		tree.AddComponent<GrassEatScript> ();
 		Box (Spot (At (Obj ("Pond", null, "Water", typeof (PondScript)), 0, 0, 35)), new Vector3 (3, 1, 3), false);
 		GameObject sleep = Spot (At (Obj ("SleepingPlace", null, "SleepingPlace"), 0, 0, 40));
 		Sphere<SphereCollider> (sleep, 1.5f, true);
@@ -142,16 +168,26 @@ public static partial class Scenes {
 
 		// Animals, under AnimalSetup by species (SpawnManager puts respawns there).
 		GameObject setup = Obj ("AnimalSetup");
+		// The other kinds the quests name stand in two lines beside the one below, 110 to its right (+x)
+		// and left (-x), out of sight of its animals, 45 apart from z=20 (the Goat level with the Deer);
+		// built first, as a tag lookup meets the newest object. The Lion and the Rhino wait inactive
+		// until unlocked (AnimalUnlockManger).
+		string[] right = { "Boar", "Cow", "Goat", "Buffalo", "Fox", "Zebra" }, left = { "Lion", "Sabertooth", "Wolf", "Elephant", "Sheep", "Rhino" };
+		for (int i = 0; i < 6; i++) {
+			Spot (Kind (right[i], Obj (right[i], setup), 110, 20 + 45 * i));
+			Spot (Kind (left[i], Obj (left[i], setup), -110, 20 + 45 * i));
+		}
 		Spot (Animal ("Deer", "Type2Animal", typeof (Type2NPCAnimalController), Obj ("Deer", setup), 0, 110));
 		Spot (Animal ("Bear", "Type1Animal", typeof (Type1NPCAnimalController), Obj ("Bear", setup), 0, 160));
 		Spot (Animal ("Hare", "Type3Animal", typeof (Type3NPCAnimalController), Obj ("Hare", setup), 0, 80));
 		Spots["MeatSnatchLion"] = MeatSnatch (null, 0, 200).transform.position;
-		GameObject stag = Animal ("Stag", "Type2Animal", typeof (Type2NPCAnimalController), Obj ("Stag", setup), 0, 240);
+		GameObject stag = Spot (Animal ("Stag", "Type2Animal", typeof (Type2NPCAnimalController), Obj ("Stag", setup), 0, 240));
 		stag.SetActive (false);
 
-		// The two support animals, waiting to be fed (FeedButtonTrigger) and then following (SupportController).
+		// The two support animals, waiting to be fed (FeedButtonTrigger) and then following (SupportController,
+		// which knows them by name: 1 and 2 with the first animal chosen, 3 and 4 with the second, 5 and 6 with the third).
 		for (int i = 1; i <= 2; i++) {
-			GameObject support = Spot (At (Obj ("SupportPlayerIbex" + i, null, "SupportPlayer" + i), i == 1 ? -10 : 10, 0, 0));
+			GameObject support = Spot (At (Obj ("SupportPlayerIbex" + (2 * UserPrefs.playerID + i), null, "SupportPlayer" + i), i == 1 ? -10 : 10, 0, 0));
 			Sphere<SphereCollider> (support, 1.5f, true);
 			Animator sa = support.AddComponent<Animator> ();
 			sa.AddEvent ("IsAttack1", "deliverAttack", 0.3f);
@@ -176,12 +212,19 @@ public static partial class Scenes {
 		spawn.deer = Prefab ("Animals/Deer");
 		spawn.bear = Prefab ("Animals/Bear");
 		spawn.hare = Prefab ("Animals/Hare");
+		spawn.lion = Prefab ("Animals/Lion"); spawn.zebra = Prefab ("Animals/Zebra"); spawn.buffalo = Prefab ("Animals/Buffalo");
+		spawn.fox = Prefab ("Animals/Fox"); spawn.wolf = Prefab ("Animals/Wolf"); spawn.rhino = Prefab ("Animals/Rhino");
+		spawn.elephant = Prefab ("Animals/Elephant"); spawn.stag = Prefab ("Animals/Stag"); spawn.sheep = Prefab ("Animals/Sheep");
+		spawn.goat = Prefab ("Animals/Goat"); spawn.Boar = Prefab ("Animals/Boar"); spawn.Cow = Prefab ("Animals/Cow");
+		spawn.sabertooth = Prefab ("Animals/Sabertooth");
 		spawn.attackBuffItem = Prefab ("Items/AttackBuffItem");
 		spawn.stealthItem = Prefab ("Items/StealthItem");
 		AnimalUnlockManger unlock = manager.AddComponent<AnimalUnlockManger> ();
 		unlock.stag = stag;
-		unlock.lion = unlock.rhino = Obj ("LockedAnimal");
+		unlock.lion = setup.transform.Find ("Lion/Lion").gameObject;
+		unlock.rhino = setup.transform.Find ("Rhino/Rhino").gameObject;
 		unlock.lion.SetActive (false);
+		unlock.rhino.SetActive (false);
 		MateManager mates = manager.AddComponent<MateManager> ();
 		GameObject hud = GameObject.Find ("Hud");
 		mates.mateExperienceText = hud.transform.Find ("MateExperienceText").gameObject;
@@ -199,12 +242,16 @@ public static partial class Scenes {
 		radar.radarZoom = 1;
 		radar.radarBG = new Texture ("radarBG");
 		radar.blipPlayer = new Texture ("PlayerBlip");
-		radar.blipFOV = new Texture ("radarFOV");
+		radar.blipFOV = new Texture ("arrowFOV"); // the view cone: RadarNew draws it for an "arrow" name
 		radar.blipDeer = new Texture ("DeerBlip");
 		radar.blipBear = new Texture ("BearBlip");
 		radar.blipHare = new Texture ("HareBlip");
 		radar.blipLion = new Texture ("LionBlip");
 		radar.blipStag = new Texture ("StagBlip");
+		radar.blipGoat = new Texture ("GoatBlip"); radar.blipBoar = new Texture ("BoarBlip"); radar.blipCow = new Texture ("CowBlip");
+		radar.blipBuffalo = new Texture ("BuffaloBlip"); radar.blipFox = new Texture ("FoxBlip"); radar.blipZebra = new Texture ("ZebraBlip");
+		radar.blipSabertooth = new Texture ("SabertoothBlip"); radar.blipWolf = new Texture ("WolfBlip");
+		radar.blipElephant = new Texture ("ElephantBlip"); radar.blipSheep = new Texture ("SheepBlip"); radar.blipRhino = new Texture ("RhinoBlip");
 	}
 
 	static void Hud () {
@@ -247,6 +294,8 @@ public static partial class Scenes {
 		// HUD buttons that act by their own name (HudMenuListener).
 		foreach (string b in new[] { "btnCamera", "Whip", "Up", "Down" })
 			Button (b, hud, null).AddComponent<HudMenuListener> ().slider = slider;
+		// The level clock (HudMenuListener by the name Thumb): GameManager.AddTime sends it "AddTime".
+		Obj ("Thumb", hud, "Thumb").AddComponent<HudMenuListener> ().slider = slider;
 		Label ("lbl_StealthCounter", hud, "lbl_StealthCounter");
 		Label ("lbl_Time", Obj ("Timer", hud, "Timer", typeof (CanvasGroup)), "lbl_Time");
 		Obj ("MateExperienceText", hud);

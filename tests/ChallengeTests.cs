@@ -67,4 +67,16 @@ public class ChallengeTests : PlayTest
 		Wait(1.1f);
 		Assert.Equal(Vector3.one, popUp.localScale);
 	}
+
+	[Fact]
+	public void AcceptingTheTutorialChallengeTakesTwentySecondsOffTheLevelTime()
+	{
+		Scenes.Play();
+		Host.Step();
+		Press("AcceptBtn", "OnClick");
+		Assert.Equal(GameManager.GameState.GAMEPLAY, State);
+		Assert.True(Constants.ChallengeState);
+		Wait(0.5f);
+		Assert.Equal((Constants.timePerLevel[0, 0] - 20 - 1).ToString(), UserPrefs.remainingtTimeForCurrentLevel);
+	}
 }

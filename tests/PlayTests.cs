@@ -19,6 +19,7 @@ public abstract class PlayTest : GameTest
 		Constants.isType1Killable = true;
 		Constants.upperLimitZ = 250f;
 		Variables.challengeStarted = Variables.isPaused = false;
+		Constants.ChallengeState = false;
 		SleepController.timeStamp = -100;
 		GoogleMobileAds.Api.InterstitialAd.Calls.Clear();
 	}
@@ -205,12 +206,16 @@ public class AttackTests : PlayTest
 		Assert.False(cage.GetComponent<BoxCollider>().enabled);
 		Assert.False(cage.transform.Find("iron_cage").GetComponent<MeshRenderer>().enabled);
 		Assert.Equal(coins + 20, UserPrefs.totalCoins);
+		CageDoorController[] pieces = Object.FindObjectsOfType<CageDoorController>(); // the broken cage's pieces fly up
+		Assert.Equal(4, pieces.Length);
+		Assert.All(pieces, p => Assert.True(p.transform.position.y > Scenes.Spots["Cage"].y + 4));
 		float z = wolf.transform.position.z;
 		Wait(1);
 		Assert.NotEqual(z, wolf.transform.position.z);
 		Assert.Equal(Scenes.Spots["Cage"], Named("BigWolf").transform.position); // only the player's own kind runs free
 		Wait(5);
 		Assert.True(cage == null);
+		Assert.Empty(Object.FindObjectsOfType<CageDoorController>());
 	}
 }
 
@@ -319,6 +324,14 @@ public class PlayerBarTests : PlayTest
 		Assert.Equal(Scenes.PlayScene, Application.loadedLevelName);
 		Assert.Equal(Vector3.zero, Player.transform.position);
 	}
+
+	[Fact]
+	public void AHitOnThePlayerPlaysTheHitSound()
+	{
+		StartPlay(() => PlaceInFront("Bear"));
+		for (int i = 0; i < 300 && Game.GetSoundState() != GameManager.SoundState.HITSOUND; i++) Host.Step();
+		Assert.Equal(GameManager.SoundState.HITSOUND, Game.GetSoundState()); // the hit animation's event
+	}
 }
 
 public class EatingTests : PlayTest
@@ -414,6 +427,16 @@ public class EatingTests : PlayTest
 			Assert.Equal(0f, Alpha("EatButtonPanel"));
 			Assert.True(body != null, kind.name + " still lies there");
 		}
+	}
+
+	[Fact]
+	public void TheFruitTreeDropsAFruitThePlayerEats()
+	{
+		StartPlay();
+		WalkTo(Scenes.Spots["FruitTree"].z - 1);
+		Press("btn_Eat", "OnEatDown");
+		Assert.True(Player.GetComponent<PlayerController>().getEatStatus());
+		Assert.True(Player.GetComponent<Animator>().GetBool("IsEat"));
 	}
 }
 
