@@ -121,8 +121,10 @@ public class FamilyTests : PlayTest
 	public void PausingToLeaveTheLevelGoesBackToTheMainMenu()
 	{
 		StartPlay();
+		Stick(0, 1); // held through the pause: the player stands still
 		Press("btn_Reset", "OnResetClick");
-		Wait(0.1f);
+		Wait(1);
+		Assert.Equal(0f, Player.transform.position.z);
 		Assert.True(Variables.isPaused);
 		Assert.Equal(GameManager.GameState.LEVELEXIT, State);
 		Press("btn_Yes", "OnClick");

@@ -73,8 +73,8 @@ namespace UnityEngine
 			Time.Advance(FrameTime);
 			foreach (MonoBehaviour b in Behaviours().Where(b => !b.started).ToList())
 				if (Runs(b)) { b.started = true; object r = Invoke(b, "Start", null, false); if (r is IEnumerator) StartCoroutine(b, (IEnumerator)r, "Start"); }
-			Broadcast("FixedUpdate");
-			Physics.Simulate();
+			// The fixed steps (FixedUpdate and the physics) run only while the game's time runs.
+			if (Time.timeScale > 0) { Broadcast("FixedUpdate"); Physics.Simulate(); }
 			foreach (Pending p in invokes.Where(p => p.at <= Time.time).ToList())
 			{
 				if (p.repeat < 0) invokes.Remove(p); else p.at += Math.Max(p.repeat, FrameTime);
