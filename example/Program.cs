@@ -57,7 +57,7 @@ public static class Program {
 		}
 	}
 
-	/// <summary>Runs the frames of S seconds; a script's exception is reported once per message and the frames go on.</summary>
+	/// <summary>Runs the frames of S seconds; an exception that reaches the start (the engine stand-in logs a script's own) is reported once per message and the frames go on.</summary>
 	static void Wait (float seconds) {
 		Dictionary<string, int> errors = new Dictionary<string, int> ();
 		for (float t = 0; t < seconds - 1e-4f; t += Host.FrameTime) {

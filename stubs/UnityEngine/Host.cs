@@ -142,8 +142,9 @@ namespace UnityEngine
 			if (m == null) { if (required) throw new MissingMethodException(c.GetType().Name, name); return null; }
 			ParameterInfo[] ps = m.GetParameters();
 			object[] args = ps.Length == 0 ? null : new[] { value ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) };
+			// As the engine does, a script's exception is logged and the caller goes on.
 			try { return m.Invoke(c, args); }
-			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+			catch (TargetInvocationException e) { Debug.LogError(e.InnerException); return null; }
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
@@ -161,7 +162,10 @@ namespace UnityEngine
 				if (!c.owner || !c.owner.gameObject.activeInHierarchy) { c.done = true; return; }
 				if (c.wakeAt > Time.time) return;
 				IEnumerator top = c.stack.Peek();
-				if (!top.MoveNext()) { c.stack.Pop(); if (c.stack.Count == 0) c.done = true; continue; }
+				bool more;
+				try { more = top.MoveNext(); }
+				catch (Exception e) { Debug.LogError(e); c.done = true; return; }
+				if (!more) { c.stack.Pop(); if (c.stack.Count == 0) c.done = true; continue; }
 				object y = top.Current;
 				if (y is WaitForSeconds) { c.wakeAt = Time.time + ((WaitForSeconds)y).seconds; return; }
 				if (y is IEnumerator) { c.stack.Push((IEnumerator)y); continue; }
@@ -374,7 +378,7 @@ namespace UnityEngine
 		public static readonly List<string> Lines = new List<string>();
 		public static void Log(object message) { Lines.Add(message + ""); }
 		public static void LogWarning(object message) { Lines.Add("warning: " + message); }
-		public static void LogError(object message) { Lines.Add("error: " + message); }
+		public static void LogError(object message) { Lines.Add("error: " + message); Console.WriteLine("error: " + message); }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
 	}
