@@ -313,6 +313,7 @@ public class PlayerBarTests : PlayTest
 		for (int i = 0; i < 1500 && !player.GetComponent<PlayerController>().getDeathStatus(); i++) Host.Step();
 		Assert.True(player.GetComponent<PlayerController>().getDeathStatus());
 		Assert.Contains(GoogleMobileAds.Api.InterstitialAd.Calls, c => c.StartsWith("load:"));
+		Assert.Contains("show:GameplayInterstitial", GoogleMobileAds.Api.InterstitialAd.Calls); // the one asked for when play began
 		Press("AttackBtn", "OnClick"); // the dead do not attack
 		Wait(4.5f);
 		Assert.True(player == null);
