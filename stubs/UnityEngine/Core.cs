@@ -135,7 +135,10 @@ namespace UnityEngine
 				}
 			return null;
 		}
-		// The newest tagged object is found first, as the engine does.
+		// The engine documents no order. The stand-in finds the newest tagged object first because where
+		// two live objects share a tag, the game's scripts mean the one made last: the tutorial prompt's
+		// buttons destroy "Tutorial", a tag the HUD's hints carry too, and a pop-up made again while the
+		// last one fades out is looked up by its tag.
 		public static GameObject FindWithTag(string tag) { return Host.Live.LastOrDefault(g => g.tag == tag && g.activeInHierarchy); }
 		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Host.Live.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
