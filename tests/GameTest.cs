@@ -9,17 +9,25 @@ using Xunit;
 /// <summary>
 /// Each test is a new device: an empty save folder, the billing answering unpaid, nothing recorded.
 /// The scenes are the start's own (Scenes.Boot, Scenes.Play) and buttons are pressed as it presses them.
+/// The save folder is removed when the test ends.
 /// </summary>
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
+	readonly string dataFolder = Path.Combine(Path.GetTempPath(), "animal-game-test-" + Guid.NewGuid().ToString("N"));
+
 	protected GameTest()
 	{
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "animal-game-test-" + Guid.NewGuid().ToString("N"));
+		Application.persistentDataPath = dataFolder;
 		PreviewLabs.PlayerPrefs.Reset();
 		UserPrefs.Load();
 		GoogleIAB.TestAnswerPaid(false);
 		GameAnalyticsSDK.GameAnalytics.Events.Clear();
 		MoPub.Calls.Clear();
+	}
+
+	public void Dispose()
+	{
+		if (Directory.Exists(dataFolder)) Directory.Delete(dataFolder, true);
 	}
 
 	protected static GameManager Game { get { return SingeltonBase<GameManager>.Instance; } }
