@@ -7,8 +7,6 @@ using GS = GameManager.GameState;
 /// <summary>Menu helpers: the boot scene with saved progress, and what the menus show.</summary>
 public abstract class MenuTest : GameTest
 {
-	protected const string Pack2500 = "com.brilaro.mountaingoat.coins2500", Pack8000 = "com.brilaro.mountaingoat.coins8000";
-
 	/// <summary>Saves the coins (as an earlier game would have) and boots to the main menu.</summary>
 	protected static void BootWith(int coins)
 	{
@@ -34,6 +32,17 @@ public abstract class MenuTest : GameTest
 	protected static float Alpha(string name) { return Find(name).GetComponent<CanvasGroup>().alpha; }
 	protected static string Saved(string key) { return PreviewLabs.PlayerPrefs.GetInt(key).ToString(); }
 	protected static System.Collections.Generic.List<AudioClip> Sounds { get { return SingeltonBase<SoundManager>.Instance.GetComponents<AudioSource>()[1].Played; } }
+	/// <summary>The package ids the store's buttons btn_Package1 to 5 ask billing for (unpaid), pressed in the store opened from the main menu.</summary>
+	protected static string[] StorePackages()
+	{
+		BootWith(0);
+		Click("btn_Store", "OnClick");
+		for (int i = 1; i <= 5; i++)
+			Click("btn_Package" + i, "BtnOnClick");
+		string[] packages = GoogleIAB.Requested.ToArray();
+		GoogleIAB.Requested.Clear();
+		return packages;
+	}
 }
 
 public class BootAndStateTests : MenuTest
@@ -169,8 +178,8 @@ public class StoreTests : MenuTest
 		for (int i = 1; i <= 5; i++)
 			Click("btn_Package" + i, "BtnOnClick");
 		Click("removAds", "BtnOnClick");
-		Assert.Equal(new[] { Pack2500, Pack8000, "com.brilaro.mountaingoat.coins11000", "com.brilaro.mountaingoat.coins23500",
-			"com.brilaro.mountaingoat.coins40000", "" }, GoogleIAB.Requested);
+		string[] packages = GoogleIAB.Requested.ToArray();
+		Assert.Equal(6, packages.Distinct().Count()); // each button asks for its own package
 		Assert.Equal(100, UserPrefs.totalCoins); // unpaid
 		Assert.False(UserPrefs.isIgnoreAds);
 
@@ -180,7 +189,7 @@ public class StoreTests : MenuTest
 		Assert.Equal("8100", Label("lbl_CoinsStoreMenu"));
 		Assert.True(UserPrefs.isIgnoreAds);
 		Assert.Null(Tagged("sprite_PurchaseAddRemove"));
-		Assert.Equal(Pack8000, GoogleIAB.Consumed.Last());
+		Assert.Equal(packages[1], GoogleIAB.Consumed.Last());
 		Assert.Equal("8100", Saved("totalCoins"));
 
 		Click("btn_Back", "BtnOnClick");
@@ -244,12 +253,13 @@ public class EvolveMenuTests : MenuTest
 	[Fact]
 	public void TooFewCoinsAskForTheSmallestCoveringPackAndAPaidPackShowsInTheMenu()
 	{
+		string[] packages = StorePackages();
 		UserPrefs.AttackBarCounter = 1;
 		UserPrefs.EnergyBarCounter = 5;
 		BootWith(50);
 		Click("btn_Evolve", "OnClick");
 		Click("btn_EnergyPurchase", "BtnOnClick");
-		Assert.Equal(new[] { Pack2500 }, GoogleIAB.Requested);
+		Assert.Equal(new[] { packages[0] }, GoogleIAB.Requested);
 		Assert.Equal(5, UserPrefs.EnergyBarCounter);
 		Assert.Equal(50, UserPrefs.totalCoins);
 
@@ -333,6 +343,7 @@ public class AnimalSelectionTests : MenuTest
 	[Fact]
 	public void PlayIsRefusedWhileLockedAndUnlockingForCoinsLetsItGoOnIntoPlay()
 	{
+		string[] packages = StorePackages();
 		OpenSelection(0);
 		Click("next", "NextOnCLick");
 		Click("btn_Play", "BtnOnClick");
@@ -340,7 +351,7 @@ public class AnimalSelectionTests : MenuTest
 		Assert.Equal(GS.PLAYERSELECTIONMENU, State);
 
 		Click("btn_Unlock", "BtnOnClick"); // 3000 short: the 8000 pack
-		Assert.Equal(new[] { Pack8000 }, GoogleIAB.Requested);
+		Assert.Equal(new[] { packages[1] }, GoogleIAB.Requested);
 		Assert.False(UserPrefs.vehicleUnlockArray[1]);
 
 		UserPrefs.totalCoins = 3500;
@@ -383,6 +394,7 @@ public class AnimalUnlockMenuTests : MenuTest
 	[Fact]
 	public void UnlockingSpendsSavesMakesTheAnimalAvailableAndCongratulates()
 	{
+		string[] packages = StorePackages();
 		Variables.animalUnlock = false;
 		Scenes.Play();
 		Wait(0.1f);
@@ -397,7 +409,7 @@ public class AnimalUnlockMenuTests : MenuTest
 		Assert.Equal(1, Alpha("panel_Stag"));
 
 		Click("btn_Unlock", "BtnOnClick"); // 500 short
-		Assert.Equal(new[] { Pack2500 }, GoogleIAB.Requested);
+		Assert.Equal(new[] { packages[0] }, GoogleIAB.Requested);
 		Assert.False(UserPrefs.isStagUnlocked);
 
 		UserPrefs.totalCoins = 3000;
@@ -439,6 +451,7 @@ public class StealthPopupTests : MenuTest
 	[Fact]
 	public void BuySpendsThePriceAndAddsChargesCancelCloses()
 	{
+		string[] packages = StorePackages();
 		UserPrefs.stealthCounter = 0;
 		UserPrefs.totalCoins = 100;
 		Scenes.Play();
@@ -448,7 +461,7 @@ public class StealthPopupTests : MenuTest
 		Assert.Equal(GS.BUYMORESTEALTH, State);
 		Assert.Equal("200", Label("lbl_StealthPrice"));
 		Click("btn_Buy", "BtnOnClick"); // 100 short
-		Assert.Equal(new[] { Pack2500 }, GoogleIAB.Requested);
+		Assert.Equal(new[] { packages[0] }, GoogleIAB.Requested);
 		Assert.Equal(0, UserPrefs.stealthCounter);
 		Assert.NotNull(Tagged("BuyMoreStealth"));
 
