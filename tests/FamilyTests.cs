@@ -118,7 +118,7 @@ public class FamilyTests : PlayTest
 	}
 
 	[Fact]
-	public void PausingToLeaveTheLevelGoesBackToTheMainMenu()
+	public void PausingToLeaveTheLevelHoldsPlayNoResumesItAndYesGoesBackToTheMainMenu()
 	{
 		StartPlay();
 		Stick(0, 1); // held through the pause: the player stands still
@@ -127,6 +127,14 @@ public class FamilyTests : PlayTest
 		Assert.Equal(0f, Player.transform.position.z);
 		Assert.True(Variables.isPaused);
 		Assert.Equal(GameManager.GameState.LEVELEXIT, State);
+		Press("btn_No", "OnClick");
+		Wait(1);
+		Assert.False(Variables.isPaused);
+		Assert.Equal(GameManager.GameState.GAMEPLAY, State);
+		Assert.True(Player.transform.position.z > 0, "the game's time runs again");
+
+		Press("btn_Reset", "OnResetClick");
+		Wait(0.1f);
 		Press("btn_Yes", "OnClick");
 		Wait(0.1f);
 		Assert.False(Variables.isPaused);

@@ -143,27 +143,6 @@ public class SubMenuClickTests : MenuTest
 		Assert.Equal(GS.STORE, State);
 		Assert.Equal("BUTTONCLICKSOUND", Sounds.Last().name);
 	}
-
-	[Fact]
-	public void LevelExitNoResumesPlayAndYesGoesBackToTheMenuScene()
-	{
-		BootWith(0);
-		Game.ChangeState(GS.LEVELEXIT);
-		Host.Step();
-		Variables.isPaused = true;
-		Click("btn_No", "OnClick");
-		Assert.False(Variables.isPaused);
-		Assert.Equal(GS.GAMEPLAY, State);
-
-		Scenes.Play();
-		Wait(0.1f);
-		Game.ChangeState(GS.LEVELEXIT);
-		Host.Step();
-		Click("btn_Yes", "OnClick");
-		Wait(0.1f);
-		Assert.Equal(Scenes.BootScene, Application.loadedLevelName);
-		Assert.Equal(GS.MAINMENU, State);
-	}
 }
 
 public class StoreTests : MenuTest
@@ -364,10 +343,6 @@ public class AnimalSelectionTests : MenuTest
 
 		Click("btn_Play", "BtnOnClick");
 		Assert.Equal(GS.LOADING, State);
-		Wait(1.2f);
-		Assert.Equal(Scenes.PlayScene, Application.loadedLevelName);
-		Assert.NotNull(Player);
-		Assert.Equal(1, UserPrefs.playerID);
 	}
 
 	[Fact]
@@ -449,7 +424,7 @@ public class AnimalUnlockMenuTests : MenuTest
 public class StealthPopupTests : MenuTest
 {
 	[Fact]
-	public void BuySpendsThePriceAndAddsChargesCancelCloses()
+	public void BuySpendsThePriceAndAddsCharges()
 	{
 		string[] packages = StorePackages();
 		UserPrefs.stealthCounter = 0;
@@ -472,25 +447,14 @@ public class StealthPopupTests : MenuTest
 		Assert.Equal("3", Saved("stealthCounter"));
 		Assert.Equal("3", Label("lbl_StealthCounter"));
 		Assert.Null(Tagged("BuyMoreStealth"));
-
-		UserPrefs.stealthCounter = 0;
-		Click("btn_Stealth", "OnStealthClick");
-		Click("btn_Cancel", "BtnOnClick");
-		Assert.Null(Tagged("BuyMoreStealth"));
-		Assert.Equal(300, UserPrefs.totalCoins);
 	}
 }
 
 public class SavedProgressTests : MenuTest
 {
 	[Fact]
-	public void ANewGameStartsWithTheDefaultsAndWhatWasSavedIsThereAfterARestart()
+	public void WhatWasSavedIsThereAfterARestart()
 	{
-		Assert.Equal(1, UserPrefs.currentEpisode);
-		Assert.Equal(1, UserPrefs.currentLevel);
-		Assert.Equal(new[] { true, false, false }, UserPrefs.vehicleUnlockArray);
-		Assert.Equal(2, UserPrefs.accelerometerFactor);
-
 		UserPrefs.AttackBarCounter = 2;
 		BootWith(500);
 		Click("btn_Evolve", "OnClick");

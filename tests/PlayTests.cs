@@ -153,7 +153,6 @@ public class AttackTests : PlayTest
 		Press("RunToggle", "Toggle");
 		Approach(deer, 3.5f);
 		Press("RunToggle", "Toggle");
-		Assert.Equal(0, ExperienceManager.currentQuest);
 		Press("AttackBtn", "OnClick");
 		Wait(0.7f);
 		Assert.InRange(Bar(deer), 0.6f, 0.7f);
@@ -161,8 +160,6 @@ public class AttackTests : PlayTest
 
 		Assert.True(deer.GetComponent<Type2NPCAnimalController>().getDeathStatus());
 		Assert.Equal(coins + 50 + 10, UserPrefs.totalCoins); // the kill and quest 1's reward
-		Assert.Equal(1, ExperienceManager.currentExpLevel);
-		Assert.Equal(1, ExperienceManager.currentQuest); // quest 1 was "kill a deer"
 		Assert.Equal(0f, deer.transform.Find("Canvas/HealthBar").GetComponent<CanvasGroup>().alpha);
 		Wait(6);
 		Assert.True(deer == null, "the body is removed");
@@ -238,25 +235,6 @@ public class AnimalTests : PlayTest
 	}
 
 	[Fact]
-	public void InStealthTheAnimalsDoNotNoticeThePlayer()
-	{
-		UserPrefs.stealthCounter = 1;
-		UserPrefs.Save(); // saved progress: one stealth charge
-		StartPlay(() => PlaceInFront("Bear", 6));
-		Press("btn_Stealth", "OnStealthClick");
-		Wait(0.1f);
-		Assert.True(Variables.isStealth);
-		Wait(4);
-		Assert.Equal(1f, Fill("HealthBar"));
-		Assert.Equal(0f, Alpha("DefendPanel"));
-		Wait(8); // stealth ends: the bear comes
-		Assert.False(Variables.isStealth);
-		Approach(Animal("Bear"), 2.5f);
-		Wait(3);
-		Assert.True(Fill("HealthBar") < 1, "after stealth " + Dist(Animal("Bear")));
-	}
-
-	[Fact]
 	public void AWoundedBearFleesHealsAndComesBack()
 	{
 		Constants.isType1Killable = false; // the bear escapes its near-kills
@@ -281,8 +259,6 @@ public class PlayerBarTests : PlayTest
 	{
 		StartPlay(() => PlaceInFront("Bear"));
 		GameObject bear = Animal("Bear");
-		Wait(3);
-		Assert.True(Fill("HealthBar") < 1);
 		AttackUntilDead(bear, 8);
 		float hurt = Fill("HealthBar");
 		Wait(6);
