@@ -8,10 +8,10 @@ namespace GameAnalyticsSDK
 {
 	public class GA_Progression
 	{
-		public enum GAProgressionStatus { GAProgressionStatusUndefined, GAProgressionStatusStart, GAProgressionStatusComplete, GAProgressionStatusFail }
+		public enum GAProgressionStatus { GAProgressionStatusStart, GAProgressionStatusComplete, GAProgressionStatusFail }
 	}
 
-	public enum GAResourceFlowType { Undefined, Source, Sink }
+	public enum GAResourceFlowType { Source, Sink }
 
 	public static class GameAnalytics
 	{

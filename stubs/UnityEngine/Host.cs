@@ -12,7 +12,6 @@ namespace UnityEngine
 	public static class Host
 	{
 		public static float FrameTime = 1f / 30f;
-		public static int Frame;
 		internal static bool buildingAsset;
 		static readonly List<GameObject> scene = new List<GameObject>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -34,8 +33,8 @@ namespace UnityEngine
 			foreach (GameObject g in scene.ToList()) DestroyNow(g);
 			foreach (GameObject g in prefabs.Values) g.destroyed = true;
 			scene.Clear(); scenes.Clear(); prefabBuilders.Clear(); prefabs.Clear(); doomed.Clear();
-			invokes.Clear(); coroutines.Clear(); levelToLoad = null; Frame = 0;
-			Time.Reset(); Input.Clear(); Physics.Clear(); GUI.Drawn.Clear(); Debug.Lines.Clear();
+			invokes.Clear(); coroutines.Clear(); levelToLoad = null;
+			Time.Reset(); Input.Clear(); Physics.Clear(); GUI.Drawn.Clear();
 			Application.loadedLevelName = ""; Random.InitState(1);
 		}
 		public static void AddScene(string name, Action build) { scenes[name] = build; }
@@ -69,7 +68,6 @@ namespace UnityEngine
 
 		public static void Step()
 		{
-			Frame++;
 			Time.Advance(FrameTime);
 			foreach (MonoBehaviour b in Behaviours().Where(b => !b.started).ToList())
 				if (Runs(b)) { b.started = true; object r = Invoke(b, "Start", null, false); if (r is IEnumerator) StartCoroutine(b, (IEnumerator)r, "Start"); }
@@ -149,7 +147,7 @@ namespace UnityEngine
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
 		{
-			Coroutine c = new Coroutine { owner = owner, method = method };
+			Coroutine c = new Coroutine { owner = owner };
 			c.stack.Push(routine);
 			coroutines.Add(c);
 			Resume(c);
@@ -297,52 +295,38 @@ namespace UnityEngine
 	{
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
-		public static int frameCount { get { return Host.Frame; } }
-		internal static void Reset() { time = 0; deltaTime = 0; unscaledTime = 0; timeScale = 1f; }
+		internal static void Reset() { time = 0; deltaTime = 0; timeScale = 1f; }
 		internal static void Advance(float dt)
 		{
-			deltaTime = dt * timeScale; fixedDeltaTime = deltaTime; time += deltaTime; unscaledTime += dt;
+			deltaTime = dt * timeScale; fixedDeltaTime = deltaTime; time += deltaTime;
 		}
 	}
 
 	public static class Resources
 	{
 		public static Object Load(string path) { return Host.LoadPrefab(path); }
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-		public static Object Load(string path, Type type) { return Load(path); }
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 	}
-
-	public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, OSXEditor, LinuxPlayer }
 
 	public static class Application
 	{
 		public static string persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "animal-game");
 		public static string loadedLevelName { get; internal set; }
-		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
-		public static readonly List<string> OpenedURLs = new List<string>();
-		public static bool isQuitting;
 		public static void LoadLevel(string name) { Host.LoadLevel(name); }
-		public static AsyncOperation LoadLevelAsync(string name) { Host.LoadLevel(name); return new AsyncOperation { isDone = true }; }
-		public static void OpenURL(string url) { OpenedURLs.Add(url); }
-		public static void Quit() { isQuitting = true; }
 	}
 
 	public static class Screen
 	{
 		public static int width = 1280, height = 720;
-		public static int sleepTimeout;
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Ended }
 	public struct Touch
 	{
-		public Vector2 position; public TouchPhase phase; public int fingerId; public int tapCount;
+		public Vector2 position; public TouchPhase phase;
 	}
-	public enum KeyCode { None, Escape, Space, Return }
 
 	public static class Input
 	{
@@ -352,14 +336,10 @@ namespace UnityEngine
 		public static int touchCount { get { return touches.Count; } }
 		public static Touch GetTouch(int i) { return touches[i]; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-		public static bool GetMouseButton(int button) { return button == 0 && mouseDown; }
-		public static bool GetMouseButtonUp(int button) { return false; }
-		public static bool GetKeyDown(KeyCode key) { return false; }
-		public static Vector3 acceleration;
 		internal static void Tap(Vector2 p)
 		{
 			touches.Clear();
-			touches.Add(new Touch { position = p, phase = TouchPhase.Began, tapCount = 1 });
+			touches.Add(new Touch { position = p, phase = TouchPhase.Began });
 			mousePosition = p; mouseDown = true;
 		}
 		// A tap lasts one frame: it began, and it ends on the next.
@@ -373,13 +353,11 @@ namespace UnityEngine
 		internal static void Clear() { touches.Clear(); mouseDown = false; }
 	}
 
+	// The scripts' log: nothing reads their Log lines, so none is kept; an error is printed, as the
+	// start prints its own.
 	public static class Debug
 	{
-		public static readonly List<string> Lines = new List<string>();
-		public static void Log(object message) { Lines.Add(message + ""); }
-		public static void LogWarning(object message) { Lines.Add("warning: " + message); }
-		public static void LogError(object message) { Lines.Add("error: " + message); Console.WriteLine("error: " + message); }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
+		public static void Log(object message) { }
+		public static void LogError(object message) { Console.WriteLine("error: " + message); }
 	}
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		readonly List<Tuple<string, string, float, float>> events = new List<Tuple<string, string, float, float>>();
-		public float speed = 1f;
 
 		// The host's scene: when the bool turns true, the message is sent after the delay, as an
 		// animation event on the state that the bool enters; a looping state (length > 0) sends it
@@ -21,10 +20,8 @@ namespace UnityEngine
 		T Get<T>(string name) { object v; return parameters.TryGetValue(name, out v) && v is T ? (T)v : default(T); }
 		public bool GetBool(string name) { return Get<bool>(name); }
 		public float GetFloat(string name) { return Get<float>(name); }
-		public int GetInteger(string name) { return Get<int>(name); }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public void SetTrigger(string name) { SetBool(name, true); parameters[name] = false; }
 		public void SetBool(string name, bool value)
 		{
 			bool was = GetBool(name);
@@ -64,34 +61,26 @@ namespace UnityEngine
 	{
 		public bool isPlaying { get; private set; }
 		public bool loop = true, playOnAwake = true, enableEmission = true;
-		public float duration = 1f, startLifetime = 1f, emissionRate = 10f;
+		public float duration = 1f, startLifetime = 1f;
 		float playedAt;
 		public void Play() { isPlaying = true; playedAt = Time.time; }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
-		public void Clear() { }
 		// Alive while it plays; one that does not loop stops emitting after its duration and is gone once its last particles die.
 		public bool IsAlive() { return isPlaying && (loop || Time.time < playedAt + duration + startLifetime); }
 	}
 
-	public class Material : Object { public Color color = Color.white; public Texture mainTexture; }
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public Material material = new Material();
 	}
 	public class MeshRenderer : Renderer { }
 
 	public class Texture : Object
 	{
-		public int width = 64, height = 64;
-		public Texture() { }
 		public Texture(string name) { this.name = name; }
 	}
-	public class Texture2D : Texture { public Texture2D(string name) : base(name) { } }
 	public class Sprite : Object
 	{
-		public Sprite() { }
 		public Sprite(string name) { this.name = name; }
 	}
 
@@ -104,62 +93,49 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip c) { Played.Add(c); }
 	}
 
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum ScaleMode { ScaleToFit }
 	public static class GUI
 	{
 		// What OnGUI drew this frame: where, and which texture.
 		public static readonly List<KeyValuePair<Rect, Texture>> Drawn = new List<KeyValuePair<Rect, Texture>>();
-		public static Color color = Color.white;
 		public static void DrawTexture(Rect position, Texture image) { Drawn.Add(new KeyValuePair<Rect, Texture>(position, image)); }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode mode) { DrawTexture(position, image); }
 	}
 
 	public class GUITexture : Behaviour
 	{
-		public Texture texture;
 		public Color color = Color.white;
-		public Rect pixelInset;
 	}
 
 	public class CanvasGroup : Component
 	{
 		float alphaValue = 1f;
 		public float alpha { get { return alphaValue; } set { alphaValue = Mathf.Clamp01(value); } }
-		public bool interactable = true, blocksRaycasts = true, ignoreParentGroups;
+		public bool interactable = true, blocksRaycasts = true;
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tip) { } }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 }
 
 namespace UnityEngine.UI
 {
 	public class Graphic : Behaviour { public Color color = Color.white; }
-	public class Text : Graphic { public string text = ""; public int fontSize = 14; }
+	public class Text : Graphic { public string text = ""; }
 
-	public enum FillMethod { Horizontal, Vertical, Radial360 }
 	public class Image : Graphic
 	{
 		float fill = 1f;
 		public Sprite sprite;
-		public FillMethod fillMethod;
 		public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
 	}
 
-	public class Selectable : Behaviour { public bool interactable = true; }
-	public class Button : Selectable { }
+	public class Selectable : Behaviour { }
 
 	public class Slider : Selectable
 	{
 		float current;
 		public float minValue = 0f, maxValue = 1f;
-		public bool wholeNumbers;
 		public float value { get { return current; } set { current = Mathf.Clamp(value, minValue, maxValue); } }
-		public float normalizedValue { get { return maxValue > minValue ? (current - minValue) / (maxValue - minValue) : 0f; } }
 	}
 
 	public class Toggle : Selectable { public bool isOn; }
@@ -167,7 +143,4 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.EventSystems
 {
-	// The UI's event data: the host's press command sends the event by the handler's name.
-	public class BaseEventData { }
-	public class PointerEventData : BaseEventData { public Vector2 position; public GameObject pointerPress; }
 }

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Impulse, VelocityChange }
 
 	public class Collider : Component
 	{
@@ -55,24 +55,21 @@ namespace UnityEngine
 	{
 		public float radius = 0.5f, height = 2f;
 		public bool isGrounded { get; private set; }
-		public Vector3 velocity { get; private set; }
 		internal override Vector3 Half { get { return new Vector3(Scaled(radius), Scaled(height) / 2f, Scaled(radius)); } }
 		public void Move(Vector3 motion)
 		{
 			Vector3 p = transform.position + motion;
 			isGrounded = p.y <= 0.001f;
 			if (isGrounded) p.y = 0;
-			velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
 			transform.position = p;
 		}
-		public void SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); }
 	}
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity;
+		public Vector3 velocity;
 		public bool isKinematic, useGravity = true;
-		public float mass = 1f, drag;
+		public float mass = 1f;
 		public void MovePosition(Vector3 position) { transform.position = position; }
 		public void MoveRotation(Quaternion rotation) { transform.rotation = rotation; }
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
@@ -86,22 +83,18 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public struct Ray
 	{
 		public Vector3 origin, direction;
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float d) { return origin + direction * d; }
 	}
 
 	public struct RaycastHit
 	{
-		public Collider collider; public Vector3 point; public float distance;
+		public Collider collider;
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -152,7 +145,6 @@ namespace UnityEngine
 		{
 			return Colliders().Where(c => Vector3.Distance(c.Closest(position), position) <= radius).ToArray();
 		}
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) { return OverlapSphere(position, radius); }
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity)
 		{
@@ -168,7 +160,7 @@ namespace UnityEngine
 					Vector3 p = origin + direction * d;
 					if (Vector3.Distance(c.Closest(p), p) < 1e-3f)
 					{
-						if (d > 0 || Vector3.Distance(c.WorldCenter, origin) > 1e-3f) { best = d; hit = new RaycastHit { collider = c, point = p, distance = d }; }
+						if (d > 0 || Vector3.Distance(c.WorldCenter, origin) > 1e-3f) { best = d; hit = new RaycastHit { collider = c }; }
 						break;
 					}
 					step = Mathf.Max(0.05f, Vector3.Distance(c.Closest(p), p) * 0.9f);
@@ -176,9 +168,7 @@ namespace UnityEngine
 			}
 			return hit.collider != null;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask) { return Raycast(origin, direction, out hit, maxDistance); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = Mathf.Infinity) { return Raycast(ray.origin, ray.direction, out hit, maxDistance); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity) { RaycastHit h; return Raycast(origin, direction, out h, maxDistance); }
 	}
 
 	public class Camera : Behaviour
