@@ -59,7 +59,7 @@ public static class Program {
 		}
 	}
 
-	/// <summary>Runs the frames of S seconds; a script's exception is reported once per message and the frames go on.</summary>
+	/// <summary>Runs the frames of S seconds; an exception that reaches the start (the engine stand-in logs a script's own) is reported once per message and the frames go on.</summary>
 	static void Wait (float seconds) {
 		Dictionary<string, int> errors = new Dictionary<string, int> ();
 		for (float t = 0; t < seconds - 1e-4f; t += Host.FrameTime) {
@@ -108,13 +108,11 @@ public static class Program {
 		return done;
 	}
 
-	/// <summary>The CanvasGroup that shuts the object off from the UI's clicks, looking up to a group that ignores its parents.</summary>
+	/// <summary>The CanvasGroup on the object or above it that shuts it off from the UI's clicks.</summary>
 	static CanvasGroup Shut (GameObject go) {
 		for (Transform t = go.transform; t != null; t = t.parent) {
 			CanvasGroup g = t.GetComponent<CanvasGroup> ();
-			if (g == null) continue;
-			if (!g.interactable || !g.blocksRaycasts) return g;
-			if (g.ignoreParentGroups) break;
+			if (g != null && (!g.interactable || !g.blocksRaycasts)) return g;
 		}
 		return null;
 	}

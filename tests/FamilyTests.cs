@@ -118,17 +118,35 @@ public class FamilyTests : PlayTest
 	}
 
 	[Fact]
-	public void PausingToLeaveTheLevelGoesBackToTheMainMenu()
+	public void PausingToLeaveTheLevelHoldsPlayNoResumesItAndYesGoesBackToTheMainMenu()
 	{
 		StartPlay();
+		Stick(0, 1); // held through the pause: the player stands still
 		Press("btn_Reset", "OnResetClick");
-		Wait(0.1f);
+		Wait(1);
+		Assert.Equal(0f, Player.transform.position.z);
 		Assert.True(Variables.isPaused);
 		Assert.Equal(GameManager.GameState.LEVELEXIT, State);
+		Press("btn_No", "OnClick");
+		Wait(1);
+		Assert.False(Variables.isPaused);
+		Assert.Equal(GameManager.GameState.GAMEPLAY, State);
+		Assert.True(Player.transform.position.z > 0, "the game's time runs again");
+
+		UserPrefs.totalCoins = 210; // earned in play, not saved yet
+		Press("btn_Reset", "OnResetClick");
+		Wait(0.1f);
 		Press("btn_Yes", "OnClick");
 		Wait(0.1f);
 		Assert.False(Variables.isPaused);
 		Assert.Equal(Scenes.BootScene, Application.loadedLevelName);
+		// The boot scene's second GameManager and StoreManager go before they start.
+		Assert.Equal(210, UserPrefs.totalCoins);
+		Assert.Single(GameAnalyticsSDK.GameAnalytics.Events, "Design:GameLaunch::Splash");
+		GoogleIAB.TestAnswerPaid(true);
+		Press("btn_Store", "OnClick");
+		Press("btn_Package1", "BtnOnClick");
+		Assert.Equal(2710, UserPrefs.totalCoins); // paid once
 	}
 
 	[Fact]

@@ -75,5 +75,6 @@ public class PowerUpTests : PlayTest
 		Press("btn_Cancel", "BtnOnClick");
 		Wait(0.1f);
 		Assert.Null(Tagged("BuyMoreStealth"));
+		Assert.Equal(GameManager.GameState.GAMEPLAY, State);
 	}
 }
