@@ -7,8 +7,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Impulse, VelocityChange }
-
 	public class Collider : Component
 	{
 		public bool enabled = true;
@@ -67,16 +65,12 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity;
-		public bool isKinematic, useGravity = true;
-		public float mass = 1f;
+		internal Vector3 velocity;
+		public bool useGravity = true;
 		public void MovePosition(Vector3 position) { transform.position = position; }
 		public void MoveRotation(Quaternion rotation) { transform.rotation = rotation; }
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
-			velocity += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? force / (mode == ForceMode.Impulse ? mass : 1f) : force * Time.deltaTime / (mode == ForceMode.Force ? mass : 1f);
-		}
+		// A force over one frame, on a body of mass 1.
+		public void AddForce(Vector3 force) { velocity += force * Time.deltaTime; }
 	}
 
 	public class Collision
@@ -112,7 +106,7 @@ namespace UnityEngine
 		internal static void Simulate()
 		{
 			foreach (Rigidbody b in Host.Live.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
-				if (!b.isKinematic) b.transform.position += b.velocity * Time.deltaTime;
+				b.transform.position += b.velocity * Time.deltaTime;
 			List<Collider> all = Colliders();
 			HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
 			for (int i = 0; i < all.Count; i++)
