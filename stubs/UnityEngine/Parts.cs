@@ -134,8 +134,7 @@ namespace UnityEngine.UI
 	public class Slider : Selectable
 	{
 		float current;
-		public float minValue = 0f, maxValue = 1f;
-		public float value { get { return current; } set { current = Mathf.Clamp(value, minValue, maxValue); } }
+		public float value { get { return current; } set { current = Mathf.Clamp01(value); } }
 	}
 
 	public class Toggle : Selectable { public bool isOn; }

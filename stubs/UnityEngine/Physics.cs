@@ -11,10 +11,9 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		public Vector3 center;
 		public Rigidbody attachedRigidbody { get { return gameObject.GetComponentInParent<Rigidbody>(); } }
 		internal bool Moves { get { return attachedRigidbody != null || GetComponentInParent<CharacterController>() != null; } }
-		internal Vector3 WorldCenter { get { return transform.TransformPoint(center); } }
+		internal Vector3 WorldCenter { get { return transform.position; } }
 		// Half extents of the box this collider fills; a sphere gives its radius instead.
 		internal virtual Vector3 Half { get { return Vector3.zero; } }
 		internal virtual float Radius { get { return -1f; } }
