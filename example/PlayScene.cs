@@ -177,11 +177,11 @@ public static partial class Scenes {
 			Spot (Kind (right[i], Obj (right[i], setup), 110, 20 + 45 * i));
 			Spot (Kind (left[i], Obj (left[i], setup), -110, 20 + 45 * i));
 		}
-		Spot (Animal ("Deer", "Type2Animal", typeof (Type2NPCAnimalController), Obj ("Deer", setup), 0, 110));
-		Spot (Animal ("Bear", "Type1Animal", typeof (Type1NPCAnimalController), Obj ("Bear", setup), 0, 160));
-		Spot (Animal ("Hare", "Type3Animal", typeof (Type3NPCAnimalController), Obj ("Hare", setup), 0, 80));
+		Spot (Kind ("Deer", Obj ("Deer", setup), 0, 110));
+		Spot (Kind ("Bear", Obj ("Bear", setup), 0, 160));
+		Spot (Kind ("Hare", Obj ("Hare", setup), 0, 80));
 		Spots["MeatSnatchLion"] = MeatSnatch (null, 0, 200).transform.position;
-		GameObject stag = Spot (Animal ("Stag", "Type2Animal", typeof (Type2NPCAnimalController), Obj ("Stag", setup), 0, 240));
+		GameObject stag = Spot (Kind ("Stag", Obj ("Stag", setup), 0, 240));
 		stag.SetActive (false);
 
 		// The two support animals, waiting to be fed (FeedButtonTrigger) and then following (SupportController,

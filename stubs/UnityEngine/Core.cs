@@ -28,10 +28,10 @@ namespace UnityEngine
 		public static void Destroy(Object obj, float t) { Host.Destroy(obj, t); }
 		public static void DestroyObject(Object obj) { Host.Destroy(obj, 0f); }
 		public static void DontDestroyOnLoad(Object obj) { GameObject go = Host.OwnerOf(obj); if (go) go.transform.root.gameObject.keepOnLoad = true; }
-		public static Object Instantiate(Object original) { return Host.Clone(original, null); }
+		public static Object Instantiate(Object original) { return Host.Clone(original); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			Object o = Host.Clone(original, null);
+			Object o = Host.Clone(original);
 			Transform t = Host.OwnerOf(o).transform;
 			t.position = position; t.rotation = rotation;
 			return o;
@@ -177,7 +177,7 @@ namespace UnityEngine
 		public void InvokeRepeating(string method, float time, float repeatRate) { Host.invokes.Add(new Host.Pending { owner = this, method = method, at = Time.time + time, repeat = repeatRate }); }
 		public void CancelInvoke() { Host.invokes.RemoveAll(p => p.owner == (object)this); }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
 	}
 
 	public class Transform : Component, IEnumerable

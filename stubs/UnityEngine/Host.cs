@@ -70,7 +70,7 @@ namespace UnityEngine
 		{
 			Time.Advance(FrameTime);
 			foreach (MonoBehaviour b in Behaviours().Where(b => !b.started).ToList())
-				if (Runs(b)) { b.started = true; object r = Invoke(b, "Start", null, false); if (r is IEnumerator) StartCoroutine(b, (IEnumerator)r, "Start"); }
+				if (Runs(b)) { b.started = true; object r = Invoke(b, "Start", null); if (r is IEnumerator) StartCoroutine(b, (IEnumerator)r); }
 			// The fixed steps (FixedUpdate and the physics) run only while the game's time runs.
 			if (Time.timeScale > 0) { Broadcast("FixedUpdate"); Physics.Simulate(); }
 			foreach (Pending p in invokes.Where(p => p.at <= Time.time).ToList())
@@ -93,7 +93,7 @@ namespace UnityEngine
 		static bool Runs(MonoBehaviour b) { return !b.destroyed && b.awoke && b.enabled && b.gameObject.activeInHierarchy; }
 		static void Broadcast(string method)
 		{
-			foreach (MonoBehaviour b in Behaviours().Where(b => b.started).ToList()) if (Runs(b)) Invoke(b, method, null, false);
+			foreach (MonoBehaviour b in Behaviours().Where(b => b.started).ToList()) if (Runs(b)) Invoke(b, method, null);
 		}
 
 		internal static void Awake(Component c)
@@ -101,14 +101,14 @@ namespace UnityEngine
 			MonoBehaviour b = c as MonoBehaviour;
 			if (c is ParticleSystem && ((ParticleSystem)c).playOnAwake) ((ParticleSystem)c).Play(); // plays from its object's start
 			if (b == null) return;
-			if (!b.awoke) { b.awoke = true; Invoke(b, "Awake", null, false); }
-			if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Invoke(b, "OnEnable", null, false);
+			if (!b.awoke) { b.awoke = true; Invoke(b, "Awake", null); }
+			if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Invoke(b, "OnEnable", null);
 		}
 		internal static void Disable(Component c)
 		{
 			MonoBehaviour b = c as MonoBehaviour;
 			if (b == null || !b.awoke) return;
-			Invoke(b, "OnDisable", null, false);
+			Invoke(b, "OnDisable", null);
 			foreach (Coroutine co in coroutines) if (co.owner == (object)b) co.done = true;
 		}
 
@@ -130,14 +130,14 @@ namespace UnityEngine
 		{
 			MethodInfo m = Method(c.GetType(), name);
 			if (m == null) return false;
-			object r = Invoke(c, name, value, false);
-			if (r is IEnumerator) StartCoroutine((MonoBehaviour)c, (IEnumerator)r, name);
+			object r = Invoke(c, name, value);
+			if (r is IEnumerator) StartCoroutine((MonoBehaviour)c, (IEnumerator)r);
 			return true;
 		}
-		internal static object Invoke(Component c, string name, object value, bool required)
+		internal static object Invoke(Component c, string name, object value)
 		{
 			MethodInfo m = Method(c.GetType(), name);
-			if (m == null) { if (required) throw new MissingMethodException(c.GetType().Name, name); return null; }
+			if (m == null) return null;
 			ParameterInfo[] ps = m.GetParameters();
 			object[] args = ps.Length == 0 ? null : new[] { value ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) };
 			// As the engine does, a script's exception is logged and the caller goes on.
@@ -145,7 +145,7 @@ namespace UnityEngine
 			catch (TargetInvocationException e) { Debug.LogError(e.InnerException); return null; }
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			Coroutine c = new Coroutine { owner = owner };
 			c.stack.Push(routine);
@@ -186,7 +186,7 @@ namespace UnityEngine
 			{
 				Component c = (Component)obj;
 				if (c.gameObject.activeInHierarchy) Disable(c);
-				if (c is MonoBehaviour && ((MonoBehaviour)c).awoke) Invoke(c, "OnDestroy", null, false);
+				if (c is MonoBehaviour && ((MonoBehaviour)c).awoke) Invoke(c, "OnDestroy", null);
 				c.destroyed = true; c.gameObject.components.Remove(c);
 				return;
 			}
@@ -195,7 +195,7 @@ namespace UnityEngine
 				foreach (Component c in g.components.ToList())
 				{
 					if (g.activeInHierarchy) Disable(c);
-					if (c is MonoBehaviour && ((MonoBehaviour)c).awoke) Invoke(c, "OnDestroy", null, false);
+					if (c is MonoBehaviour && ((MonoBehaviour)c).awoke) Invoke(c, "OnDestroy", null);
 					c.destroyed = true;
 				}
 				g.destroyed = true;
@@ -215,7 +215,7 @@ namespace UnityEngine
 
 		// Copies an object with its children and components; references into the copied hierarchy
 		// are pointed at the copies, as the engine's Instantiate does.
-		internal static Object Clone(Object original, Transform parent)
+		internal static Object Clone(Object original)
 		{
 			GameObject src = OwnerOf(original);
 			if (src == null) return original;
@@ -224,8 +224,7 @@ namespace UnityEngine
 			copy.name = src.name + "(Clone)";
 			foreach (KeyValuePair<object, object> pair in map.ToList())
 				if (pair.Key is Component && !(pair.Key is Transform)) Remap(pair.Value, map);
-			if (parent != null) copy.transform.SetParent(parent, false);
-			else copy.transform.position = src.transform.position;
+			copy.transform.position = src.transform.position;
 			foreach (GameObject g in Hierarchy(copy))
 				if (g.activeInHierarchy) foreach (Component c in g.components.ToList()) Awake(c);
 			return (Object)map[original];
