@@ -29,6 +29,8 @@ public class MenuManager : SingeltonBase<MenuManager> {
 				GameObject.Find("PlayerSelectionScript").GetComponent<MenuIbexManager>().EnableSlectionScript();
 		}
 		else{
+			// The chosen animal is saved, as the play scene reloads the prefs.
+			UserPrefs.Save();
 			// The loading screen shows while the play scene loads.
 			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.LOADING);
 			Invoke("LoadPlayScene", 1f);
