@@ -181,7 +181,8 @@ public static partial class Scenes {
 			locks[i] = Group ("lock" + animals[i], panels[i]).gameObject;
 		}
 		GameObject back = Button ("btn_Back", menu, null, typeof (CanvasGroup)), next = Button ("btn_Next", menu, null, typeof (CanvasGroup));
-		back.GetComponent<CanvasGroup> ().alpha = 0;
+		CanvasGroup backGroup = back.GetComponent<CanvasGroup> ();
+		backGroup.alpha = 0; backGroup.interactable = false; backGroup.blocksRaycasts = false;
 		foreach (GameObject b in new[] { back, next, Button ("btn_Unlock", menu, null) }) {
 			OptionsUnlockMenu o = b.AddComponent<OptionsUnlockMenu> ();
 			o.animalPanels = panels;

@@ -350,6 +350,18 @@ public class AnimalSelectionTests : MenuTest
 	}
 
 	[Fact]
+	public void TheAnimalChosenWithNextIsTheOnePlayed()
+	{
+		UserPrefs.vehicleUnlockArray[1] = true;
+		OpenSelection(0);
+		Click("next", "NextOnCLick");
+		Click("btn_Play", "BtnOnClick");
+		Wait(2f);
+		Assert.Equal(Scenes.PlayScene, Application.loadedLevelName);
+		Assert.Equal(1, UserPrefs.playerID);
+	}
+
+	[Fact]
 	public void AClickOnAMenuAnimalSelectsItAndBackReturnsToTheMainMenu()
 	{
 		OpenSelection(0);
@@ -396,6 +408,7 @@ public class AnimalUnlockMenuTests : MenuTest
 		Assert.Equal("1000", Label("lbl_StagUnlockPrice"));
 		Assert.Equal("1500", Label("lbl_RhinoUnlockPrice"));
 		Assert.Equal(1, Alpha("panel_Stag"));
+		Assert.False(Program.Press("btn_Back", "BtnOnClick")); // shut on the first panel
 
 		Click("btn_Unlock", "BtnOnClick"); // 500 short
 		Assert.Equal(new[] { packages[0] }, GoogleIAB.Requested);
