@@ -163,7 +163,7 @@ public static partial class Scenes {
 		Obj ("HighlightCircle", mate, null, typeof (MeshRenderer), typeof (HighlightCircleController));
 		Obj ("Fish", GameObject.Find ("Pond"), null, typeof (FishAI));
 		Obj ("Rain", null, null, typeof (RainPositionController));
-		Obj ("Lightning", null, null, typeof (MenuLightningController));
+		Obj ("LightningController", null, null, typeof (MenuLightningController)).GetComponent<MenuLightningController> ().lightning = Obj ("Lightning");
 		At (Obj ("Exclamation", areas, null, typeof (ExclamationScript)), 0, 3, 60);
 
 		// Animals, under AnimalSetup by species (SpawnManager puts respawns there).

@@ -422,8 +422,6 @@ public class EventHandler : MonoBehaviour {
 	
 	public void setFullStatsOnLevelUp()
 	{
-		// This and the sleep formulas below add the level to the energy increment where Start
-		// multiplies by it, so the results can differ from Start.
 		playerUpdatedHealth = playerBaseHealth + 
 			UserPrefs.HealthBarCounter * 10+
 				healthUpgradeIncrement* PreviewLabs.PlayerPrefs.GetInt("currentExpLevel");
@@ -433,32 +431,32 @@ public class EventHandler : MonoBehaviour {
 			
 		playerUpdatedEnergy = playerBaseEnergy +
 			UserPrefs.EnergyBarCounter * 2 +
-				(energyUpgradeIncrement+
-				PreviewLabs.PlayerPrefs.GetInt ("currentExpLevel"));
+				energyUpgradeIncrement*
+				PreviewLabs.PlayerPrefs.GetInt ("currentExpLevel");
 			
 		totalEnergy = playerBaseEnergy +
 			UserPrefs.EnergyBarCounter * 2 +
-				(energyUpgradeIncrement+
-				PreviewLabs.PlayerPrefs.GetInt ("currentExpLevel"));
+				energyUpgradeIncrement*
+				PreviewLabs.PlayerPrefs.GetInt ("currentExpLevel");
 			hungerBar.fillAmount = 1;
 	}
 	
 	public void setPlayerStatsOnSleep()
 	{
 		playerUpdatedHealth = playerBaseHealth + 
-			UserPrefs.HealthBarCounter * 2 +
+			UserPrefs.HealthBarCounter * 10 +
 				healthUpgradeIncrement* PreviewLabs.PlayerPrefs.GetInt("currentExpLevel");
 		totalHealth = playerBaseHealth + 
-			UserPrefs.HealthBarCounter + 
+			UserPrefs.HealthBarCounter * 10 + 
 				healthUpgradeIncrement* PreviewLabs.PlayerPrefs.GetInt("currentExpLevel");
 		playerUpdatedEnergy = playerBaseEnergy +
-			UserPrefs.EnergyBarCounter * 0.5f +
-				(energyUpgradeIncrement+
-				PreviewLabs.PlayerPrefs.GetInt ("currentExpLevel"));
+			UserPrefs.EnergyBarCounter * 2 +
+				energyUpgradeIncrement*
+				PreviewLabs.PlayerPrefs.GetInt ("currentExpLevel");
 		totalEnergy = playerBaseEnergy +
-			UserPrefs.EnergyBarCounter * 0.5f +
-				(energyUpgradeIncrement+
-				PreviewLabs.PlayerPrefs.GetInt ("currentExpLevel"));
+			UserPrefs.EnergyBarCounter * 2 +
+				energyUpgradeIncrement*
+				PreviewLabs.PlayerPrefs.GetInt ("currentExpLevel");
 		hungerBar.fillAmount = 1;
 		
 	}
@@ -709,12 +707,11 @@ public class EventHandler : MonoBehaviour {
 	float challengeTimeStamp;
 	int challengeTimer;
 	/// <summary>
-	/// CancelInvoke with no arguments also cancels every other pending Invoke on this component,
-	/// such as the health fade and animator resets.
+	/// Stops the challenge countdown alone; the health fade, hit and animator resets still run.
 	/// </summary>
 	public void StopTimer()
 	{
-		CancelInvoke ();
+		CancelInvoke ("decrementTimer");
 	}
 	
 	/// <summary>
@@ -725,7 +722,7 @@ public class EventHandler : MonoBehaviour {
 	{
 		if(challengeTimer <= 0)
 		{
-			CancelInvoke();
+			CancelInvoke("decrementTimer");
 			SingletonForScripts<ChallengeManager>.Instance.ChallengeFailed();
 		}
 		else if(!Variables.isPaused)

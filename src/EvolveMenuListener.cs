@@ -123,7 +123,7 @@ public class EvolveMenuListener: MonoBehaviour{
 				UpdateLabels();
 				
 				// Log Event
-				SingeltonBase<GAManager>.Instance.LogResourceEvent(true,Constants.currencyType,Constants.AttackAddPrice,"Evolve","AttackUpgraded");
+				SingeltonBase<GAManager>.Instance.LogResourceEvent(true,Constants.currencyType,Constants.AttackAddPrice - Constants.PriceIncrement,"Evolve","AttackUpgraded");
 				
 			}else if(UserPrefs.totalCoins < Constants.AttackAddPrice){
 				// Passes the shortfall: with 300 needed and 120 held, 180 is asked for and the
@@ -166,7 +166,7 @@ public class EvolveMenuListener: MonoBehaviour{
 				UpdateLabels();
 
 				// Log Event
-				SingeltonBase<GAManager>.Instance.LogResourceEvent(true,Constants.currencyType,Constants.EnergyAddPrice,"Evolve","EnergyUpgraded");
+				SingeltonBase<GAManager>.Instance.LogResourceEvent(true,Constants.currencyType,Constants.EnergyAddPrice - Constants.PriceIncrement,"Evolve","EnergyUpgraded");
 
 			}else if(UserPrefs.totalCoins < Constants.EnergyAddPrice){
 				PurchasePackage(Constants.EnergyAddPrice-UserPrefs.totalCoins);
@@ -209,7 +209,7 @@ public class EvolveMenuListener: MonoBehaviour{
 				UpdateLabels();
 
 				// Log Event
-				SingeltonBase<GAManager>.Instance.LogResourceEvent(true,Constants.currencyType,Constants.HealthAddPrice,"Evolve","HealthUpgraded");
+				SingeltonBase<GAManager>.Instance.LogResourceEvent(true,Constants.currencyType,Constants.HealthAddPrice - Constants.PriceIncrement,"Evolve","HealthUpgraded");
 
 			}else if(UserPrefs.totalCoins < Constants.HealthAddPrice){
 				PurchasePackage(Constants.HealthAddPrice-UserPrefs.totalCoins);

@@ -16,11 +16,10 @@ public class HighlightCircleController : MonoBehaviour {
     }
 
     void Update () {
-        // The player reference is dereferenced here, before the null check below runs.
-        if(Vector3.Distance (transform.position, player.transform.position) < detectionRange) {
-            if(player == null) {
-                player = GameObject.FindWithTag("Player");
-            }
+        if(player == null) {
+            player = GameObject.FindWithTag("Player");
+        }
+        if(player != null && Vector3.Distance (transform.position, player.transform.position) < detectionRange) {
             // The enabled checks mean the renderer is only written when its state actually
             // changes.
             if(!meshRenderer.enabled) {

@@ -230,9 +230,7 @@ public class HudMenuListener : MonoBehaviour
             {
                 GameObject.FindWithTag("Player").gameObject.SendMessage("gameEnd");
 
-                // This reads the first "escape" object found, while the next line disables the
-                // nearest one.
-                if (GameObject.FindWithTag("escape").GetComponent<SphereCollider>().enabled)
+                if (findNearestEscape().GetComponent<SphereCollider>().enabled)
                 {
                     findNearestEscape().GetComponent<SphereCollider>().enabled = false;
 
@@ -296,8 +294,6 @@ public class HudMenuListener : MonoBehaviour
 
     private void showTimerTextIndicator()
     {
-        Invoke("showTimerTextIndicator", .1f);
-
         isTimerIndicator = true;
         Invoke("showTimerTextIndicator", .1f);
 

@@ -3,6 +3,9 @@ using UnityEngine;
 public class MenuLightningController : MonoBehaviour
 {
     private DayNightController dayNightManager;
+    // What is shown in the morning. This object itself stays active, so that Update goes on
+    // watching the phase and shows it again when the morning returns.
+    public GameObject lightning;
 
     void Start()
     {
@@ -12,17 +15,17 @@ public class MenuLightningController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The object is shown only during the morning phase. The activeSelf checks avoid calling
+        // The lightning is shown only during the morning phase. The activeSelf checks avoid calling
         // SetActive every frame.
         if (dayNightManager.currentPhase != DayNightController.TimeOfDay.morning)
         {
-            if (gameObject.activeSelf)
-                gameObject.SetActive(false);
+            if (lightning.activeSelf)
+                lightning.SetActive(false);
         }
         else
         {
-            if (!gameObject.activeSelf)
-                gameObject.SetActive(true);
+            if (!lightning.activeSelf)
+                lightning.SetActive(true);
         }
     }
 }

@@ -200,8 +200,9 @@ public class PlayerController : MonoBehaviour {
 		else if (this.gameObject.name.Contains("Sabertooth")) {
 			this.emptyBodyAttackingPosition = new Vector3(-0.03f, 3.56f, -4.82f);
 		}
-
-		this.emptyBodyAttackingPosition = new Vector3(-0.03f, 4f, -7.34f);
+		else {
+			this.emptyBodyAttackingPosition = new Vector3(-0.03f, 4f, -7.34f);
+		}
 	}
 
 	void FixedUpdate () {
@@ -1138,7 +1139,7 @@ public class PlayerController : MonoBehaviour {
               if(attackedAnimal.CompareTag("Type1Animal")) {
 		         Vector3 foxPos1 =  new Vector3(attackedAnimal.transform.position.x, attackedAnimal.transform.position.y+ 0.3f, attackedAnimal.transform.position.z);
 		         Instantiate(bloodEffect, attackedAnimal.transform.position, Quaternion.identity);
-		         Instantiate(clawEffect, foxPos1, new Quaternion(0,90,0,0));
+		         Instantiate(clawEffect, foxPos1, Quaternion.Euler(0,90,0));
                  // Type1-tagged objects without a Type1 controller are sent to
                  // MeatSnatchAnimalController instead.
                  if(attackedAnimal.GetComponent<Type1NPCAnimalController>() != null){
@@ -1151,7 +1152,7 @@ public class PlayerController : MonoBehaviour {
               if(attackedAnimal.CompareTag("Type2Animal")) {
 		         Vector3 foxPos1 =  new Vector3(attackedAnimal.transform.position.x, attackedAnimal.transform.position.y+ 0.3f, attackedAnimal.transform.position.z);
 		         Instantiate(bloodEffect, attackedAnimal.transform.position, Quaternion.identity);
-		         Instantiate(clawEffect, foxPos1, new Quaternion(0,90,0,0));
+		         Instantiate(clawEffect, foxPos1, Quaternion.Euler(0,90,0));
                  attackedAnimal.GetComponent<Type2NPCAnimalController>().getHit(0, 0);
               }
               
@@ -1162,7 +1163,7 @@ public class PlayerController : MonoBehaviour {
 					 
                   }
                   Vector3 effectPos = new Vector3(attackedAnimal.transform.position.x,attackedAnimal.transform.position.y+ 0.3f, attackedAnimal.transform.position.z);
-		          Instantiate(clawEffect, effectPos, new Quaternion(0,90,0,0));
+		          Instantiate(clawEffect, effectPos, Quaternion.Euler(0,90,0));
                   
                   attackedAnimal.GetComponent<Type3NPCAnimalController>().getHit(0, 0);
               }

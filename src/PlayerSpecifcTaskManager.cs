@@ -35,7 +35,6 @@ public class PlayerSpecifcTaskManager : MonoBehaviour {
 			// seconds.
 			GameObject go = (GameObject) Instantiate (fish, position.transform.position, Quaternion.Euler(0,0,90));
 			go.transform.parent= position.transform;
-			GameObject.FindWithTag("Player").GetComponent<PlayerController>().playerEat();
 			Destroy(go,4f);
 			GameObject.Find("Manager").GetComponent<EventHandler>().healthCheck();
 

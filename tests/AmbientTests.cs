@@ -66,9 +66,13 @@ public class AmbientTests : PlayTest
 		Wait(10f - Time.time); // one swim out and back since the level began
 		Assert.True(Vector3.Distance(fish.transform.position, home) < 1, "and back " + fish.transform.position);
 
-		GameObject.Find("DayNightManager").GetComponent<DayNightController>().SetDay();
+		DayNightController day = GameObject.Find("DayNightManager").GetComponent<DayNightController>();
+		day.SetDay();
 		Host.Step();
 		Assert.False(lightning.activeSelf, "no lightning by day");
+		day.SetNight();
+		Wait(61f); // the night is a quarter of the 240 s day: then the morning is back
+		Assert.True(lightning.activeSelf, "lightning again in the next morning");
 	}
 
 	[Fact]

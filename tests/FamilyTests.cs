@@ -64,6 +64,8 @@ public class FamilyTests : PlayTest
 	[Fact]
 	public void SleepingAtTheBedRestoresTheStatsAndTurnsDayToNightAndBack()
 	{
+		UserPrefs.HealthBarCounter = UserPrefs.EnergyBarCounter = 10;
+		UserPrefs.Save();
 		StartPlay();
 		DayNightController day = Tagged("DayNightManager").GetComponent<DayNightController>();
 		Press("btn_Sleep", "onSleepBtnClick"); // away from the bed: refused
@@ -75,6 +77,7 @@ public class FamilyTests : PlayTest
 		Assert.True(Fill("HungerBar") < 1);
 		Assert.True(Fill("EnergyBar") < 1);
 		Assert.Equal(1f, Alpha("SleepPanel"));
+		float hit = HitCost(), run = RunCost();
 		Press("btn_Sleep", "onSleepBtnClick");
 		Assert.Equal(0f, Alpha("SleepPanel"));
 		Wait(1.5f);
@@ -82,6 +85,9 @@ public class FamilyTests : PlayTest
 		Assert.True(Fill("HungerBar") > 0.995f);
 		Wait(2);
 		Assert.Equal(1f, Fill("EnergyBar"), 2);
+		// The rest keeps the upgraded maximum health and energy: a hit and a run cost as much as before.
+		Assert.True(System.Math.Abs(hit - HitCost()) < 0.01f, "a hit costs " + hit + " before the sleep");
+		Assert.True(System.Math.Abs(run - RunCost()) < 0.01f, "a run costs " + run + " before the sleep");
 
 		Stick(0, -1); // step off; after the rest time the bed offers sleep again
 		Wait(3);

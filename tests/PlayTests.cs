@@ -47,6 +47,24 @@ public abstract class PlayTest : GameTest
 		WalkTo(z);
 		Named("RunToggle").GetComponent<Toggle>().isOn = false;
 	}
+	/// <summary>How much of the health bar a hit of 60 (as an animal's, scaled by the player's health constant) takes.</summary>
+	protected static float HitCost()
+	{
+		float before = Fill("HealthBar");
+		Tagged("Manager").GetComponent<EventHandler>().healthDecrease(Constants.wolfHealth[UserPrefs.playerID] * 20);
+		Wait(0.6f);
+		return before - Fill("HealthBar");
+	}
+	/// <summary>How much of the energy bar 200 frames of running take (turning right, then back left on the spot).</summary>
+	protected static float RunCost()
+	{
+		float before = Fill("EnergyBar");
+		Named("RunToggle").GetComponent<Toggle>().isOn = true;
+		for (int i = 0; i < 200; i++) { Stick(i < 100 ? 1 : -1, 0); Host.Step(); }
+		Stick(0, 0);
+		Named("RunToggle").GetComponent<Toggle>().isOn = false;
+		return before - Fill("EnergyBar");
+	}
 	protected static float Bar(GameObject animal) { return animal.GetComponentInChildren<Slider>().value; }
 	protected static float Dist(GameObject a) { return Vector3.Distance(Player.transform.position, a.transform.position); }
 	/// <summary>The animal of that name (its group under AnimalSetup has the same name).</summary>
@@ -511,5 +529,11 @@ public class ExperienceTests : PlayTest
 		Assert.Equal(0, UserPrefs.remainingAnimalsToUnlock);
 		Assert.NotNull(Tagged("Mate"));
 		Assert.False(Named("MateLockIcon") != null && Named("MateLockIcon").activeSelf);
+
+		// The level-up gives the maximum energy that the level's start gives.
+		float run = RunCost();
+		StartPlay();
+		Assert.Equal(5, ExperienceManager.currentExpLevel);
+		Assert.True(System.Math.Abs(run - RunCost()) < 0.005f, "the same run costs " + run + " after the level-up");
 	}
 }

@@ -176,6 +176,7 @@ namespace UnityEngine
 		public void Invoke(string method, float time) { Host.invokes.Add(new Host.Pending { owner = this, method = method, at = Time.time + time, repeat = -1 }); }
 		public void InvokeRepeating(string method, float time, float repeatRate) { Host.invokes.Add(new Host.Pending { owner = this, method = method, at = Time.time + time, repeat = repeatRate }); }
 		public void CancelInvoke() { Host.invokes.RemoveAll(p => p.owner == (object)this); }
+		public void CancelInvoke(string method) { Host.invokes.RemoveAll(p => p.owner == (object)this && p.method == method); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
 	}
