@@ -90,6 +90,8 @@ public static partial class Scenes {
 		// The pool comes first: DigHandler (on the Manager) collects WaterPlaneMesh objects in Awake.
 		GameObject pool = Spot (At (Obj ("Pool", null, "WaterPlaneMesh", typeof (PoolHandler)), 0, 0, 15));
 		Box (pool, new Vector3 (3, 1, 3), true);
+		// A second pool and burrow off the way (x=20): each kind shares one prompt and bar.
+		Box (At (Obj ("Pool (1)", null, "WaterPlaneMesh", typeof (PoolHandler)), 20, 0, 15), new Vector3 (3, 1, 3), true);
 
 		Obj ("Main Camera", null, "MainCamera", typeof (Camera), typeof (SmoothFollow), typeof (OcclusionController));
 		Obj ("DayNightManager", null, "DayNightManager", typeof (DayNightController));
@@ -122,6 +124,7 @@ public static partial class Scenes {
 		// Job things along the player's way.
 		Box (Spot (At (Obj ("Grass", null, null, typeof (GrassEatScript)), 0, 0, 5)), new Vector3 (2, 1, 2), true);
 		Box (Spot (At (Obj ("Burrow", null, "Burrow", typeof (BurrowsHandler)), 0, 0, 10)), new Vector3 (2, 1, 2), true);
+		Box (At (Obj ("Burrow (1)", null, "Burrow", typeof (BurrowsHandler)), 20, 0, 10), new Vector3 (2, 1, 2), true);
 		GameObject honey = Spot (At (Obj ("HoneyComb"), 0, 0.5f, 20));
 		honey.transform.localScale = new Vector3 (0.01f, 0.01f, 0.01f);
 		Box (honey, new Vector3 (200, 200, 200), true);

@@ -39,6 +39,9 @@ public class BurrowsHandler : MonoBehaviour
 
 	void LateUpdate ()
 	{
+		// The bar and the panels are shared: only the burrow the player entered last drives them.
+		if (diggedBurrow != gameObject)
+			return;
 		if (digHandler.getDigStatus()) {
 			//digging progress
 			if (digProgressBar.fillAmount > 0.0f) {
@@ -87,10 +90,12 @@ public class BurrowsHandler : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Any collider leaving hides both panels.
+	/// The player leaving hides both panels.
 	/// </summary>
 	void OnTriggerExit (Collider collisionInfo)
 	{
+		if (!collisionInfo.gameObject.CompareTag ("Player"))
+			return;
 		digPanel.alpha = 0.0f;
 		digPanel.interactable = false;
 		digPanel.blocksRaycasts = false;

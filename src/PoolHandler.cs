@@ -34,6 +34,9 @@ public class PoolHandler : MonoBehaviour {
 	}
 	
 	void LateUpdate() {
+		// The bar and the panel are shared: only the pool the player entered last drives them.
+		if (diggedBurrow != gameObject)
+			return;
 		if (digHandler.getDigStatus ()) {
 			
 			if(digProgressBar.fillAmount > 0){
@@ -70,7 +73,9 @@ public class PoolHandler : MonoBehaviour {
 	}
 	
 	void OnTriggerExit(Collider collisionInfo) {
-		// Any collider leaving the trigger hides the panel, not just the player.
+		// Only the player leaving the trigger hides the panel.
+		if(!collisionInfo.gameObject.CompareTag("Player"))
+			return;
 		digPanel.alpha = 0;
 		digPanel.interactable = false;
 		digPanel.blocksRaycasts = false;

@@ -433,7 +433,8 @@ public class DrinkAndDigTests : PlayTest
 		Wait(2.5f);
 		Press("btn_Dig", "OnDigUp");
 		Assert.Equal(0f, Alpha("DigButtonPanel"));
-		Assert.NotNull(Named("CongratulationsMenu(Clone)"));
+		// One burrow drove the bar and spawned the menu, though the scene has two.
+		Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "CongratulationsMenu(Clone)");
 
 		Stick(0, -1); // step off and back: the burrow is cooling down
 		Wait(2);
@@ -450,7 +451,7 @@ public class DrinkAndDigTests : PlayTest
 		Press("btn_Drink", "OnDrinkDown");
 		Wait(2);
 		float drunk = Fill("DrinkProgressBar");
-		Assert.InRange(drunk, 0.9f, 0.99f);
+		Assert.InRange(drunk, 0.96f, 0.99f); // one pool drains the bar, though the scene has two
 		Press("btn_Drink", "OnDrinkUp"); // let go early: the bar starts over
 		Wait(0.1f);
 		Assert.Equal(1f, Fill("DrinkProgressBar"));
