@@ -178,11 +178,11 @@ public class QuestManager : MonoBehaviour {
 			//Show the "Main Story Quest" animation
 			questUIHandler.SendMessage("BlinkQuestPanel");
 			
-			// This is always true after the increment above, so the event carries the number
-			// already moved forward.
+			// This is always true after the increment above, which already made the index the
+			// finished quest's number.
 			if (ExperienceManager.currentQuest > 0) {
 				//Quest analytics
-				SingeltonBase<GAManager>.Instance.LogDesignEvent("Tutorial::Quest" + (ExperienceManager.currentQuest+1) + "::Complete");
+				SingeltonBase<GAManager>.Instance.LogDesignEvent("Tutorial::Quest" + ExperienceManager.currentQuest + "::Complete");
 			}
 			
 			//Update Coins
@@ -269,9 +269,9 @@ public class QuestManager : MonoBehaviour {
 	}
 	
 	public void setQuestCount() {
-		// Keeps a reference to the list, not a copy, so kills remove names from questInfo itself
-		// until it is rebuilt.
-		List<string> test = questInfo[ExperienceManager.currentQuest];
+		// A copy of the list, so kills remove names from it and questInfo stays whole for the next
+		// round of quests.
+		List<string> test = new List<string>(questInfo[ExperienceManager.currentQuest]);
 
 		Constants.currentQuestCount = test.Count;
 		selectedQuest = test;

@@ -181,8 +181,9 @@ public class RadarNew : MonoBehaviour
 			}
 		}
 
-		// Cached objects destroyed after the last search stay in this array.
+		// Cached objects destroyed after the last search stay in this array and are skipped.
 		for (int i=0; i < gos1.Length; i++) {
+			if(gos1[i] == null) continue;
 			if(gos1[i].name.Equals("Lion")) {
 				drawBlip (gos1[i], blipLion);		
 			}else if(gos1[i].name.Equals("Cyclop")) {
@@ -228,6 +229,7 @@ public class RadarNew : MonoBehaviour
 		}
 		
 		for (int i=0; i < gos2.Length; i++) {
+			if(gos2[i] == null) continue;
 			if(gos2[i].name.Equals("Fox")) {
 				drawBlip (gos2[i], blipFox);		
 			}else if(gos2[i].name.Equals("Anaconda")) {
@@ -261,6 +263,7 @@ public class RadarNew : MonoBehaviour
 		}
 		
 		for (int i=0; i < gos3.Length; i++) {
+			if(gos3[i] == null) continue;
 			if(gos3[i].name.Equals("Wolf")) {
 				drawBlip (gos3[i], blipWolf);		
 			}else if(gos3[i].name.Equals("Bear")) {

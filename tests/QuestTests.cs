@@ -62,6 +62,9 @@ public class QuestTests : PlayTest
 		Assert.Equal(1, Constants.currentQuestCount);
 		Assert.Equal("Quest: 1 / 20", Text("lbl_questNumber"));
 		Assert.Equal("Kill a Deer", Text("qdlbl_1"));
+		ExperienceManager.currentQuest = 13; // the second round asks again for the Fox and Deer killed above
+		Quests.setQuestCount();
+		Assert.Equal(2, Constants.currentQuestCount);
 	}
 
 	[Fact]

@@ -16,6 +16,9 @@ public class WorldTests : PlayTest
 		Wait(0.1f);
 		Assert.Contains(GUI.Drawn, d => d.Value.name == "HareBlip");
 		Assert.DoesNotContain(GUI.Drawn, d => d.Value.name == "DeerBlip");
+		Object.Destroy(Animal("Hare")); // gone a while after the radar's last search: its blip goes too
+		Wait(0.1f);
+		Assert.DoesNotContain(GUI.Drawn, d => d.Value.name == "HareBlip");
 
 		UserPrefs.currentCameraControl = 8;
 		Press("btnCamera", "OnClick");
