@@ -220,6 +220,10 @@ public class MeatSnatchAnimalController : MonoBehaviour {
 		}
 	}
 
+	public bool getDeathStatus () {
+		return isDead;
+	}
+
 	void DefendPanelFunc () {
 		if (GameObject.FindWithTag ("DefendPanel").GetComponent<CanvasGroup> ().alpha == 1) {
 			GameObject.FindWithTag ("DefendPanel").GetComponent<CanvasGroup> ().alpha = 0;

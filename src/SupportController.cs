@@ -196,9 +196,9 @@ public class SupportController : MonoBehaviour
 		}
 		if (joyStick == null)
 		{
-			// The joystick is only looked up when accelerometerFactor is 2. followPlayer reads
-			// joyStick.position, so following needs it assigned.
-			if (UserPrefs.accelerometerFactor == 2) joyStick = GameObject.FindGameObjectWithTag("Joystick").GetComponent<EasyMobileJoystick>();
+			// followPlayer reads joyStick.position whatever the control mode, so following needs
+			// it assigned.
+			joyStick = GameObject.FindGameObjectWithTag("Joystick").GetComponent<EasyMobileJoystick>();
 		}
 		if (player == null)
 		{
@@ -246,8 +246,8 @@ public class SupportController : MonoBehaviour
 				//Attack to the targetAnimal for different types of animals.
 				if(targetAnimal.CompareTag("Type1Animal"))
 				{
-					//If targetAnimal is still alive.
-					if(!Type1Controller.getDeathStatus())
+					//If targetAnimal is still alive (a meat snatcher has no Type1 controller).
+					if(Type1Controller != null ? !Type1Controller.getDeathStatus() : !targetAnimal.GetComponent<MeatSnatchAnimalController>().getDeathStatus())
 					{
 						attackEnemy();
 						return;
@@ -321,8 +321,8 @@ public class SupportController : MonoBehaviour
 			//Which support animal is it checking.
 			if (supportTransform.CompareTag("SupportPlayer1"))
 			{
-				// This result replaces the player-proximity flag set above. Being far from the
-				// other supporter clears it even when the player is close.
+				// Being close to the other supporter also sets the flag; being far from it clears
+				// the flag only when the player is far too.
 				if (Vector3.Distance(otherSupportTransform.position, supportTransform.position) < supportCollisionDistance)
 				{
 					if (!playerCollisionDetection)
@@ -332,7 +332,7 @@ public class SupportController : MonoBehaviour
 					//Turn back to prevent collision.
 					supportTransform.Rotate(0f, Time.deltaTime * collisionTurnSpeed, 0f);
 				}
-				else
+				else if (Vector3.Distance(supportTransform.position, player.transform.position) >= collisionDistance)
 				{
 					if (playerCollisionDetection)
 					{
@@ -587,7 +587,7 @@ public class SupportController : MonoBehaviour
 			if(Vector3.Distance(supportTransform.position, targetAnimal.transform.position) < attackRange)
 			{
 				// Every 3 hits the animal who got hit will bleed for couple of secs.
-				if(hitCount < 3)
+				if(hitCount < 2)
 				{
 					hitCount++;
 				}

@@ -38,6 +38,14 @@ public class FamilyTests : PlayTest
 		float afterOne = Bar(deer);
 		Wait(2);
 		Assert.True(Bar(deer) < afterOne, "the support animal joins the attack");
+
+		// A meat snatcher in front: a Type1 animal with a controller of its own.
+		StartPlay(() => Named("MeatSnatchLion/Lion").transform.position = new Vector3(0, 0, 3.5f));
+		GameObject lion = Named("MeatSnatchLion/Lion");
+		AttackUntilDead(lion, 1);
+		float hit = Bar(lion);
+		Wait(3);
+		Assert.True(Bar(lion) < hit, "the support animal fights the snatcher too");
 	}
 
 	[Fact]
