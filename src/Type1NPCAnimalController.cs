@@ -15,7 +15,8 @@ public class Type1NPCAnimalController : MonoBehaviour {
 	private GameObject player;
 	private GameObject animalObject;
 	private Transform animalTransform;
-	private Transform recordedTransform;
+	private Vector3 recordedPosition;
+	private Quaternion recordedRotation;
 	private RaycastHit hit;
 	private Slider healthBar;
 	private CanvasGroup eatButtonPanel;
@@ -80,7 +81,8 @@ public class Type1NPCAnimalController : MonoBehaviour {
 		healthBar = GetComponentInChildren<Slider> ();
 		eatButtonPanel = GameObject.FindWithTag ("EatButtonPanel").GetComponent<CanvasGroup> ();
 		eatProgressBar = GameObject.FindWithTag ("EatProgressBar").GetComponent<Image> ();
-		recordedTransform = animalTransform;
+		recordedPosition = animalTransform.position;
+		recordedRotation = animalTransform.rotation;
 		animalAnim.SetBool ("IsIdle", true);
 		chaseSpeed = 2f;
 
@@ -197,7 +199,8 @@ public class Type1NPCAnimalController : MonoBehaviour {
 
 				// The position is sampled every 20 seconds and used later as the respawn point.
 				if (Time.time > recordedTransformTime + 20) {
-					recordedTransform = animalTransform;
+					recordedPosition = animalTransform.position;
+					recordedRotation = animalTransform.rotation;
 					recordedTransformTime = Time.time;
 				}
 
@@ -356,9 +359,8 @@ public class Type1NPCAnimalController : MonoBehaviour {
 		}
 
 		animalAnim.SetFloat ("Speed", speedCalculation ());
-		// Fleeing reuses the chase speed formula, which is based on distance. The speed stored in
-		// lastRecordedSpeed is runAwayTranslateSpeed.
-		animalRigidbody.MovePosition (animalTransform.position + animalTransform.forward * speedCalculation () * chaseSpeed * Time.fixedDeltaTime);
+		// Fleeing moves at the animal's own run-away speed, the one stored in lastRecordedSpeed.
+		animalRigidbody.MovePosition (animalTransform.position + animalTransform.forward * runAwayTranslateSpeed * Time.fixedDeltaTime);
 		lastRecordedSpeed = runAwayTranslateSpeed;
 	}
 
@@ -559,8 +561,8 @@ public class Type1NPCAnimalController : MonoBehaviour {
 			if (GetComponentInChildren<Slider> ().value < 0.02f) {
 				if (fightRound < 0) {
 					death ();
-					// Instantiated prefabs carry a "(Clone)" suffix. It is stripped so the exact
-					// name checks below match the prefab name.
+					// Instantiated prefabs carry a "(Clone)" suffix, which is stripped. As in Start,
+					// the checks below look for the species in the name, so "Bear (1)" is a Bear.
 					index = animalObject.name.IndexOf(removeString);
 					
 					string killedPrey = (index < 0)
@@ -570,7 +572,7 @@ public class Type1NPCAnimalController : MonoBehaviour {
 					// Each branch runs once per animal because of expDelivered. If the name
 					// matches no branch, toSpawnObject stays as it is. On a first kill that means
 					// it is unset when the spawn data is written below.
-					if (killedPrey.Equals("Lion")) {
+					if (killedPrey.Contains("Lion")) {
 						if (!expDelivered) {
 							expDelivered = true;
 							toSpawnObject = new PreyBO();
@@ -578,7 +580,7 @@ public class Type1NPCAnimalController : MonoBehaviour {
 							GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp (35);
 							hud.SetExtraXP ("+" + 35 + "XP");
 						}
-					} else if (killedPrey.Equals("Lioness")) {
+					} else if (killedPrey.Contains("Lioness")) {
 						if (!expDelivered) {
 							expDelivered = true;
 							toSpawnObject = new PreyBO();
@@ -586,7 +588,7 @@ public class Type1NPCAnimalController : MonoBehaviour {
 							GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp (35);
 							hud.SetExtraXP ("+" + 35 + "XP");
 						}
-					} else if (killedPrey.Equals("Bear")) {
+					} else if (killedPrey.Contains("Bear")) {
 						if (!expDelivered) {
 							expDelivered = true;
 							toSpawnObject = new PreyBO();
@@ -594,7 +596,7 @@ public class Type1NPCAnimalController : MonoBehaviour {
 							GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp (27);
 							hud.SetExtraXP ("+" + 27 + "XP");
 						}
-					} else if (killedPrey.Equals("Zebra")) {
+					} else if (killedPrey.Contains("Zebra")) {
 						if (!expDelivered) {
 							expDelivered = true;
 							toSpawnObject = new PreyBO();
@@ -602,7 +604,7 @@ public class Type1NPCAnimalController : MonoBehaviour {
 							GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp (17);
 							hud.SetExtraXP ("+" + 17 + "XP");
 						}
-					} else if (killedPrey.Equals("Buffalo")) {
+					} else if (killedPrey.Contains("Buffalo")) {
 						if (!expDelivered) {
 							expDelivered = true;
 							toSpawnObject = new PreyBO();
@@ -610,7 +612,7 @@ public class Type1NPCAnimalController : MonoBehaviour {
 							GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp (22);
 							hud.SetExtraXP ("+" + 22 + "XP");
 						}
-					} else if (killedPrey.Equals("Rhino")) {
+					} else if (killedPrey.Contains("Rhino")) {
 						if (!expDelivered) {
 							expDelivered = true;
 							toSpawnObject = new PreyBO();
@@ -618,7 +620,7 @@ public class Type1NPCAnimalController : MonoBehaviour {
 							GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp (47);
 							hud.SetExtraXP ("+" + 47 + "XP");
 						}
-					} else if (killedPrey.Equals("Elephant")) {
+					} else if (killedPrey.Contains("Elephant")) {
 						if (!expDelivered) {
 							expDelivered = true;
 							toSpawnObject = new PreyBO();
@@ -627,7 +629,7 @@ public class Type1NPCAnimalController : MonoBehaviour {
 							hud.SetExtraXP ("+" + 42 + "XP");
 						}
 					}
-					 else if (killedPrey.Equals("Velociraptor")) {
+					 else if (killedPrey.Contains("Velociraptor")) {
 						if (!expDelivered) {
 							expDelivered = true;
 							toSpawnObject = new PreyBO();
@@ -635,7 +637,7 @@ public class Type1NPCAnimalController : MonoBehaviour {
 							GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp (25);
 							hud.SetExtraXP ("+" + 25 + "XP");
 						}
-					} else if (killedPrey.Equals("Compsognathus")) {
+					} else if (killedPrey.Contains("Compsognathus")) {
 						if (!expDelivered) {
 							expDelivered = true;
 							toSpawnObject = new PreyBO();
@@ -643,7 +645,7 @@ public class Type1NPCAnimalController : MonoBehaviour {
 							GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp (22);
 							hud.SetExtraXP ("+" + 22 + "XP");
 						}
-					} else if (killedPrey.Equals("Diplodocus")) {
+					} else if (killedPrey.Contains("Diplodocus")) {
 						if (!expDelivered) {
 							expDelivered = true;
 							toSpawnObject = new PreyBO();
@@ -652,7 +654,7 @@ public class Type1NPCAnimalController : MonoBehaviour {
 							hud.SetExtraXP ("+" + 38 + "XP");
 						}
 					
-					} else if (killedPrey.Equals("Stegosaurus")) {
+					} else if (killedPrey.Contains("Stegosaurus")) {
 						if (!expDelivered) {
 							expDelivered = true;
 							toSpawnObject = new PreyBO();
@@ -660,7 +662,7 @@ public class Type1NPCAnimalController : MonoBehaviour {
 							GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp (35);
 							hud.SetExtraXP ("+" + 35 + "XP");
 						}
-					} else if (killedPrey.Equals("Parasaurolophus")) {
+					} else if (killedPrey.Contains("Parasaurolophus")) {
 						if (!expDelivered) {
 							expDelivered = true;
 							toSpawnObject = new PreyBO();
@@ -671,7 +673,7 @@ public class Type1NPCAnimalController : MonoBehaviour {
 
 					
                     
-					} else if (killedPrey.Equals("Sabertooth")) {
+					} else if (killedPrey.Contains("Sabertooth")) {
 						if (!expDelivered) {
 							expDelivered = true;
 							toSpawnObject = new PreyBO();
@@ -680,7 +682,7 @@ public class Type1NPCAnimalController : MonoBehaviour {
 							hud.SetExtraXP ("+" + 30 + "XP");
 						}
                     
-                    } else if (killedPrey.Equals("Cyclop")) {
+                    } else if (killedPrey.Contains("Cyclop")) {
                         if (!expDelivered) {
 							expDelivered = true;
 							toSpawnObject = new PreyBO();
@@ -688,7 +690,7 @@ public class Type1NPCAnimalController : MonoBehaviour {
 							GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp (40);
 							hud.SetExtraXP ("+" + 40 + "XP");
 						}
-					} else if (killedPrey.Equals("Cow")) {
+					} else if (killedPrey.Contains("Cow")) {
                         if (!expDelivered) {
 							expDelivered = true;
 							toSpawnObject = new PreyBO();
@@ -696,7 +698,7 @@ public class Type1NPCAnimalController : MonoBehaviour {
 							GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp (40);
 							hud.SetExtraXP ("+" + 40 + "XP");
 						}
-					} else if (killedPrey.Equals("Skeleton")) {
+					} else if (killedPrey.Contains("Skeleton")) {
                         if (!expDelivered) {
 							expDelivered = true;
 							toSpawnObject = new PreyBO();
@@ -707,8 +709,8 @@ public class Type1NPCAnimalController : MonoBehaviour {
                     }
 					// The spawn point is the position sampled at most 20 seconds ago in
 					// FixedUpdate, not the exact place of death.
-					toSpawnObject.animalPosition = recordedTransform.position;
-					toSpawnObject.animalRotation = recordedTransform.rotation;
+					toSpawnObject.animalPosition = recordedPosition;
+					toSpawnObject.animalRotation = recordedRotation;
 					GameObject.FindWithTag ("Manager").GetComponent<SpawnManager> ().saveAnimalTransform (toSpawnObject);
 				} else {
 					isEscape = true;

@@ -21,7 +21,8 @@ public class Type2NPCAnimalController : MonoBehaviour
     private GameObject player;
     private GameObject animalObject;
     private Transform animalTransform;
-    private Transform recordedTransform;
+    private Vector3 recordedPosition;
+    private Quaternion recordedRotation;
     private RaycastHit hit;
     private Slider healthBar;
     private CanvasGroup eatButtonPanel;
@@ -95,9 +96,9 @@ public class Type2NPCAnimalController : MonoBehaviour
         eatButtonPanel = GameObject.FindWithTag("EatButtonPanel").GetComponent<CanvasGroup>();
         eatProgressBar = GameObject.FindWithTag("EatProgressBar").GetComponent<Image>();
 
-        // Transform is a reference type, so this holds the live transform, not a snapshot. Any
-        // later read of its position or rotation gives where the animal is at that moment.
-        recordedTransform = animalTransform;
+        // The pose is copied, so it stays where the animal was when sampled.
+        recordedPosition = animalTransform.position;
+        recordedRotation = animalTransform.rotation;
         animalAnim.SetBool("IsIdle", true);
         chaseSpeed = 2.0f;
         visibleRange = 100.0f;
@@ -213,11 +214,11 @@ public class Type2NPCAnimalController : MonoBehaviour
                         animalAnim.enabled = true;
                     }
 
-                    // The timer is refreshed every 20 seconds. Because recordedTransform points at
-                    // the live transform, the reset does not change what is read from it.
+                    // The pose is sampled every 20 seconds and used later as the respawn point.
                     if (Time.time > recordedTransformTime + 20)
                     {
-                        recordedTransform = animalTransform;
+                        recordedPosition = animalTransform.position;
+                        recordedRotation = animalTransform.rotation;
                         recordedTransformTime = Time.time;
                     }
 
@@ -715,12 +716,12 @@ public class Type2NPCAnimalController : MonoBehaviour
             //ALLOCATING anId BASED ON ANIMAL NAME
             #region START OF ANIMAL RELATED CONDITIONS
             index = animalObject.name.IndexOf(removeString);
-            // Instantiated copies carry a "(Clone)" suffix, which is removed so the name matches
-            // exactly. A suffixed name elsewhere would fail every Equals below.
+            // Instantiated copies carry a "(Clone)" suffix, which is removed. As in Start, the
+            // checks below look for the species in the name, so "Deer (1)" is a Deer.
             string cleanPath = (index < 0) ? animalObject.name : animalObject.name.Remove(index, removeString.Length);
             // expDelivered keeps the XP grant and spawn object to one per animal, even if more
             // hits arrive after death.
-            if (cleanPath.Equals("Fox") && expDelivered == false)
+            if (cleanPath.Contains("Fox") && expDelivered == false)
             {
                 expDelivered = true;
                 toSpawnObject = new PreyBO();
@@ -733,7 +734,7 @@ public class Type2NPCAnimalController : MonoBehaviour
                 EventHandler eventHandler = GameObject.FindWithTag("Manager").GetComponent<EventHandler>();
                 eventHandler.SetExtraXP("+" + 14 + "XP");
             }
-            else if (cleanPath.Equals("Anaconda") && expDelivered == false)
+            else if (cleanPath.Contains("Anaconda") && expDelivered == false)
             {
                 expDelivered = true;
                 toSpawnObject = new PreyBO();
@@ -746,7 +747,7 @@ public class Type2NPCAnimalController : MonoBehaviour
                 EventHandler eventHandler = GameObject.FindWithTag("Manager").GetComponent<EventHandler>();
                 eventHandler.SetExtraXP("+" + 18 + "XP");
             }
-            else if (cleanPath.Equals("Deer") && expDelivered == false)
+            else if (cleanPath.Contains("Deer") && expDelivered == false)
             {
                 expDelivered = true;
                 toSpawnObject = new PreyBO();
@@ -759,7 +760,7 @@ public class Type2NPCAnimalController : MonoBehaviour
                 EventHandler eventHandler = GameObject.FindWithTag("Manager").GetComponent<EventHandler>();
                 eventHandler.SetExtraXP("+" + 11 + "XP");
             }
-            else if (cleanPath.Equals("WildCat") && expDelivered == false)
+            else if (cleanPath.Contains("WildCat") && expDelivered == false)
             {
                 expDelivered = true;
                 toSpawnObject = new PreyBO();
@@ -772,7 +773,7 @@ public class Type2NPCAnimalController : MonoBehaviour
                 EventHandler eventHandler = GameObject.FindWithTag("Manager").GetComponent<EventHandler>();
                 eventHandler.SetExtraXP("+" + 9 + "XP");
             }
-            else if (cleanPath.Equals("Wolf") && expDelivered == false)
+            else if (cleanPath.Contains("Wolf") && expDelivered == false)
             {
                 expDelivered = true;
                 toSpawnObject = new PreyBO();
@@ -785,7 +786,7 @@ public class Type2NPCAnimalController : MonoBehaviour
                 EventHandler eventHandler = GameObject.FindWithTag("Manager").GetComponent<EventHandler>();
                 eventHandler.SetExtraXP("+" + 24 + "XP");
             }
-            else if (cleanPath.Equals("Stag") && expDelivered == false)
+            else if (cleanPath.Contains("Stag") && expDelivered == false)
             {
                 expDelivered = true;
                 toSpawnObject = new PreyBO();
@@ -798,7 +799,7 @@ public class Type2NPCAnimalController : MonoBehaviour
                 EventHandler eventHandler = GameObject.FindWithTag("Manager").GetComponent<EventHandler>();
                 eventHandler.SetExtraXP("+" + 20 + "XP");
             }
-            else if (cleanPath.Equals("Goat") && expDelivered == false)
+            else if (cleanPath.Contains("Goat") && expDelivered == false)
             {
                 expDelivered = true;
                 toSpawnObject = new PreyBO();
@@ -811,7 +812,7 @@ public class Type2NPCAnimalController : MonoBehaviour
                 EventHandler eventHandler = GameObject.FindWithTag("Manager").GetComponent<EventHandler>();
                 eventHandler.SetExtraXP("+" + 16 + "XP");
             }
-            else if (cleanPath.Equals("Civilian02_StickAttack") && expDelivered == false)
+            else if (cleanPath.Contains("Civilian02_StickAttack") && expDelivered == false)
             {
                 expDelivered = true;
                 toSpawnObject = new PreyBO();
@@ -824,7 +825,7 @@ public class Type2NPCAnimalController : MonoBehaviour
                 EventHandler eventHandler = GameObject.FindWithTag("Manager").GetComponent<EventHandler>();
                 eventHandler.SetExtraXP("+" + 10 + "XP");
             }
-            else if (cleanPath.Equals("Boar") && expDelivered == false)
+            else if (cleanPath.Contains("Boar") && expDelivered == false)
             {
                 expDelivered = true;
                 toSpawnObject = new PreyBO();
@@ -839,10 +840,9 @@ public class Type2NPCAnimalController : MonoBehaviour
             }
             #endregion
 
-            // recordedTransform is the live transform, so this stores the pose at the moment of
-            // the killing blow.
-            toSpawnObject.animalPosition = recordedTransform.position;
-            toSpawnObject.animalRotation = recordedTransform.rotation;
+            // The spawn point is the pose sampled at most 20 seconds ago, not the place of death.
+            toSpawnObject.animalPosition = recordedPosition;
+            toSpawnObject.animalRotation = recordedRotation;
 
             GameObject.FindWithTag("Manager").GetComponent<SpawnManager>().saveAnimalTransform(toSpawnObject);
         }
@@ -912,9 +912,8 @@ public class Type2NPCAnimalController : MonoBehaviour
 
     void instantiateVenomEffect()
     {
-        // The exact name match means an instance named with a "(Clone)" suffix never spawns the
-        // venom effect.
-        if (gameObject.name == "Anaconda")
+        // The species is looked for in the name, so a spawned "Anaconda(Clone)" spits venom too.
+        if (gameObject.name.Contains("Anaconda"))
         {
             Transform spitTransform = transform.FindChild("SpitPos");
             var venom = (GameObject)Instantiate(Resources.Load("VenomEffect"), spitTransform.position, spitTransform.rotation);

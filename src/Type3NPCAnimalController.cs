@@ -262,13 +262,13 @@ public class Type3NPCAnimalController : MonoBehaviour {
 			// the burrows.
 			int exp = 0;
 			toSpawnObject = new PreyBO ();
-			if (killedPrey.Equals ("Rat")) {
+			if (killedPrey.Contains ("Rat")) {
 				toSpawnObject.animalID = 11;
 				exp = 4;
-			} else if (killedPrey.Equals ("Hare")) {
+			} else if (killedPrey.Contains ("Hare")) {
 				toSpawnObject.animalID = 10;
 				exp = 6;
-			} else if (killedPrey.Equals ("Sheep")) {
+			} else if (killedPrey.Contains ("Sheep")) {
 				toSpawnObject.animalID = 15;
 				exp = 8;
 			}

@@ -79,5 +79,11 @@ public class QuestTests : PlayTest
 		Wait(31);
 		foreach (string kind in new[] { "Goat", "Lion" }) // respawned into their groups
 			Assert.Contains(Named("AnimalSetup").transform.Find(kind).Cast<Transform>(), t => t.gameObject.activeSelf && t.gameObject != goat);
+
+		// A numbered copy, as a scene's duplicates are named, is a Fox all the same.
+		StartPlay(() => { PlaceInFront("Fox"); Animal("Fox").name = "Fox (1)"; });
+		AttackUntilDead(Animal("Fox (1)"), 8);
+		Wait(31);
+		Assert.Contains(Named("AnimalSetup").transform.Find("Fox").Cast<Transform>(), t => t.gameObject.activeSelf);
 	}
 }
