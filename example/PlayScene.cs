@@ -21,12 +21,15 @@ public static partial class Scenes {
 		Host.AddPrefab ("Items/StealthItem", () => PowerUp ("StealthItem", "StealthModeItem", typeof (StealthItemController), typeof (StealthSwitchController), null, 0, 0));
 		// A piece of the broken cage (CageController); CageDoorController's Awake reads its Rigidbody.
 		Host.AddPrefab ("EnvrionmentRelated/CagePiece", () => Obj ("CagePiece", null, null, typeof (Rigidbody), typeof (CageDoorController)));
-		// The fruit the fruit tree drops (FruitTreeScript), which the player eats (PlayerController.playerEat: "Eatable").
-		Host.AddPrefab ("Fruits/watermelon", () => {
-			GameObject fruit = Obj ("watermelon", null, "Eatable");
-			Sphere<SphereCollider> (fruit, 0.3f, false);
-			return fruit;
-		});
+		// The fruits the fruit tree drops (FruitTreeScript), which the player eats (PlayerController.playerEat: "Eatable").
+		foreach (string name in new[] { "apple", "banana", "kiwi", "papaya", "pineapple", "strawberry", "tomatto", "watermelon" }) {
+			string n = name;
+			Host.AddPrefab ("Fruits/" + n, () => {
+				GameObject fruit = Obj (n, null, "Eatable");
+				Sphere<SphereCollider> (fruit, 0.3f, false);
+				return fruit;
+			});
+		}
 		// A one-shot particle effect that removes itself when its particles have died (DestroyParticles).
 		Host.AddPrefab ("Effects/WaterSplashEffect", () => {
 			GameObject splash = Obj ("WaterSplashEffect", null, null, typeof (ParticleSystem), typeof (DestroyParticles));

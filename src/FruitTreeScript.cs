@@ -17,7 +17,7 @@ public class FruitTreeScript : MonoBehaviour {
 			return;
 
 		int randomItemIndex = Random.Range (0, 100) % fruits.Length;
-		string fruitName = "Fruits/watermelon"; 
+		string fruitName = "Fruits/" + fruits[randomItemIndex];
 		currFruit = (GameObject)Instantiate (Resources.Load (fruitName), spawnObject.transform.position,Quaternion.identity);
 		
 		// During a challenge, every fruit spawn completes it.

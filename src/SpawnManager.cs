@@ -296,12 +296,13 @@ public class SpawnManager : MonoBehaviour
 	public void spawnHareOrRatonClosestBurrow(Transform spawnTransform)
 	{
 		GameObject []burrows = GameObject.FindGameObjectsWithTag("Burrow");
-		// Needs at least one object tagged "Burrow"; with none, burrows[0] throws.
-		float distance = Vector3.Distance(burrows[0].transform.position, spawnTransform.position);
+		// Needs at least one object tagged "Burrow"; with none, burrows[index] throws. The first
+		// burrow is tested like the others; it stays the pick only when no other name is found.
+		float distance = Mathf.Infinity;
 		float _distance;
 		int index = 0;
 		
-		for(int i = 1; i < burrows.Length; i++ )
+		for(int i = 0; i < burrows.Length; i++ )
 		{
 			_distance = Vector3.Distance(burrows[i].transform.position, spawnTransform.position);
 			
