@@ -21,12 +21,15 @@ public static partial class Scenes {
 		Host.AddPrefab ("Items/StealthItem", () => PowerUp ("StealthItem", "StealthModeItem", typeof (StealthItemController), typeof (StealthSwitchController), null, 0, 0));
 		// A piece of the broken cage (CageController); CageDoorController's Awake reads its Rigidbody.
 		Host.AddPrefab ("EnvrionmentRelated/CagePiece", () => Obj ("CagePiece", null, null, typeof (Rigidbody), typeof (CageDoorController)));
-		// The fruit the fruit tree drops (FruitTreeScript), which the player eats (PlayerController.playerEat: "Eatable").
-		Host.AddPrefab ("Fruits/watermelon", () => {
-			GameObject fruit = Obj ("watermelon", null, "Eatable");
-			Sphere<SphereCollider> (fruit, 0.3f, false);
-			return fruit;
-		});
+		// The fruits the fruit tree drops (FruitTreeScript), which the player eats (PlayerController.playerEat: "Eatable").
+		foreach (string name in new[] { "apple", "banana", "kiwi", "papaya", "pineapple", "strawberry", "tomatto", "watermelon" }) {
+			string n = name;
+			Host.AddPrefab ("Fruits/" + n, () => {
+				GameObject fruit = Obj (n, null, "Eatable");
+				Sphere<SphereCollider> (fruit, 0.3f, false);
+				return fruit;
+			});
+		}
 		// A one-shot particle effect that removes itself when its particles have died (DestroyParticles).
 		Host.AddPrefab ("Effects/WaterSplashEffect", () => {
 			GameObject splash = Obj ("WaterSplashEffect", null, null, typeof (ParticleSystem), typeof (DestroyParticles));
@@ -90,6 +93,8 @@ public static partial class Scenes {
 		// The pool comes first: DigHandler (on the Manager) collects WaterPlaneMesh objects in Awake.
 		GameObject pool = Spot (At (Obj ("Pool", null, "WaterPlaneMesh", typeof (PoolHandler)), 0, 0, 15));
 		Box (pool, new Vector3 (3, 1, 3), true);
+		// A second pool and burrow off the way (x=20): each kind shares one prompt and bar.
+		Box (At (Obj ("Pool (1)", null, "WaterPlaneMesh", typeof (PoolHandler)), 20, 0, 15), new Vector3 (3, 1, 3), true);
 
 		Obj ("Main Camera", null, "MainCamera", typeof (Camera), typeof (SmoothFollow), typeof (OcclusionController));
 		Obj ("DayNightManager", null, "DayNightManager", typeof (DayNightController));
@@ -122,6 +127,7 @@ public static partial class Scenes {
 		// Job things along the player's way.
 		Box (Spot (At (Obj ("Grass", null, null, typeof (GrassEatScript)), 0, 0, 5)), new Vector3 (2, 1, 2), true);
 		Box (Spot (At (Obj ("Burrow", null, "Burrow", typeof (BurrowsHandler)), 0, 0, 10)), new Vector3 (2, 1, 2), true);
+		Box (At (Obj ("Burrow (1)", null, "Burrow", typeof (BurrowsHandler)), 20, 0, 10), new Vector3 (2, 1, 2), true);
 		GameObject honey = Spot (At (Obj ("HoneyComb"), 0, 0.5f, 20));
 		honey.transform.localScale = new Vector3 (0.01f, 0.01f, 0.01f);
 		Box (honey, new Vector3 (200, 200, 200), true);

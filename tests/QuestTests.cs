@@ -62,6 +62,9 @@ public class QuestTests : PlayTest
 		Assert.Equal(1, Constants.currentQuestCount);
 		Assert.Equal("Quest: 1 / 20", Text("lbl_questNumber"));
 		Assert.Equal("Kill a Deer", Text("qdlbl_1"));
+		ExperienceManager.currentQuest = 13; // the second round asks again for the Fox and Deer killed above
+		Quests.setQuestCount();
+		Assert.Equal(2, Constants.currentQuestCount);
 	}
 
 	[Fact]
@@ -76,5 +79,11 @@ public class QuestTests : PlayTest
 		Wait(31);
 		foreach (string kind in new[] { "Goat", "Lion" }) // respawned into their groups
 			Assert.Contains(Named("AnimalSetup").transform.Find(kind).Cast<Transform>(), t => t.gameObject.activeSelf && t.gameObject != goat);
+
+		// A numbered copy, as a scene's duplicates are named, is a Fox all the same.
+		StartPlay(() => { PlaceInFront("Fox"); Animal("Fox").name = "Fox (1)"; });
+		AttackUntilDead(Animal("Fox (1)"), 8);
+		Wait(31);
+		Assert.Contains(Named("AnimalSetup").transform.Find("Fox").Cast<Transform>(), t => t.gameObject.activeSelf);
 	}
 }
