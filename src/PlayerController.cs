@@ -206,9 +206,9 @@ public class PlayerController : MonoBehaviour {
 	}
 
 	void FixedUpdate () {
-		// The joystick is only looked up when accelerometerFactor is 2; playerMovement reads
-		// joyStick without a null check, so movement needs this lookup to have succeeded first.
-		if(joyStick == null && UserPrefs.accelerometerFactor == 2 && !isLevelFinished){
+		// playerMovement reads joyStick without a null check whatever the control mode, so movement
+		// needs this lookup to have succeeded first.
+		if(joyStick == null && !isLevelFinished){
 			joyStick = GameObject.FindWithTag("Joystick").GetComponent<EasyMobileJoystick>();
 		}
 

@@ -142,6 +142,16 @@ public class MovingTests : PlayTest
 		float tired = Fill("EnergyBar");
 		Wait(3);
 		Assert.True(Fill("EnergyBar") > tired, "energy returns at rest");
+
+		// A save in the other control mode: the joystick still walks the player and the family.
+		UserPrefs.accelerometerFactor = 1;
+		UserPrefs.Save();
+		StartPlay();
+		support = Tagged("SupportPlayer1");
+		Stick(0, 1);
+		Wait(2);
+		Assert.InRange(Player.transform.position.z, 1.5f, 3.5f);
+		Assert.True(support.transform.position.z > 0 && Dist(support) < 4, "the support animal follows");
 	}
 
 	[Fact]
