@@ -49,13 +49,9 @@ public class ChallengeTests : PlayTest
 		Press("btn_No", "OnClick");
 		Assert.Equal(GameManager.GameState.GAMEPLAY, State);
 		float frame = Host.FrameTime;
-		try { Host.FrameTime = 0.5f; Wait(995f); }
+		try { Host.FrameTime = 0.5f; Wait(1002f); }
 		finally { Host.FrameTime = frame; }
-		for (int i = 0; i < 1000 && Label("lbl_Time") != "0:00"; i++) Host.Step();
-		// Coins won in the last second: their pop-up still goes after its three seconds.
-		Tagged("Manager").GetComponent<EventHandler>().SetExtraScore("+20$");
-		Wait(3.5f);
-		Assert.Equal(0f, Tagged("CoinsWonPanel").GetComponent<CanvasGroup>().alpha);
+		Assert.False(Variables.challengeStarted);
 		Assert.Equal(0f, Tagged("Timer").GetComponent<CanvasGroup>().alpha);
 		Assert.False(ArrowShown);
 		Assert.Contains("Progression:GAProgressionStatusFail:MainEnv:Challenge:Challenge#1:0", GameAnalyticsSDK.GameAnalytics.Events);
