@@ -23,9 +23,8 @@ public static partial class Scenes {
 		Host.AddPrefab ("EnvrionmentRelated/CagePiece", () => Obj ("CagePiece", null, null, typeof (Rigidbody), typeof (CageDoorController)));
 		// The fruits the fruit tree drops (FruitTreeScript), which the player eats (PlayerController.playerEat: "Eatable").
 		foreach (string name in new[] { "apple", "banana", "kiwi", "papaya", "pineapple", "strawberry", "tomatto", "watermelon" }) {
-			string n = name;
-			Host.AddPrefab ("Fruits/" + n, () => {
-				GameObject fruit = Obj (n, null, "Eatable");
+			Host.AddPrefab ("Fruits/" + name, () => {
+				GameObject fruit = Obj (name, null, "Eatable");
 				Sphere<SphereCollider> (fruit, 0.3f, false);
 				return fruit;
 			});
