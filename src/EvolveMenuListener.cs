@@ -114,10 +114,10 @@ public class EvolveMenuListener: MonoBehaviour{
 				}
 				
 				// Update Bar UI
-				GameObject test = attackBarPanel.transform.Find("Attackbar_" + UserPrefs.AttackBarCounter).gameObject;
+				GameObject bar = attackBarPanel.transform.Find("Attackbar_" + UserPrefs.AttackBarCounter).gameObject;
 				// The counter was just increased, so this fills the bar for the new level: going
 				// from 4 to 5 fills Attackbar_5.
-				test.GetComponentInChildren<Image>().sprite = references.GetSprite("bar-fill");
+				bar.GetComponentInChildren<Image>().sprite = references.GetSprite("bar-fill");
 				
 				// Update Labels
 				UpdateLabels();
@@ -159,8 +159,8 @@ public class EvolveMenuListener: MonoBehaviour{
 				}
 
 				// Update Bar UI
-				GameObject test = energyBarPanel.transform.Find("Energybar_" + UserPrefs.EnergyBarCounter).gameObject;
-				test.GetComponentInChildren<Image>().sprite = references.GetSprite("bar-fill");
+				GameObject bar = energyBarPanel.transform.Find("Energybar_" + UserPrefs.EnergyBarCounter).gameObject;
+				bar.GetComponentInChildren<Image>().sprite = references.GetSprite("bar-fill");
 
 				// Update Labels
 				UpdateLabels();
@@ -202,8 +202,8 @@ public class EvolveMenuListener: MonoBehaviour{
 				}
 
 				// Update Bar UI
-				GameObject test = healthBarPanel.transform.Find("Healthbar_" + UserPrefs.HealthBarCounter).gameObject;
-				test.GetComponentInChildren<Image>().sprite = references.GetSprite("bar-fill");
+				GameObject bar = healthBarPanel.transform.Find("Healthbar_" + UserPrefs.HealthBarCounter).gameObject;
+				bar.GetComponentInChildren<Image>().sprite = references.GetSprite("bar-fill");
 
 				// Update Labels
 				UpdateLabels();
@@ -253,21 +253,21 @@ public class EvolveMenuListener: MonoBehaviour{
 		for(int i=1;i<=UserPrefs.AttackBarCounter;i++){
 			// Bars are named from 1; a counter of 0 fills none, a counter of 10 needs Attackbar_1
 			// through Attackbar_10.
-			GameObject test = attackBarPanel.transform.Find("Attackbar_" + i).gameObject;
-			test.GetComponent<Image>().sprite = references.GetSprite("bar-fill");
+			GameObject bar = attackBarPanel.transform.Find("Attackbar_" + i).gameObject;
+			bar.GetComponent<Image>().sprite = references.GetSprite("bar-fill");
 		}
 
 
 		// Init Energy Bars
 		for(int i=1;i<=UserPrefs.EnergyBarCounter;i++){
-			GameObject test = energyBarPanel.transform.Find("Energybar_" + i).gameObject;
-			test.GetComponent<Image>().sprite = references.GetSprite("bar-fill");
+			GameObject bar = energyBarPanel.transform.Find("Energybar_" + i).gameObject;
+			bar.GetComponent<Image>().sprite = references.GetSprite("bar-fill");
 		}
 
 		// Init Health Bars
 		for(int i=1;i<=UserPrefs.HealthBarCounter;i++){
-			GameObject test = healthBarPanel.transform.Find("Healthbar_" + i).gameObject;
-			test.GetComponent<Image>().sprite = references.GetSprite("bar-fill");
+			GameObject bar = healthBarPanel.transform.Find("Healthbar_" + i).gameObject;
+			bar.GetComponent<Image>().sprite = references.GetSprite("bar-fill");
 		}
 	}
 

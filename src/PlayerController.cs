@@ -576,12 +576,12 @@ public class PlayerController : MonoBehaviour {
 			// above the feet.
 			if (isRun && playerAnim.GetBool("IsLocomotion") && waterSplashTimeStamp + waterSplashRunInterval < Time.time ) {
 				waterSplashTimeStamp = Time.time;
-				Vector3 foxPos =  new Vector3(playerTransform.position.x,playerTransform.position.y+ waterSplashHeight, playerTransform.position.z);
-				Instantiate(waterSplashEffect, foxPos,  Quaternion.identity);
+				Vector3 splashPos =  new Vector3(playerTransform.position.x,playerTransform.position.y+ waterSplashHeight, playerTransform.position.z);
+				Instantiate(waterSplashEffect, splashPos,  Quaternion.identity);
 			}else if(!isRun && playerAnim.GetBool("IsLocomotion") && waterSplashTimeStamp + waterSplashWalkInterval < Time.time) {
 				waterSplashTimeStamp = Time.time;
-				Vector3 foxPos =  new Vector3(playerTransform.position.x,playerTransform.position.y+ waterSplashHeight, playerTransform.position.z);
-				Instantiate(waterSplashEffect, foxPos,  Quaternion.identity);
+				Vector3 splashPos =  new Vector3(playerTransform.position.x,playerTransform.position.y+ waterSplashHeight, playerTransform.position.z);
+				Instantiate(waterSplashEffect, splashPos,  Quaternion.identity);
 			}
 			// The splash sound repeats at most every 1.2 s and only while running.
 			if(isRun && waterSplashSoundTimeStamp + waterSplashSoundPlayTime < Time.time){
@@ -1137,9 +1137,9 @@ public class PlayerController : MonoBehaviour {
               changeEmptyBody = true;
             
               if(attackedAnimal.CompareTag("Type1Animal")) {
-		         Vector3 foxPos1 =  new Vector3(attackedAnimal.transform.position.x, attackedAnimal.transform.position.y+ 0.3f, attackedAnimal.transform.position.z);
+		         Vector3 effectPos =  new Vector3(attackedAnimal.transform.position.x, attackedAnimal.transform.position.y+ 0.3f, attackedAnimal.transform.position.z);
 		         Instantiate(bloodEffect, attackedAnimal.transform.position, Quaternion.identity);
-		         Instantiate(clawEffect, foxPos1, Quaternion.Euler(0,90,0));
+		         Instantiate(clawEffect, effectPos, Quaternion.Euler(0,90,0));
                  // Type1-tagged objects without a Type1 controller are sent to
                  // MeatSnatchAnimalController instead.
                  if(attackedAnimal.GetComponent<Type1NPCAnimalController>() != null){
@@ -1150,9 +1150,9 @@ public class PlayerController : MonoBehaviour {
               }
               
               if(attackedAnimal.CompareTag("Type2Animal")) {
-		         Vector3 foxPos1 =  new Vector3(attackedAnimal.transform.position.x, attackedAnimal.transform.position.y+ 0.3f, attackedAnimal.transform.position.z);
+		         Vector3 effectPos =  new Vector3(attackedAnimal.transform.position.x, attackedAnimal.transform.position.y+ 0.3f, attackedAnimal.transform.position.z);
 		         Instantiate(bloodEffect, attackedAnimal.transform.position, Quaternion.identity);
-		         Instantiate(clawEffect, foxPos1, Quaternion.Euler(0,90,0));
+		         Instantiate(clawEffect, effectPos, Quaternion.Euler(0,90,0));
                  attackedAnimal.GetComponent<Type2NPCAnimalController>().getHit(0, 0);
               }
               

@@ -190,10 +190,10 @@ public class PlayerSelectionScript : MonoBehaviour
                     playerSelectionLight.transform.position = new Vector3(Players[currPlayer].transform.position.x, 129.0f, Players[currPlayer].transform.position.z);
 
                     // Stats are only refreshed when a menu with this tag is present in the scene.
-                    GameObject inventoryController = GameObject.FindWithTag("PlayerSelectionMenu");
-                    if (inventoryController != null)
+                    GameObject selectionMenu = GameObject.FindWithTag("PlayerSelectionMenu");
+                    if (selectionMenu != null)
                     {
-                        inventoryController.GetComponent<PlayerSelectionListener>().SetStats(currPlayer);
+                        selectionMenu.GetComponent<PlayerSelectionListener>().SetStats(currPlayer);
                     }
                 }
             }

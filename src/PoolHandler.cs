@@ -6,45 +6,45 @@ using UnityEngine.UI;
 /// drinking is active.
 /// </summary>
 public class PoolHandler : MonoBehaviour {
-	private DrinkHandler digHandler;
-	private static GameObject diggedBurrow;
+	private DrinkHandler drinkHandler;
+	private static GameObject activePool;
 	public GameObject digBtn;
-	private Image digProgressBar;
-	private CanvasGroup digPanel;
+	private Image drinkProgressBar;
+	private CanvasGroup drinkPanel;
 	
 	/// <summary>
 	/// Static, so every pool shares one cooldown: drinking at one pool blocks the prompt at all
-	/// pools for digInterval seconds.
+	/// pools for drinkInterval seconds.
 	/// </summary>
 	private static float timeStamp;
-	private static float digInterval;
-	private float digProgressRate;
+	private static float drinkInterval;
+	private float drinkProgressRate;
 	
 	void Start () {
-		digHandler = GameObject.FindWithTag ("Manager").GetComponent<DrinkHandler>();
+		drinkHandler = GameObject.FindWithTag ("Manager").GetComponent<DrinkHandler>();
 		
-		digProgressBar = GameObject.FindWithTag ("DrinkProgressBar").GetComponent<Image>();
-		digPanel = GameObject.FindWithTag ("DrinkButtonPanel").GetComponent<CanvasGroup>();
+		drinkProgressBar = GameObject.FindWithTag ("DrinkProgressBar").GetComponent<Image>();
+		drinkPanel = GameObject.FindWithTag ("DrinkButtonPanel").GetComponent<CanvasGroup>();
 		timeStamp = Time.time;
-		digPanel.alpha = 0;
-		digPanel.interactable = false;
-		digPanel.blocksRaycasts = false;
-		digInterval = 10f;
-		digProgressRate = 0.0135f;
+		drinkPanel.alpha = 0;
+		drinkPanel.interactable = false;
+		drinkPanel.blocksRaycasts = false;
+		drinkInterval = 10f;
+		drinkProgressRate = 0.0135f;
 	}
 	
 	void LateUpdate() {
 		// The bar and the panel are shared: only the pool the player entered last drives them.
-		if (diggedBurrow != gameObject)
+		if (activePool != gameObject)
 			return;
-		if (digHandler.getDigStatus ()) {
+		if (drinkHandler.getDigStatus ()) {
 			
-			if(digProgressBar.fillAmount > 0){
+			if(drinkProgressBar.fillAmount > 0){
 				// At 0.0135 per second a full bar empties in about 74 seconds.
-				digProgressBar.fillAmount -= (Time.deltaTime * digProgressRate);
+				drinkProgressBar.fillAmount -= (Time.deltaTime * drinkProgressRate);
 			}
-			else if (digProgressBar.fillAmount <= 0) {
-				digPanel.interactable = false;
+			else if (drinkProgressBar.fillAmount <= 0) {
+				drinkPanel.interactable = false;
 				// Restarting the shared cooldown on every frame the bar sits at zero means the 10
 				// second wait counts from when drinking stops.
 				timeStamp = Time.time;
@@ -54,20 +54,20 @@ public class PoolHandler : MonoBehaviour {
 		else {
 			// Only a partly drained bar is refilled; an empty bar stays at zero until the next
 			// trigger entry sets it to 1.
-			if(digProgressBar.fillAmount < 1 && digProgressBar.fillAmount > 0) {
-				digProgressBar.fillAmount = 1;
+			if(drinkProgressBar.fillAmount < 1 && drinkProgressBar.fillAmount > 0) {
+				drinkProgressBar.fillAmount = 1;
 			}
 		}
 	}
 	
 	void OnTriggerEnter(Collider collisionInfo) {
 		// Entry is ignored until 10 seconds after the last time stamp.
-		if(collisionInfo.gameObject.CompareTag("Player") && Time.time > timeStamp + digInterval){
-			diggedBurrow = gameObject;
-			digPanel.alpha = 1;
-			digPanel.interactable = true;
-			digPanel.blocksRaycasts = true;
-			digProgressBar.fillAmount = 1;
+		if(collisionInfo.gameObject.CompareTag("Player") && Time.time > timeStamp + drinkInterval){
+			activePool = gameObject;
+			drinkPanel.alpha = 1;
+			drinkPanel.interactable = true;
+			drinkPanel.blocksRaycasts = true;
+			drinkProgressBar.fillAmount = 1;
 			Constants.isDiggingDone = true;
 		}
 	}
@@ -76,8 +76,8 @@ public class PoolHandler : MonoBehaviour {
 		// Only the player leaving the trigger hides the panel.
 		if(!collisionInfo.gameObject.CompareTag("Player"))
 			return;
-		digPanel.alpha = 0;
-		digPanel.interactable = false;
-		digPanel.blocksRaycasts = false;
+		drinkPanel.alpha = 0;
+		drinkPanel.interactable = false;
+		drinkPanel.blocksRaycasts = false;
 	}
 }

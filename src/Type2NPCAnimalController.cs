@@ -718,10 +718,10 @@ public class Type2NPCAnimalController : MonoBehaviour
             index = animalObject.name.IndexOf(removeString);
             // Instantiated copies carry a "(Clone)" suffix, which is removed. As in Start, the
             // checks below look for the species in the name, so "Deer (1)" is a Deer.
-            string cleanPath = (index < 0) ? animalObject.name : animalObject.name.Remove(index, removeString.Length);
+            string killedPrey = (index < 0) ? animalObject.name : animalObject.name.Remove(index, removeString.Length);
             // expDelivered keeps the XP grant and spawn object to one per animal, even if more
             // hits arrive after death.
-            if (cleanPath.Contains("Fox") && expDelivered == false)
+            if (killedPrey.Contains("Fox") && expDelivered == false)
             {
                 expDelivered = true;
                 toSpawnObject = new PreyBO();
@@ -734,7 +734,7 @@ public class Type2NPCAnimalController : MonoBehaviour
                 EventHandler eventHandler = GameObject.FindWithTag("Manager").GetComponent<EventHandler>();
                 eventHandler.SetExtraXP("+" + 14 + "XP");
             }
-            else if (cleanPath.Contains("Anaconda") && expDelivered == false)
+            else if (killedPrey.Contains("Anaconda") && expDelivered == false)
             {
                 expDelivered = true;
                 toSpawnObject = new PreyBO();
@@ -747,7 +747,7 @@ public class Type2NPCAnimalController : MonoBehaviour
                 EventHandler eventHandler = GameObject.FindWithTag("Manager").GetComponent<EventHandler>();
                 eventHandler.SetExtraXP("+" + 18 + "XP");
             }
-            else if (cleanPath.Contains("Deer") && expDelivered == false)
+            else if (killedPrey.Contains("Deer") && expDelivered == false)
             {
                 expDelivered = true;
                 toSpawnObject = new PreyBO();
@@ -760,7 +760,7 @@ public class Type2NPCAnimalController : MonoBehaviour
                 EventHandler eventHandler = GameObject.FindWithTag("Manager").GetComponent<EventHandler>();
                 eventHandler.SetExtraXP("+" + 11 + "XP");
             }
-            else if (cleanPath.Contains("WildCat") && expDelivered == false)
+            else if (killedPrey.Contains("WildCat") && expDelivered == false)
             {
                 expDelivered = true;
                 toSpawnObject = new PreyBO();
@@ -773,7 +773,7 @@ public class Type2NPCAnimalController : MonoBehaviour
                 EventHandler eventHandler = GameObject.FindWithTag("Manager").GetComponent<EventHandler>();
                 eventHandler.SetExtraXP("+" + 9 + "XP");
             }
-            else if (cleanPath.Contains("Wolf") && expDelivered == false)
+            else if (killedPrey.Contains("Wolf") && expDelivered == false)
             {
                 expDelivered = true;
                 toSpawnObject = new PreyBO();
@@ -786,7 +786,7 @@ public class Type2NPCAnimalController : MonoBehaviour
                 EventHandler eventHandler = GameObject.FindWithTag("Manager").GetComponent<EventHandler>();
                 eventHandler.SetExtraXP("+" + 24 + "XP");
             }
-            else if (cleanPath.Contains("Stag") && expDelivered == false)
+            else if (killedPrey.Contains("Stag") && expDelivered == false)
             {
                 expDelivered = true;
                 toSpawnObject = new PreyBO();
@@ -799,7 +799,7 @@ public class Type2NPCAnimalController : MonoBehaviour
                 EventHandler eventHandler = GameObject.FindWithTag("Manager").GetComponent<EventHandler>();
                 eventHandler.SetExtraXP("+" + 20 + "XP");
             }
-            else if (cleanPath.Contains("Goat") && expDelivered == false)
+            else if (killedPrey.Contains("Goat") && expDelivered == false)
             {
                 expDelivered = true;
                 toSpawnObject = new PreyBO();
@@ -812,7 +812,7 @@ public class Type2NPCAnimalController : MonoBehaviour
                 EventHandler eventHandler = GameObject.FindWithTag("Manager").GetComponent<EventHandler>();
                 eventHandler.SetExtraXP("+" + 16 + "XP");
             }
-            else if (cleanPath.Contains("Civilian02_StickAttack") && expDelivered == false)
+            else if (killedPrey.Contains("Civilian02_StickAttack") && expDelivered == false)
             {
                 expDelivered = true;
                 toSpawnObject = new PreyBO();
@@ -825,7 +825,7 @@ public class Type2NPCAnimalController : MonoBehaviour
                 EventHandler eventHandler = GameObject.FindWithTag("Manager").GetComponent<EventHandler>();
                 eventHandler.SetExtraXP("+" + 10 + "XP");
             }
-            else if (cleanPath.Contains("Boar") && expDelivered == false)
+            else if (killedPrey.Contains("Boar") && expDelivered == false)
             {
                 expDelivered = true;
                 toSpawnObject = new PreyBO();
@@ -875,10 +875,10 @@ public class Type2NPCAnimalController : MonoBehaviour
     {
         string removeString = "(Clone)";
         int index = gameObjectName.IndexOf(removeString);
-        string cleanPath = (index < 0) ? gameObjectName : gameObjectName.Remove(index, removeString.Length);
+        string animalName = (index < 0) ? gameObjectName : gameObjectName.Remove(index, removeString.Length);
 
         // Only these species have a sound. Stag and Goat play nothing.
-        switch (cleanPath)
+        switch (animalName)
         {
             case "Wolf":
                 SingeltonBase<SoundManager>.Instance.PlayPreySound(4);
