@@ -69,7 +69,7 @@ public class HudMenuListener : MonoBehaviour
             SetTimer();
             // Stores the remaining seconds as a whole-number string, truncated: 42.9 becomes "42".
             // The parse below depends on this format.
-            UserPrefs.remainingtTimeForCurrentLevel = ((System.Math.Truncate((1f * time))) / 1.0f).ToString(); ;
+            UserPrefs.remainingtTimeForCurrentLevel = System.Math.Truncate(time).ToString(); ;
         }
         if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.LEVELEXIT)
         {

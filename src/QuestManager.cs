@@ -26,13 +26,13 @@ public class QuestManager : MonoBehaviour {
 	/// Index is the quest number; each list holds the prey names that must be killed for that
 	/// quest.
 	/// </summary>
-	public List<string>[] questInfo = new List<string>[20];
+	public List<string>[] questInfo = new List<string>[Constants.totalQuests];
 		
 	// Use this for initialization
 	void Start () {
 		// Every slot must be filled before setQuestCount, which reads the slot for the current
 		// quest.
-		for (int i=0; i<20; i++) {
+		for (int i=0; i<Constants.totalQuests; i++) {
 			questInfo[i] = new List<string>();
 			loadQuest(i);
 		}
@@ -191,7 +191,7 @@ public class QuestManager : MonoBehaviour {
 			SingeltonBase<GAManager>.Instance.LogResourceEvent(false, Constants.currencyType, 10, "QuestReward", "QuestReward");
 
 			//Quest ended, resetting current quest to 0
-			if(ExperienceManager.currentQuest >= 20) {
+			if(ExperienceManager.currentQuest >= Constants.totalQuests) {
 				resetGameQuests();
 			}
 			
@@ -271,10 +271,10 @@ public class QuestManager : MonoBehaviour {
 	public void setQuestCount() {
 		// A copy of the list, so kills remove names from it and questInfo stays whole for the next
 		// round of quests.
-		List<string> test = new List<string>(questInfo[ExperienceManager.currentQuest]);
+		List<string> remainingPrey = new List<string>(questInfo[ExperienceManager.currentQuest]);
 
-		Constants.currentQuestCount = test.Count;
-		selectedQuest = test;
+		Constants.currentQuestCount = remainingPrey.Count;
+		selectedQuest = remainingPrey;
 	}
 
 	private void resetGameQuests() {
