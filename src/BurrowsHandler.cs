@@ -5,14 +5,14 @@ using UnityEngine.EventSystems;
 public class BurrowsHandler : MonoBehaviour
 {
 	private DigHandler digHandler;
-	/// <summary>
-	/// timeStamp and digInterval are static, so every burrow shares the ten-second cooldown.
-	/// </summary>
 	private static GameObject diggedBurrow;
 	public GameObject digBtn;
 	private Image digProgressBar;
 	private CanvasGroup digPanel;
 	private CanvasGroup FishEatPanel;
+	/// <summary>
+	/// timeStamp and digInterval are static, so every burrow shares the ten-second cooldown.
+	/// </summary>
 	private static float timeStamp;
 	private static float digInterval;
 	private float digProgressRate;

@@ -226,8 +226,8 @@ public class EventHandler : MonoBehaviour {
 			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.PLAYERATTACKSOUND);
 		}
 
-		// Below 20% health the blood overlay fades in at most every timeInterval seconds; the
-		// warning sound and panel dim are each gated by a flag that Invoke resets later.
+		// Below 20% health the blood overlay flashes and fades out at most every timeInterval
+		// seconds; the warning sound and panel dim are each gated by a flag that Invoke resets later.
 		if (healthBar.fillAmount <= 0.2f)
 		{
 			if (Time.time >= timeStamp + timeInterval) {

@@ -151,7 +151,7 @@ public class Type1NPCAnimalController : MonoBehaviour {
 		recordedTransformTime = Time.time;
 		
 		// Killable mode uses weak attacks and allows the first near-kill to end in death. The
-		// other mode uses strong attacks and 200 escape rounds.
+		// other mode uses strong attacks and 201 escape rounds.
 		if (Constants.isType1Killable) {
 			animalBaseAttack = 10f;
 			rhinoBaseAttack = 6f;
@@ -556,8 +556,8 @@ public class Type1NPCAnimalController : MonoBehaviour {
 			}
 
 			// The animal dies only when the bar is below 0.02 and fightRound is negative.
-			// Otherwise it flees, heals and loses one round. With the starting value of 200, 200
-			// more near-kills must end in escape before a kill counts.
+			// Otherwise it flees, heals and loses one round. With the starting value of 200, 201
+			// near-kills must end in escape before a kill counts.
 			if (GetComponentInChildren<Slider> ().value < 0.02f) {
 				if (fightRound < 0) {
 					death ();
@@ -757,8 +757,8 @@ public class Type1NPCAnimalController : MonoBehaviour {
 		// - 5/10.3 ≈ 0.41. At 9.3 units or more it is clamped to 0.1, so a far target is
 		// approached slowly.
 		if ((Vector3.Distance(player.transform.position, animalTransform.position)/9.3f) < 1) {
-			// The 10.3 divisor keeps this value above the 0.1 floor at 9.3 units (0.9 - 9.3/10.3 ≈
-			// 0.0). So the cutoff and the clamp meet almost exactly there.
+			// The formula falls below 0.1 from about 8.2 units (0.9 - 9.3/10.3 ≈ 0.0 at the
+			// cutoff), so from there on it is clamped to 0.1 as well.
 			animationSpeed = 0.9f - (Vector3.Distance(player.transform.position, animalTransform.position)/10.3f);
 			if (animationSpeed < 0.1f) {
 				animationSpeed = 0.1f;
@@ -778,11 +778,11 @@ public class Type1NPCAnimalController : MonoBehaviour {
 	{
 		string removeString = "(Clone)";
         int index = gameObjectName.IndexOf(removeString);
-        string killedPrey = (index < 0)
+        string animalName = (index < 0)
 					? gameObjectName
 					: gameObjectName.Remove(index, removeString.Length);
         // Names with no case play no sound.
-        switch(killedPrey)
+        switch(animalName)
         {
             case "Lion":
             SingeltonBase<SoundManager>.Instance.PlayPreySound(0);
