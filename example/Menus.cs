@@ -35,7 +35,7 @@ public static partial class Scenes {
 		// The animals on show in the selection (PlayerSelectionScript, MenuIbexManager, PlayerSelectionScriptNew).
 		for (int i = 1; i <= 3; i++) {
 			GameObject ibex = At (Obj ("Ibex" + i, null, "MenuIbex"), 327f, 111.6f, 768f + 3 * i);
-			Sphere<SphereCollider> (ibex, 1f, false);
+			Sphere (ibex, 1f, false);
 			Obj ("HighlightCircle", ibex, null, typeof (MeshRenderer));
 		}
 		for (int i = 1; i <= 3; i++)

@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // The play scene ("Goat Sim Env_01"): the Manager with its managers, the Player, the HUD, and one
-// of each thing the jobs act on. Everything stands along the +z axis from the player (walk straight
-// on to reach it): first the job things 5 apart, then the animals, each beyond the range where the
+// of each thing the player acts on. Everything stands along the +z axis from the player (walk straight
+// on to reach it): first those things 5 apart, then the animals, each beyond the range where the
 // one before would have noticed the player; the other kinds the quests name stand likewise in two lines
 // beside it (x=110 and x=-110); the two support animals stand beside the start.
 public static partial class Scenes {
@@ -25,7 +25,7 @@ public static partial class Scenes {
 		foreach (string name in new[] { "apple", "banana", "kiwi", "papaya", "pineapple", "strawberry", "tomatto", "watermelon" }) {
 			Host.AddPrefab ("Fruits/" + name, () => {
 				GameObject fruit = Obj (name, null, "Eatable");
-				Sphere<SphereCollider> (fruit, 0.3f, false);
+				Sphere (fruit, 0.3f, false);
 				return fruit;
 			});
 		}
@@ -54,7 +54,7 @@ public static partial class Scenes {
 		GameObject go = At (Obj (name, parent, tag), x, 0, z);
 		go.AddComponent<Rigidbody> ().useGravity = false;
 		Box (go, new Vector3 (1, 2, 2), false);
-		Sphere<SphereCollider> (go, 2f, true); // the eat trigger: it stays when the body collider goes at death
+		Sphere (go, 2f, true); // the eat trigger: it stays when the body collider goes at death
 		Animator anim = go.AddComponent<Animator> ();
 		anim.AddEvent ("IsAttack", tag == "Type2Animal" ? "deliverAttackType2" : "deliverAttackType1", 0.5f, 1.5f);
 		anim.AddEvent ("IsDeath", "showEatBar", 0.3f); // the fallen body offers itself to eat (Type1/Type2)
@@ -68,16 +68,16 @@ public static partial class Scenes {
 	static GameObject MeatSnatch (GameObject parent, float x, float z) {
 		GameObject group = At (Obj ("MeatSnatchLion", parent), x, 0, z);
 		GameObject carrion = Obj ("Carrion", group, "DeadAnimal", typeof (CarrionController));
-		Sphere<SphereCollider> (carrion, 1.5f, true);
+		Sphere (carrion, 1.5f, true);
 		At (Animal ("Lion", "Type1Animal", typeof (MeatSnatchAnimalController), group, 0, 0), 2, 0, 0);
 		return group;
 	}
 
 	static GameObject PowerUp (string name, string tag, Type item, Type sw, GameObject parent, float x, float z) {
 		GameObject go = At (Obj (name, parent, tag, item), x, 0.5f, z);
-		Sphere<SphereCollider> (go, 0.5f, true);
+		Sphere (go, 0.5f, true);
 		Obj ("Effect", go, null, typeof (ParticleSystem));
-		Sphere<SphereCollider> (Obj ("Switch", go, null, sw), 3f, true);
+		Sphere (Obj ("Switch", go, null, sw), 3f, true);
 		return go;
 	}
 
@@ -123,7 +123,7 @@ public static partial class Scenes {
 		player.AddComponent<PlayerController> ();
 		player.AddComponent<PlayerPosition> ();
 
-		// Job things along the player's way.
+		// Things to act on along the player's way.
 		Box (Spot (At (Obj ("Grass", null, null, typeof (GrassEatScript)), 0, 0, 5)), new Vector3 (2, 1, 2), true);
 		Box (Spot (At (Obj ("Burrow", null, "Burrow", typeof (BurrowsHandler)), 0, 0, 10)), new Vector3 (2, 1, 2), true);
 		Box (At (Obj ("Burrow (1)", null, "Burrow", typeof (BurrowsHandler)), 20, 0, 10), new Vector3 (2, 1, 2), true);
@@ -132,27 +132,27 @@ public static partial class Scenes {
 		Box (honey, new Vector3 (200, 200, 200), true);
 		honey.AddComponent<HoneyCombController> ();
 		GameObject carrion = Spot (At (Obj ("Carrion", null, "DeadAnimal", typeof (CarrionController)), 0, 0, 25));
-		Sphere<SphereCollider> (carrion, 1.5f, true);
+		Sphere (carrion, 1.5f, true);
 		GameObject tree = Spot (At (Obj ("FruitTree", null, "FruitTree"), 0, 0, 30));
-		Sphere<SphereCollider> (tree, 1.5f, true);
+		Sphere (tree, 1.5f, true);
 		At (Obj ("FruitSpawn", tree), 0, 2, 0);
 		tree.AddComponent<FruitTreeScript> ();
 		// It stands in grass: the grass's eat prompt is the one that takes the fallen fruit.
 		tree.AddComponent<GrassEatScript> ();
 		Box (Spot (At (Obj ("Pond", null, "Water", typeof (PondScript)), 0, 0, 35)), new Vector3 (3, 1, 3), false);
 		GameObject sleep = Spot (At (Obj ("SleepingPlace", null, "SleepingPlace"), 0, 0, 40));
-		Sphere<SphereCollider> (sleep, 1.5f, true);
+		Sphere (sleep, 1.5f, true);
 		Obj ("SleepPanel", sleep, null, typeof (CanvasGroup));
 		sleep.AddComponent<SleepController> ();
 		GameObject mate = Spot (At (Obj ("Mate", null, "Mate"), 0, 0, 45));
-		Sphere<SphereCollider> (mate, 1.5f, true);
+		Sphere (mate, 1.5f, true);
 		Obj ("MatePanel", mate, null, typeof (CanvasGroup));
 		mate.AddComponent<MateController> ();
 		// The attack-buff item bobs along its local x (AttackBuffItemController), so it lies turned for local +x to point down.
 		Spot (PowerUp ("AttackBuffItem", "AttackBuffItem", typeof (AttackBuffItemController), typeof (AttackBuffSwitchController), null, 0, 50)).transform.rotation = Quaternion.Euler (0, 0, -90);
 		Spot (PowerUp ("StealthItem", "StealthModeItem", typeof (StealthItemController), typeof (StealthSwitchController), null, 0, 55));
 		GameObject areas = Obj ("ChallengeAreas");
-		Sphere<SphereCollider> (Spot (At (Obj ("ChallengeArea1", areas, null, typeof (ChallengeAreasController)), 0, 0, 60)), 1.5f, true);
+		Sphere (Spot (At (Obj ("ChallengeArea1", areas, null, typeof (ChallengeAreasController)), 0, 0, 60)), 1.5f, true);
 		Obj ("ChallengeManager", null, null, typeof (ChallengeManager)).GetComponent<ChallengeManager> ().challengeAreas = areas;
 		GameObject cage = Spot (At (Obj ("Cage", null, "Cage"), 0, 0, 65));
 		Box (cage, new Vector3 (2, 2, 2), false);
@@ -193,7 +193,7 @@ public static partial class Scenes {
 		// which knows them by name: 1 and 2 with the first animal chosen, 3 and 4 with the second, 5 and 6 with the third).
 		for (int i = 1; i <= 2; i++) {
 			GameObject support = Spot (At (Obj ("SupportPlayerIbex" + (2 * UserPrefs.playerID + i), null, "SupportPlayer" + i), i == 1 ? -10 : 10, 0, 0));
-			Sphere<SphereCollider> (support, 1.5f, true);
+			Sphere (support, 1.5f, true);
 			Animator sa = support.AddComponent<Animator> ();
 			sa.AddEvent ("IsAttack1", "deliverAttack", 0.3f);
 			sa.AddEvent ("IsAttack2", "deliverAttack", 0.3f);

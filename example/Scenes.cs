@@ -29,7 +29,7 @@ public static partial class Scenes {
 	public const string BootScene = "MainMenu";
 	public const string PlayScene = "Goat Sim Env_01";
 
-	/// <summary>The job things of the play scene: object name -> where it stands. The player starts at (0,0,0) facing +z.</summary>
+	/// <summary>The things placed in the play scene: object name -> where it stands. The player starts at (0,0,0) facing +z.</summary>
 	public static readonly Dictionary<string, Vector3> Spots = new Dictionary<string, Vector3> ();
 
 	public static void Register () {
@@ -73,11 +73,11 @@ public static partial class Scenes {
 		go.AddComponent<UiTarget> ().target = target;
 		return go;
 	}
-	static T Sphere<T> (GameObject go, float radius, bool trigger) where T : Collider {
+	static SphereCollider Sphere (GameObject go, float radius, bool trigger) {
 		SphereCollider c = go.AddComponent<SphereCollider> ();
 		c.radius = radius;
 		c.isTrigger = trigger;
-		return c as T;
+		return c;
 	}
 	static BoxCollider Box (GameObject go, Vector3 size, bool trigger) {
 		BoxCollider c = go.AddComponent<BoxCollider> ();

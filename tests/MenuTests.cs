@@ -275,7 +275,7 @@ public class AnimalSelectionTests : MenuTest
 		Assert.Equal(GS.PLAYERSELECTIONMENU, State);
 	}
 
-	/// <summary>The screen point where the main camera sees a world point.</summary>
+	/// <summary>Taps the screen point where the main camera sees a world point and runs a frame.</summary>
 	static void TapAt(Vector3 world)
 	{
 		Transform cam = Camera.main.transform;
